@@ -1,0 +1,207 @@
+/*
+ * Holds one reader comment on a content item as a mapped row, linked to that item by ContentID and
+ * to its writer by MemberID. Status stores the moderation state as a byte, and StatusForRead folds
+ * it into three display values for output, so pages and the stored record use different codes.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Web;
+using System.Web.Caching;
+using System.Web.UI;
+using System.Data.SqlClient;
+using Newtonsoft.Json;
+using Util.Mapping;
+using Util.Database;
+using Util.Common;
+
+namespace Dradatec.Contents.Modules
+{
+    /// <summary>
+	/// 评论类
+	/// </summary>
+	public class CmsComment : BaseMapper<CmsComment> 
+	{
+        /// <summary>
+        /// 读取的数据库配置
+        /// </summary>
+        protected override DbConfig DbReadConfig
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// 写入的数据库配置
+        /// </summary>
+        protected override DbConfig DbWriteConfig
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// 表名，存储的数据库名称，每次操作数据库必须设置此属性
+        /// </summary>
+        public override string TableName
+        {
+            get { return null; }
+        }
+
+        private long _id;
+        /// <summary>
+        /// 评论编号
+        /// </summary>
+        public long ID
+        {
+            get { return _id; }
+            set { _id = value; }
+        }
+
+        /// <summary>
+        /// Ties the comment to the content item it was written on; like the comment's own ID, it is
+        /// a long.
+        /// </summary>
+        private long _contentID;
+        /// <summary>
+        /// 内容编号
+        /// </summary>
+        public long ContentID
+        {
+            get { return _contentID; }
+            set { _contentID = value; }
+        }
+
+        private string _content;
+        /// <summary>
+        /// 评论内容
+        /// </summary>
+        public string Content
+        {
+            get { return _content; }
+            set { _content = value; }
+        }
+
+        /// <summary>
+        /// Holds the reply text; whether a reply exists is also tracked separately through Status
+        /// code 9.
+        /// </summary>
+        private string _reply;
+        /// <summary>
+        /// 回复内容
+        /// </summary>
+        public string Reply
+        {
+            get { return _reply; }
+            set { _reply = value; }
+        }
+
+        private string _secretData;
+        /// <summary>
+        /// 密匙数据
+        /// </summary>
+        public string SecretData
+        {
+            get { return _secretData; }
+            set { _secretData = value; }
+        }
+
+        private DateTime _datCreate;
+        /// <summary>
+        /// 时间
+        /// </summary>
+        public DateTime DatCreate
+        {
+            get { return _datCreate; }
+            set { _datCreate = value; }
+        }
+
+        private int _sumAssist;
+        /// <summary>
+        /// 投票支持人数
+        /// </summary>
+        public int SumAssist
+        {
+            get { return _sumAssist; }
+            set { _sumAssist = value; }
+        }
+
+        private string _oper;
+        /// <summary>
+        /// 操作人
+        /// </summary>
+        public string Oper
+        {
+            get { return _oper; }
+            set { _oper = value; }
+        }
+
+        private int _memberID;
+        /// <summary>
+        /// 会员编号
+        /// </summary>
+        public int MemberID
+        {
+            get { return _memberID; }
+            set { _memberID = value; }
+        }
+
+        /// <summary>
+        /// Stored as a byte, so the codes 0, 1, 2 and 9 all fit. StatusForRead collapses every code
+        /// above 1 into one display value.
+        /// </summary>
+        private byte _status;
+        /// <summary>
+        /// 状态。为0审核中，1未通过，2已通过，9已回复。
+        /// </summary>
+        public byte Status
+        {
+            get { return _status; }
+            set { _status = value; }
+        }
+
+        /// <summary>
+        /// 获取所有字段
+        /// </summary>
+        public override string AllFields
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// 转换实体
+        /// </summary>
+        /// <param name="reader">数据读取器</param>
+        protected override CmsComment ConvertEntity( IDataReader reader )
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// 映射字段
+        /// </summary>
+        /// <param name="model">实体</param>
+        protected override List<DbFieldInfo> ConvertFields( CmsComment model )
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// 用于显示的Status字段
+        /// 0表示不合法
+        /// 1表示已审核通过
+        /// 其它值表示已回复
+        /// </summary>
+        public int StatusForRead
+        {
+            get 
+            {
+                // Codes 0 and 1 pass through unchanged and every other code reads as 2. Traced
+                // through: Status 2 gives 2 and Status 9 gives 2, so an approved comment and a
+                // replied one show the same value.
+                if ( Status == 0 || Status == 1 )
+                    return Status;
+                else
+                    return 2;
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Dradatec.Information.Entitys;
+
+namespace Dradatec.Information.Services.Dtos.MisUserService
+{
+    /// <summary>
+    /// FindPageListOutput implement
+    /// </summary>
+    public class FindPageListOutput
+    {
+        /// <summary>
+        /// 列数
+        /// </summary>
+        public int RecordCount { get; set; }
+
+        /// <summary>
+        /// 人员列表
+        /// </summary>
+        public List<MisUserEntity> MisUserList { get; set; }
+    }
+}

@@ -1,0 +1,264 @@
+namespace Dradatec.Information.Common
+{
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+
+    public class ConfigPropertyInfo
+    {
+        /// <summary>
+        /// NoInlining keeps each constructor and accessor a separate frame in stack traces and
+        /// profilers, at the cost of an extra call.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ConfigPropertyInfo()
+        {
+        }
+
+        public string ConfigDialogSize
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public string Description
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public string GroupName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Marks a setting that the settings dialog should show but not let the user edit.
+        /// </summary>
+        public bool IsReadonly
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public string Name
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Ordering key for the settings list; equal values leave the relative order to whatever
+        /// sort the caller uses.
+        /// </summary>
+        public int Sort
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public string Value
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+    }
+
+    /// <summary>
+    /// 当前登录用户权限。
+    /// 包括超级管理员标识,所有项目权限信息。
+    /// </summary>
+    public class RightsInfo
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public RightsInfo()
+        {
+        }
+
+        /// <summary>
+        /// 超级管理员标识
+        /// </summary>
+        public bool IsSuperManager
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// 所有项目的权限
+        /// </summary>
+        public Dictionary<int, ProjectRightsInfo> ProjectRights
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+    }
+
+    public class ProjectRightsInfo
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ProjectRightsInfo()
+        {
+        }
+
+        /// <summary>
+        /// 允许访问数据的用户类型
+        /// </summary>
+        public List<int> AllowUserTypeList
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// 权限名称集合
+        /// </summary>
+        public HashSet<string> Rights
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+    }
+
+    /// <summary>
+    /// 用户访问信息。
+    /// </summary>
+    /// <remarks>
+    /// 包含用户编号、用户登录名、用户昵称、用户当前访问的URL。
+    /// </remarks>
+    public class UserVisitInfo
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public UserVisitInfo()
+        {
+        }
+
+        /// <summary>
+        /// 用户编号
+        /// </summary>
+        public int UserID
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// 用户登录名
+        /// </summary>
+        public string UserName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// 用户昵称
+        /// </summary>
+        public string NickName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// 用户当前访问的URL
+        /// </summary>
+        public string CurrentURL
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// 用户操作标识
+        /// </summary>
+        public string OperName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+    }
+
+    public class BaseConfig
+    {
+        /// <summary>
+        /// One static lock shared by every settings class that derives from this one, so any code
+        /// locking on it serialises against all of them, not only its own type.
+        /// </summary>
+        protected static readonly object lockHelper;
+
+        /// <summary>
+        /// ConfigConnectionStrings节点是否存在
+        /// </summary>
+        private static bool? isConfigConnectionStrings;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BaseConfig()
+        {
+        }
+
+        /// <summary>
+        /// Runs once per application domain, before the first static member or instance is used, so
+        /// the lock always exists before any subclass can take it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static BaseConfig()
+        {
+            lockHelper = new object();
+            // Null marks the connection-strings check as not yet done, separate from a known true
+            // or false.
+            isConfigConnectionStrings = null;
+        }
+
+        /// <summary>
+        /// 遍历当前配置的所有参数
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<ConfigPropertyInfo> GetPropertyList(BaseConfig config)
+        {
+            return null;
+        }
+
+        public static bool IsConfigConnectionStrings
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return true; }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static T TryGetObjectByJsonString<T>(string json) where T : class
+        {
+            return null;
+        }
+    }
+}

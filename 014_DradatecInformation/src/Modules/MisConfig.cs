@@ -1,0 +1,113 @@
+/*
+ * Models one configuration entry scoped to a project, with a name, a string value, remarks and a
+ * sort number, each a plain get/set over a private field. It overrides the configuration, table
+ * name, field list and conversion members of BaseMapper<MisConfig>. Because Value is a string,
+ * numeric or boolean settings are stored as text and must be parsed by whoever reads them. The
+ * static GetConfigInfo<T> is the typed entry point; its new() constraint means T must have a
+ * public parameterless constructor, so a settings class with only parameterized constructors will
+ * not compile as T.
+ */
+using System.Data;
+using System.Collections.Generic;
+using Util.Database;
+using Util.Mapping;
+
+namespace Dradatec.Information.Modules
+{
+    /// <summary>
+    /// Mis_Config模型
+    /// </summary>
+    public class MisConfig: BaseMapper<MisConfig>
+    {
+        #region 父类实现
+        /// <summary>
+        /// 获取数据库读取配置
+        /// </summary>
+        protected override DbConfig DbReadConfig { get; }
+
+        /// <summary>
+        /// 获取数据库写入配置
+        /// </summary>
+        protected override DbConfig DbWriteConfig { get; }
+
+        /// <summary>
+        /// 设置或获取表名
+        /// </summary>
+        public override string TableName { get; }
+
+        /// <summary>
+        /// 获取全部字段构造的SQL脚本
+        /// </summary>
+        public override string AllFields { get; }
+        #endregion
+        #region 字段映射
+        /// <summary>
+        /// An int, so an entry built without assigning a project reads as project 0.
+        /// </summary>
+        int _projectID;
+        /// <summary>
+        /// 设置或获取项目ID
+        /// </summary>
+        public int ProjectID {
+            get { return _projectID; }
+            set { _projectID = value; }
+        }
+        /// <summary>
+        /// Name and Value are unchecked strings; the setters accept null, empty or duplicate names.
+        /// </summary>
+        string _name;
+        /// <summary>
+        /// 设置或获取配置名
+        /// </summary>
+        public string Name {
+            get { return _name; }
+            set { _name = value; }
+        }
+        string _value;
+        /// <summary>
+        /// 设置或获取配置值
+        /// </summary>
+        public string Value {
+            get { return _value; }
+            set { _value = value; }
+        }
+        string _remarks;
+        /// <summary>
+        /// 设置或获取备注
+        /// </summary>
+        public string Remarks {
+            get { return _remarks; }
+            set { _remarks = value; }
+        }
+        /// <summary>
+        /// Defaults to 0, so entries whose order was never assigned all share the same position and
+        /// tie with each other.
+        /// </summary>
+        int _sort;
+        /// <summary>
+        /// 设置或获取排序号
+        /// </summary>
+        public int Sort {
+            get { return _sort; }
+            set { _sort = value; }
+        }
+        /// <summary>
+        /// 模型转换
+        /// </summary>
+        /// <param name="reader">数据读取器</param>
+        protected override MisConfig ConvertEntity( IDataReader reader ) { return null; }
+        /// <summary>
+        /// 模型转换
+        /// </summary>
+        /// <param name="model">数据模型</param>
+        protected override List<DbFieldInfo> ConvertFields( MisConfig model ) { return null; }
+        #endregion
+        #region 对象方法
+        /// <summary>
+        /// 获取配置信息
+        /// </summary>
+        /// <typeparam name="T">配置项类型</typeparam>
+        public static T GetConfigInfo<T>() where T : new(){ return default(T); }
+        #endregion
+    }
+}

@@ -1,0 +1,119 @@
+/*
+ * Represents one extra role setting as a key/value pair, together with the operator who recorded
+ * it and its creation time. It overrides the read and write configs, table name, field list and
+ * row and field conversion members of BaseMapper<MisRoleExtend>. Each column is a plain get/set
+ * property over a private field, so values pass through unchanged and unset ones keep their type
+ * defaults. RoleKey_SiteInfo is a key constant that callers can compare against RoleKey.
+ * GetRoleExtends takes a user ID, not a role ID, and returns a list of these records.
+ */
+using System;
+using System.Data;
+using System.Collections.Generic;
+using Util.Database;
+using Util.Mapping;
+
+namespace Dradatec.Information.Modules
+{
+    /// <summary>
+    /// Mis_RoleExtend模型
+    /// </summary>
+    public class MisRoleExtend: BaseMapper<MisRoleExtend>
+    {
+        #region 父类实现
+        /// <summary>
+        /// 获取数据库读取配置
+        /// </summary>
+        protected override DbConfig DbReadConfig { get; }
+
+        /// <summary>
+        /// 获取数据库写入配置
+        /// </summary>
+        protected override DbConfig DbWriteConfig { get; }
+
+        /// <summary>
+        /// 设置或获取表名
+        /// </summary>
+        public override string TableName { get; }
+
+        /// <summary>
+        /// 获取全部字段构造的SQL脚本
+        /// </summary>
+        public override string AllFields { get; }
+        #endregion
+        #region 字段映射
+        /// <summary>
+        /// Backing store for RoleID; because it is an int, an object built without setting it
+        /// reports 0 rather than an absent key.
+        /// </summary>
+        int _roleID;
+        /// <summary>
+        /// 设置或获取主键
+        /// </summary>
+        public int RoleID {
+            get { return _roleID; }
+            set { _roleID = value; }
+        }
+        /// <summary>
+        /// RoleKey and RoleValue form the pair, and the setters accept null or empty strings, so
+        /// any check such as matching RoleKey_SiteInfo has to be done by the caller.
+        /// </summary>
+        string _roleKey;
+        /// <summary>
+        /// 设置或获取Key
+        /// </summary>
+        public string RoleKey {
+            get { return _roleKey; }
+            set { _roleKey = value; }
+        }
+        string _roleValue;
+        /// <summary>
+        /// 设置或获取Value
+        /// </summary>
+        public string RoleValue {
+            get { return _roleValue; }
+            set { _roleValue = value; }
+        }
+        string _oper;
+        /// <summary>
+        /// 设置或获取操作人
+        /// </summary>
+        public string Oper {
+            get { return _oper; }
+            set { _oper = value; }
+        }
+        /// <summary>
+        /// Unset, this stays at DateTime.MinValue, so code creating a new record should assign the
+        /// creation time itself.
+        /// </summary>
+        DateTime _datCreate;
+        /// <summary>
+        /// 设置或获取创建时间
+        /// </summary>
+        public DateTime DatCreate {
+            get { return _datCreate; }
+            set { _datCreate = value; }
+        }
+        /// <summary>
+        /// 模型转换
+        /// </summary>
+        /// <param name="reader">数据读取器</param>
+        protected override MisRoleExtend ConvertEntity( IDataReader reader ) { return null; }
+        /// <summary>
+        /// 模型转换
+        /// </summary>
+        /// <param name="model">数据模型</param>
+        protected override List<DbFieldInfo> ConvertFields( MisRoleExtend model ) { return null; }
+        #endregion
+        #region 对象方法
+        /// <summary>
+        /// 站点信息
+        /// </summary>
+        public const string RoleKey_SiteInfo = "站点信息";
+        /// <summary>
+        /// 获取角色扩展项
+        /// </summary>
+        /// <param name="userID">用户ID</param>
+        public List<MisRoleExtend> GetRoleExtends( int userID ) { return null; }
+        #endregion
+    }
+}

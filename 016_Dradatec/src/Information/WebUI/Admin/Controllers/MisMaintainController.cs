@@ -1,0 +1,35 @@
+using System;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Dradatec.Information.Entitys;
+using Dradatec.Information.Services;
+using Util.Domains;
+using Microsoft.AspNetCore.Authorization;
+using Dradatec.Application.Entitys;
+using Dradatec.Application.WebBasics;
+using Dradatec.Application;
+using Util.Cacheings;
+using Util.Application;
+using Util;
+using Dradatec.Information.WebUI.Admin.ViewModels;
+
+namespace Dradatec.Information.WebUI.Admin.Controllers {
+    /// <summary>
+    /// 系统日志
+    /// </summary>
+    public class MisMaintainController : BaseManageController {
+
+        /// <summary>
+        /// 系统日志应用服务
+        /// </summary>
+        private MisMaintainService service = new MisMaintainService();
+
+        /// <summary>
+        /// 首页
+        /// </summary>
+        public ActionResult Index(MisMaintainViewModel model) {
+            return View(model);
+        }        
+        
+    }
+}

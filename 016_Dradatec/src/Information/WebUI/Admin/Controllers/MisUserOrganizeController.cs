@@ -1,0 +1,40 @@
+using Microsoft.AspNetCore.Mvc;
+using Util;
+using Util.Common.Json;
+using Dradatec.Application;
+using Dradatec.Application.WebBasics;
+using Util.Validation;
+using Dradatec.Information.Services;
+using Dradatec.Information.WebUI.Common;
+
+namespace Dradatec.Information.WebUI.Admin.Controllers {
+    /// <summary>
+    /// 系统信息 - 用户组织机构
+    /// </summary>
+    public class MisUserOrganizeController : BaseManageController {
+        #region 属性
+
+        /// <summary>
+        /// 用户组织机构
+        /// </summary>
+        private MisUserOrganizeService UserOrganizeService { get; }
+
+        #endregion
+
+        #region 设置用户组织机构
+
+        /// <summary>
+        /// 设置用户组织机构
+        /// </summary>
+        /// <param name="id">用户标识</param>
+        /// <param name="idList">组织机构标识列表</param>
+        [LogicValidator( UserLevel = UserLevel.Admin )]
+        [HttpPost]
+        public JsonResult Update(int id, string idList ) {
+            // The whole id list goes to the service as one string. Success mirrors the result of
+            // Set, while the message text stays fixed.
+            return Json( new AjaxResult{ Success = UserOrganizeService.Set( id, idList ), Message = "设置用户组织机构成功！" } );
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,39 @@
+/*
+ * Serves the install view and two POST actions whose JSON replies both come from MyJson with no
+ * arguments.
+ */
+using System.Web.Mvc;
+
+namespace Dradatec.Install.Controllers
+{
+    public partial class InstallController : Controller
+    {
+        #region 系统安装
+        /// <summary>
+        /// 系统安装视图
+        /// </summary>
+        public ActionResult Index()
+        {
+            return View();
+        }
+        #endregion
+
+        #region 表单操作
+        /// <summary>
+        /// Marked POST only, so a plain GET link cannot reach it.
+        /// </summary>
+        [HttpPost]
+        public JsonResult IsSetConfiged()
+        {
+            return MyJson();
+        }
+
+        [HttpPost]
+        public JsonResult IsConnected()
+        {
+            return MyJson();
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Web.Mvc;
+using Dradatec.Information.Common;
+using Dradatec.Information.Modules;
+using Dradatec.Information.Refer;
+using Dradatec.Information.Services;
+
+namespace Dradatec.WebFrame.WebUI.Controllers
+{
+    public class MisProjectController : BaseController
+    {
+        #region 菜单
+
+        /// <summary>
+        /// 列表
+        /// </summary>
+        /// <returns></returns>
+        public ActionResult Index()
+        {
+            return View();
+        }
+        #endregion
+
+        #region 新增
+
+        public ActionResult Add()
+        {
+            //验证权限
+            int actioId = Util.Config.GetInt("ActionIdAdd");
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+
+            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            {
+                return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
+            }
+
+            return View();
+        }
+
+        /// <summary>
+        /// 注意数据层采用回滚事务模式，若中途失败需要回滚
+        /// </summary>
+        /// <returns></returns>
+        [HttpPost]
+        public JsonResult Add(MisProject project)
+        {
+            project.CreateTime = DateTime.Now;
+            project.UpdateTime = DateTime.Now;
+
+            ProjectService.Instance.Add(project);
+
+            return Json(new { success = true});
+        }
+
+        #endregion
+
+        #region 修改
+
+        public ActionResult Update(int id)
+        {
+            //验证权限
+            int actioId = Util.Config.GetInt("ActionIdUpdate");
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+
+            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            {
+                return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
+            }
+
+            MisProject user = ProjectService.Instance.Get(id);
+
+            ViewData.Model = user;
+
+            return View();
+        }
+
+        [HttpPost]
+        public JsonResult Update(MisProject project)
+        {
+            project.UpdateTime = DateTime.Now;
+
+            ProjectService.Instance.Modify(project);
+            
+
+            return Json(new { success = true });
+        }
+
+        #endregion
+
+        #region 删除
+
+        public JsonResult Delete(int id)
+        { 
+            ProjectService.Instance.Delete(id);
+
+            return Json(new { success = true, message = "删除成功" });
+        }
+        #endregion
+    }
+}
