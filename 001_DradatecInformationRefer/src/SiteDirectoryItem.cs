@@ -26,5 +26,6 @@ namespace Dradatec.Information.Refer
         /// 是否当前目录
         /// </summary>
         public bool IsCurrent { get; set; }
+        public string Index { get; set; }
     }
 }

@@ -7,6 +7,7 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using Dradatec.Application;
+using Dradatec.Information.Common;
 
 #endregion
 namespace Dradatec.Information.WebBasics

@@ -1,4 +1,3 @@
-using Dradatec.Information.Services.Defines;
 using System.Collections.Generic;
 using Dradatec.Information.Entitys;
 namespace Dradatec.Information.WebBasics
@@ -138,7 +137,18 @@ namespace Dradatec.Information.WebBasics
     /// 站点目录项。
     /// </summary>
     public   class SiteDirectoryItem
-    {      
+    {
+        /// <summary>
+        /// 由配置节 add 元素的属性创建(ismaster 为 "YES" 时是管理端目录)。
+        /// </summary>
+        public SiteDirectoryItem(string name, string title, string directory, string isMaster, string isSite)
+        {
+            Name = name;
+            Title = title;
+            Area = directory;
+            IsMaster = isMaster == "YES";
+        }
+      
         #region 类声明
 
         /// <summary>

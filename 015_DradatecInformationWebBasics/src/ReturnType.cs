@@ -20,5 +20,9 @@ namespace Dradatec.Information.WebBasics
     /// 字符串内容
     /// </summary>
     Content = 3,
+    /// <summary>
+    /// Ajax请求
+    /// </summary>
+    Ajax = 4,
   }
 }

@@ -137,7 +137,7 @@ namespace Dradatec.Information.WebBasics
         /// <param name="filterContext"></param>
         protected override void OnActionExecuting(ActionExecutingContext filterContext)
         {
-            if (AreaName == null && ControllerName=="Home")
+            if (AreaName == null && ControllerName=="Home" && ActionName=="Index")
             {
                 filterContext.Result =RedirectToAction("Index", "Site");
                 return;

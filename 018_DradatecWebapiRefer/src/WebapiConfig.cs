@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Http;
+using System.Web.Http.Dispatcher;
 using Util.Common;
 
 namespace Dradatec.WebapiRefer
@@ -51,6 +52,15 @@ namespace Dradatec.WebapiRefer
         /// 忽略的IP验证接口名（接口类完整名=ControllerFullName，如'ApiNamespace.ApiControllerName'）
         /// </summary>
         public List<string> IgnoreVerifyIpInterfaces { get; set; }
+
+        /// <summary>
+        /// 注册Web API:按命名空间选择控制器
+        /// </summary>
+        public static void Register(HttpConfiguration config)
+        {
+            config.Services.Replace(typeof(IHttpControllerSelector), new NamespaceHttpControllerSelector(config));
+            ConfigureRoutes(config, null);
+        }
 
         /// <summary>
         /// Takes the HTTP configuration and a string key and makes no change to either, so callers

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Web.Mvc;
 using Dradatec.Information.Refer;
+using NamespaceHelper = Dradatec.Information.WebBasics.NamespaceHelper;
 
 namespace Dradatec.WebFrame
 {
@@ -25,12 +26,11 @@ namespace Dradatec.WebFrame
         /// <param name="context">Area上下文对象</param>
         public override void RegisterArea(AreaRegistrationContext context) 
         {
-            // The URL prefix uses the same PageHelper.DirectoryManage value as AreaName, so the
-            // route and the area always share one name; the namespaces limit controller lookup to
-            // those namespaces.
+            // The URL prefix is the PageHelper.DirectoryManage path without its outer slashes; the
+            // namespaces limit controller lookup to those namespaces.
             context.MapRoute(
                 "Manage_default",
-                PageHelper.DirectoryManage + "/{controller}/{action}/{id}",
+                PageHelper.DirectoryManage.Trim('/') + "/{controller}/{action}/{id}",
                 new { action = "Index", id = UrlParameter.Optional },
 				NamespaceHelper.AreaNamespaces.ToArray()
             );

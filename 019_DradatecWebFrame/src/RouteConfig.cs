@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Web.Mvc;
 using System.Web.Routing;
+using Dradatec.Information.WebBasics;
 
 namespace Dradatec.WebFrame
 {
@@ -10,7 +12,8 @@ namespace Dradatec.WebFrame
             routes.MapRoute(
        name: "Default",
        url: "{controller}/{action}/{id}",
-       defaults: new { controller = "Home", action = "Index", id = UrlParameter.Optional }
+       defaults: new { controller = "Home", action = "Index", id = UrlParameter.Optional },
+       namespaces: NamespaceHelper.Namespaces.ToArray()
    );
 
         }

@@ -185,6 +185,12 @@ namespace Dradatec.Information.Config
 				return default(string);
 			}
 		}
+		/// <summary>数据层:是否自动调整表结构</summary>
+		public bool AutoAdjustTable { get; set; }
+		/// <summary>数据层:是否跟踪输出执行的SQL</summary>
+		public bool IsTrace { get; set; }
+		/// <summary>数据层:是否使用SQL参数</summary>
+		public bool UsingSqlParam { get; set; }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MisConfig()
 		{

@@ -7,10 +7,12 @@
  * public parameterless constructor, so a settings class with only parameterized constructors will
  * not compile as T.
  */
+using System;
 using System.Data;
 using System.Collections.Generic;
 using Util.Database;
 using Util.Mapping;
+using Util.Service.Entities;
 
 namespace Dradatec.Information.Modules
 {
@@ -23,22 +25,22 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取数据库读取配置
         /// </summary>
-        protected override DbConfig DbReadConfig { get; }
+        protected override DbConfig DbReadConfig { get { return InformationDbConfig.Config; } }
 
         /// <summary>
         /// 获取数据库写入配置
         /// </summary>
-        protected override DbConfig DbWriteConfig { get; }
+        protected override DbConfig DbWriteConfig { get { return InformationDbConfig.Config; } }
 
         /// <summary>
         /// 设置或获取表名
         /// </summary>
-        public override string TableName { get; }
+        public override string TableName { get { return "mis_Config"; } }
 
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get; }
+        public override string AllFields { get { return "ProjectID,Name,Value,Remarks,Sort"; } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -95,19 +97,53 @@ namespace Dradatec.Information.Modules
         /// 模型转换
         /// </summary>
         /// <param name="reader">数据读取器</param>
-        protected override MisConfig ConvertEntity( IDataReader reader ) { return null; }
+        protected override MisConfig ConvertEntity( IDataReader reader ) {
+            var model = new MisConfig();
+            model.ProjectID = reader.ToValue<int>( "ProjectID" );
+            model.Name = reader["Name"].ToStringTrim();
+            model.Value = reader["Value"].ToStringTrim();
+            model.Remarks = reader["Remarks"].ToStringTrim();
+            model.Sort = reader.ToValue<int>( "Sort" );
+            return model;
+        }
         /// <summary>
         /// 模型转换
         /// </summary>
         /// <param name="model">数据模型</param>
-        protected override List<DbFieldInfo> ConvertFields( MisConfig model ) { return null; }
+        protected override List<DbFieldInfo> ConvertFields( MisConfig model ) {
+            var list = new List<DbFieldInfo>();
+            list.Add( ",ProjectID", model.ProjectID );
+            list.Add( ",Name", model.Name );
+            list.Add( ",Value", model.Value );
+            list.Add( ",Remarks", model.Remarks );
+            list.Add( ",Sort", model.Sort );
+            return list;
+        }
         #endregion
         #region 对象方法
         /// <summary>
         /// 获取配置信息
         /// </summary>
         /// <typeparam name="T">配置项类型</typeparam>
-        public static T GetConfigInfo<T>() where T : new(){ return default(T); }
+        public static T GetConfigInfo<T>() where T : new(){
+            // 当前项目的配置行按 Name 对应 T 的可写属性,文本值转换为属性类型("0"/"1" 亦可作布尔值)。
+            var info = new T();
+            var rows = new MisConfig().GetEntitys( "ProjectID=@ProjectID", new DbParamCollection { { "ProjectID", DbType.Int32, ProjectContext.CurrentID } }, new OrderByField( "Sort" ) );
+            foreach ( var row in rows ) {
+                var property = typeof( T ).GetProperty( row.Name );
+                if ( property == null || !property.CanWrite || property.GetSetMethod() == null )
+                    continue;
+                var type = Nullable.GetUnderlyingType( property.PropertyType ) ?? property.PropertyType;
+                object value = row.Value;
+                if ( type != typeof( string ) ) {
+                    if ( string.IsNullOrEmpty( row.Value ) )
+                        continue;
+                    value = typeof( DbExtensions ).GetMethod( "ConvertTo" ).MakeGenericMethod( type ).Invoke( null, new object[] { row.Value } );
+                }
+                property.SetValue( info, value, null );
+            }
+            return info;
+        }
         #endregion
     }
 }

@@ -1,16 +1,16 @@
 /*
- * Maps a menu record onto the BaseMapper base, with Depth and ChildList added so menus can be held
- * as a tree. Every override and helper here returns a constant, whatever its arguments: the
- * connection settings, table name, field list, reader conversion and field conversion are all
- * null. Exists and the two bulk updates report true, and GetMaxSort reports 0. LoadChildList,
- * HideNoRightsEntitys and SetParentIDBranchPath have empty bodies, so a hasChild flag passed by
- * ref comes back with the value it went in with. New instances start with IsEnabled, IsNavigation
- * and IsExternal set to true.
+ * Maps a menu record (mis_Menu) onto the BaseMapper base, with Depth and ChildList added so menus
+ * can be held as a tree. Menus of the current project (ProjectContext.CurrentID) are read in Sort
+ * order and linked into the tree in memory. ParentIDBranchPath holds the ancestor IDs from the top,
+ * each followed by a backslash: "\" for a top-level menu, "\1\5\" for a menu under 5 under 1.
+ * New instances start with IsEnabled, IsNavigation and IsExternal set to true.
  */
 using System.Collections.Generic;
+using System.Data;
 using Util.Common;
 using Util.Database;
 using Util.Mapping;
+using Util.Service.Entities;
 
 namespace Dradatec.Information.Modules
 {
@@ -26,9 +26,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            // Null for every instance, so BaseMapper receives no read connection setting from this
-            // class.
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>
@@ -36,8 +34,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            // Null for every instance, so BaseMapper receives no write connection setting either.
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         #endregion
@@ -49,8 +46,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public override string TableName
         {
-            // No table name is supplied; the getter yields null.
-            get { return null; }
+            get { return "mis_Menu"; }
         }
 
         #endregion
@@ -132,8 +128,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public override string AllFields
         {
-            // Yields null rather than a bracketed, comma-separated field list.
-            get { return null; }
+            get { return "[ID],[ProjectID],[Name],[NavSymbol],[Icon],[DefaultUrl],[IsEnabled],[IsNavigation],[IsExternal],[ParentID],[ParentIDBranchPath],[Sort],[Remark],[UpdateFlag]"; }
         }
 
         /// <summary>
@@ -141,9 +136,22 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override MisMenu ConvertEntity(System.Data.IDataReader reader)
         {
-            // The reader is neither read nor advanced, and every call produces null instead of a
-            // MisMenu.
-            return null;
+            var model = new MisMenu();
+            model.ID = reader.ToValue<int>( "ID" );
+            model.ProjectID = reader.ToValue<int>( "ProjectID" );
+            model.Name = reader["Name"].ToStringTrim();
+            model.NavSymbol = reader["NavSymbol"].ToStringTrim();
+            model.Icon = reader["Icon"].ToStringTrim();
+            model.DefaultUrl = reader["DefaultUrl"].ToStringTrim();
+            model.IsEnabled = reader.ToValue<bool>( "IsEnabled" );
+            model.IsNavigation = reader.ToValue<bool>( "IsNavigation" );
+            model.IsExternal = reader.ToValue<bool>( "IsExternal" );
+            model.ParentID = reader.ToValue<int>( "ParentID" );
+            model.ParentIDBranchPath = reader["ParentIDBranchPath"].ToStringTrim();
+            model.Sort = reader.ToValue<int>( "Sort" );
+            model.Remark = reader["Remark"].ToStringTrim();
+            model.UpdateFlag = reader["UpdateFlag"].ToStringTrim();
+            return model;
         }
 
         /// <summary>
@@ -151,8 +159,21 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override List<DbFieldInfo> ConvertFields(MisMenu model)
         {
-            // The model is ignored and the result is null, not a list of DbFieldInfo.
-            return null;
+            var list = new List<DbFieldInfo>();
+            list.Add( ",ProjectID", model.ProjectID );
+            list.Add( ",Name", model.Name );
+            list.Add( ",NavSymbol", model.NavSymbol );
+            list.Add( ",Icon", model.Icon );
+            list.Add( ",DefaultUrl", model.DefaultUrl );
+            list.Add( ",IsEnabled", model.IsEnabled );
+            list.Add( ",IsNavigation", model.IsNavigation );
+            list.Add( ",IsExternal", model.IsExternal );
+            list.Add( ",ParentID", model.ParentID );
+            list.Add( ",ParentIDBranchPath", model.ParentIDBranchPath );
+            list.Add( ",Sort", model.Sort );
+            list.Add( ",Remark", model.Remark );
+            list.Add( ",UpdateFlag", model.UpdateFlag );
+            return list;
         }
 
         #endregion
@@ -172,9 +193,17 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public bool Exists(MisMenu menu)
         {
-            // Gives true for any argument, including null, without comparing Name or any other
-            // field. A caller that treats true as a duplicate would therefore refuse every menu.
-            return true;
+            // 同一项目同一父级下不可重名;已有菜单(ID大于0)不与自身比较
+            DbParamCollection pms = new DbParamCollection();
+            pms.Add( "ProjectID", DbType.Int32, ProjectContext.CurrentID );
+            pms.Add( "ParentID", DbType.Int32, menu.ParentID );
+            pms.Add( "Name", DbType.String, menu.Name );
+            string sql = "ProjectID=@ProjectID AND ParentID=@ParentID AND Name=@Name";
+            if ( menu.ID > 0 ) {
+                sql += " AND ID<>@ID";
+                pms.Add( "ID", DbType.Int32, menu.ID );
+            }
+            return GetCount( sql, pms ) > 0;
         }
 
         /// <summary>
@@ -182,9 +211,12 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public int GetMaxSort(int id)
         {
-            // Gives 0 for any id. A caller that takes the maximum plus one as the next sort number
-            // would get 1 for every sibling, for example 0 + 1 = 1 each time.
-            return 0;
+            // 父级 id 下子菜单的最大排序号,无子菜单为 0
+            object max = DataBase.Reader( db => {
+                db.CreateInParam( "ProjectID", ProjectContext.CurrentID );
+                db.CreateInParam( "ParentID", id );
+            }, "SELECT ISNULL(MAX(Sort),0) FROM mis_Menu WHERE ProjectID=@ProjectID AND ParentID=@ParentID" );
+            return DbExtensions.ConvertTo<int>( max );
         }
 
         /// <summary>
@@ -195,9 +227,18 @@ namespace Dradatec.Information.Modules
         /// <param name="parentID">父级ID</param>
         public List<MisMenu> GetEntitysAll(bool isLoadChilds = false, bool isSelectEnabled = true, int parentID = 0)
         {
-            // All three flags and parentID are ignored and the result is null, so callers must
-            // handle a null list before iterating it.
-            return null;
+            DbParamCollection pms = new DbParamCollection();
+            pms.Add( "ProjectID", DbType.Int32, ProjectContext.CurrentID );
+            string sql = "ProjectID=@ProjectID";
+            if ( isSelectEnabled )
+                sql += " AND IsEnabled=1";
+            List<MisMenu> all = GetEntitys( sql, pms, new OrderByField( "Sort" ), new OrderByField( "ID" ) );
+            List<MisMenu> roots = all.FindAll( m => m.ParentID == parentID );
+            if ( isLoadChilds ) {
+                foreach ( var m in roots )
+                    LoadChildList( m, all );
+            }
+            return roots;
         }
 
         /// <summary>
@@ -205,6 +246,11 @@ namespace Dradatec.Information.Modules
         /// </summary>
         private void LoadChildList(MisMenu m, List<MisMenu> o)
         {
+            m.ChildList = o.FindAll( n => n.ParentID == m.ID && n.ID != m.ID );
+            foreach ( var n in m.ChildList ) {
+                n.Depth = m.Depth + 1;
+                LoadChildList( n, o );
+            }
         }
 
         /// <summary>
@@ -217,7 +263,23 @@ namespace Dradatec.Information.Modules
         /// <param name="hasChild">是否有子级</param>
         public void HideNoRightsEntitys(MisMenu menu, List<MisRights> rightsList, List<MisMenuShortcut> menuShortcutList,bool isSuperManager, ref bool hasChild)
         {
-
+            // 子菜单在本身有权限或仍有可见子项时保留,否则移除,并移除指向它的快捷方式;
+            // hasChild 表示 menu 是否还有可见子项
+            hasChild = false;
+            if ( menu.ChildList == null )
+                return;
+            foreach ( var child in menu.ChildList.ToArray() ) {
+                bool childHasChild = false;
+                HideNoRightsEntitys( child, rightsList, menuShortcutList, isSuperManager, ref childHasChild );
+                bool visible = isSuperManager || childHasChild || ( rightsList != null && rightsList.Exists( r => r.MenuID == child.ID ) );
+                if ( visible ) {
+                    hasChild = true;
+                    continue;
+                }
+                menu.ChildList.Remove( child );
+                if ( menuShortcutList != null && !string.IsNullOrEmpty( child.DefaultUrl ) )
+                    menuShortcutList.RemoveAll( s => s.MenuUrl == child.DefaultUrl );
+            }
         }
 
         /// <summary>
@@ -225,8 +287,17 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public bool DeleteAll(int id)
         {
-            // Reports success for any id and removes nothing.
-            return true;
+            // 删除菜单 id 及其全部下级
+            DbParamCollection pms = new DbParamCollection();
+            pms.Add( "ProjectID", DbType.Int32, ProjectContext.CurrentID );
+            List<MisMenu> all = GetEntitys( "ProjectID=@ProjectID", pms );
+            var idList = new List<int> { id };
+            for ( int i = 0; i < idList.Count; i++ ) {
+                foreach ( var m in all )
+                    if ( m.ParentID == idList[i] && !idList.Contains( m.ID ) )
+                        idList.Add( m.ID );
+            }
+            return Execute( "DELETE FROM mis_Menu WHERE ProjectID=@ProjectID AND ID IN @IDList", new { ProjectID = ProjectContext.CurrentID, IDList = idList } ) > 0;
         }
 
         /// <summary>
@@ -234,9 +305,28 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public bool UpdateAll(bool isParentIDTheSame = false)
         {
-            // isParentIDTheSame has no effect, and the call reports success without changing any
-            // row.
-            return true;
+            // 重算当前项目全部菜单的父ID分支路径,并按现有顺序重排顺序号:
+            // isParentIDTheSame 为 true 时全部统一编号,否则在同一父节点下编号
+            DbParamCollection pms = new DbParamCollection();
+            pms.Add( "ProjectID", DbType.Int32, ProjectContext.CurrentID );
+            List<MisMenu> all = GetEntitys( "ProjectID=@ProjectID", pms, new OrderByField( "Sort" ), new OrderByField( "ID" ) );
+            var paramList = new List<DbParamInfo>();
+            foreach ( var m in all )
+                SetParentIDBranchPath( m, all, paramList );
+            var sortNo = new Dictionary<int, int>();
+            foreach ( var m in all ) {
+                int key = isParentIDTheSame ? 0 : m.ParentID;
+                int sort;
+                sortNo[key] = sort = ( sortNo.ContainsKey( key ) ? sortNo[key] : 0 ) + 1;
+                if ( m.Sort != sort ) {
+                    m.Sort = sort;
+                    DbParamCollection sortPms = new DbParamCollection();
+                    sortPms.Add( "ID", DbType.Int32, m.ID );
+                    sortPms.Add( "Sort", DbType.Int32, sort );
+                    paramList.Add( new DbParamInfo( "UPDATE mis_Menu SET Sort=@Sort WHERE ID=@ID", sortPms ) );
+                }
+            }
+            return BatchExecute( paramList );
         }
 
         /// <summary>
@@ -244,6 +334,23 @@ namespace Dradatec.Information.Modules
         /// </summary>
         private void SetParentIDBranchPath(MisMenu m, List<MisMenu> o, List<DbParamInfo> paramList)
         {
+            var ids = new List<int>();
+            var parent = o.Find( n => n.ID == m.ParentID );
+            while ( parent != null && parent.ID != m.ID && !ids.Contains( parent.ID ) ) {
+                ids.Insert( 0, parent.ID );
+                int parentID = parent.ParentID;
+                parent = o.Find( n => n.ID == parentID );
+            }
+            string path = "\\";
+            foreach ( var id in ids )
+                path += id + "\\";
+            if ( m.ParentIDBranchPath == path )
+                return;
+            m.ParentIDBranchPath = path;
+            DbParamCollection pms = new DbParamCollection();
+            pms.Add( "ID", DbType.Int32, m.ID );
+            pms.Add( "ParentIDBranchPath", DbType.String, path );
+            paramList.Add( new DbParamInfo( "UPDATE mis_Menu SET ParentIDBranchPath=@ParentIDBranchPath WHERE ID=@ID", pms ) );
         }
     }
 }

@@ -1,8 +1,7 @@
 /*
- * Maps a menu-shortcut record onto BaseMapper in the same way as the menu entity, but the shortcut
- * has no parent, sort order or tree fields. It holds a name, symbol, icon URL and menu URL, and
- * new instances have IsEnabled and IsExternal set to true. Every BaseMapper override here yields
- * null regardless of input.
+ * Maps a menu-shortcut record (mis_MenuShortcut) onto BaseMapper in the same way as the menu
+ * entity, but the shortcut has no parent, sort order or tree fields. It holds a name, symbol, icon
+ * URL and menu URL, and new instances have IsEnabled and IsExternal set to true.
  */
 using Util.Common;
 using Util.Database;
@@ -22,8 +21,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            // Null for every instance, so no read connection setting is given.
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>
@@ -31,8 +29,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            // Null for every instance, so no write connection setting is given.
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         #endregion
@@ -44,8 +41,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public override string TableName
         {
-            // The table name is null.
-            get { return null; }
+            get { return "mis_MenuShortcut"; }
         }
 
         #endregion
@@ -102,8 +98,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public override string AllFields
         {
-            // Yields null, not a field list.
-            get { return null; }
+            get { return "[ID],[ProjectID],[Name],[NavSymbol],[IconUrl],[MenuUrl],[IsEnabled],[IsExternal],[UpdateFlag]"; }
         }
 
         /// <summary>
@@ -111,8 +106,17 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override MisMenuShortcut ConvertEntity(System.Data.IDataReader reader)
         {
-            // The reader is not read, and each conversion produces null.
-            return null;
+            var model = new MisMenuShortcut();
+            model.ID = reader.ToValue<int>( "ID" );
+            model.ProjectID = reader.ToValue<int>( "ProjectID" );
+            model.Name = reader["Name"].ToStringTrim();
+            model.NavSymbol = reader["NavSymbol"].ToStringTrim();
+            model.IconUrl = reader["IconUrl"].ToStringTrim();
+            model.MenuUrl = reader["MenuUrl"].ToStringTrim();
+            model.IsEnabled = reader.ToValue<bool>( "IsEnabled" );
+            model.IsExternal = reader.ToValue<bool>( "IsExternal" );
+            model.UpdateFlag = reader["UpdateFlag"].ToStringTrim();
+            return model;
         }
 
         /// <summary>
@@ -120,8 +124,16 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override System.Collections.Generic.List<DbFieldInfo> ConvertFields(MisMenuShortcut model)
         {
-            // The model is ignored and null is returned.
-            return null;
+            var list = new System.Collections.Generic.List<DbFieldInfo>();
+            list.Add( ",ProjectID", model.ProjectID );
+            list.Add( ",Name", model.Name );
+            list.Add( ",NavSymbol", model.NavSymbol );
+            list.Add( ",IconUrl", model.IconUrl );
+            list.Add( ",MenuUrl", model.MenuUrl );
+            list.Add( ",IsEnabled", model.IsEnabled );
+            list.Add( ",IsExternal", model.IsExternal );
+            list.Add( ",UpdateFlag", model.UpdateFlag );
+            return list;
         }
 
         #endregion

@@ -18,7 +18,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>

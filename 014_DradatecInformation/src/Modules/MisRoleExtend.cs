@@ -23,22 +23,22 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取数据库读取配置
         /// </summary>
-        protected override DbConfig DbReadConfig { get; }
+        protected override DbConfig DbReadConfig { get { return InformationDbConfig.Config; } }
 
         /// <summary>
         /// 获取数据库写入配置
         /// </summary>
-        protected override DbConfig DbWriteConfig { get; }
+        protected override DbConfig DbWriteConfig { get { return InformationDbConfig.Config; } }
 
         /// <summary>
         /// 设置或获取表名
         /// </summary>
-        public override string TableName { get; }
+        public override string TableName { get { return "mis_RoleExtend"; } }
 
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get; }
+        public override string AllFields { get { return "RoleID,RoleKey,RoleValue,Oper,DatCreate"; } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -97,12 +97,28 @@ namespace Dradatec.Information.Modules
         /// 模型转换
         /// </summary>
         /// <param name="reader">数据读取器</param>
-        protected override MisRoleExtend ConvertEntity( IDataReader reader ) { return null; }
+        protected override MisRoleExtend ConvertEntity( IDataReader reader ) {
+            var model = new MisRoleExtend();
+            model.RoleID = reader.ToValue<int>( "RoleID" );
+            model.RoleKey = reader["RoleKey"].ToStringTrim();
+            model.RoleValue = reader["RoleValue"].ToStringTrim();
+            model.Oper = reader["Oper"].ToStringTrim();
+            model.DatCreate = reader.ToValue<DateTime>( "DatCreate" );
+            return model;
+        }
         /// <summary>
         /// 模型转换
         /// </summary>
         /// <param name="model">数据模型</param>
-        protected override List<DbFieldInfo> ConvertFields( MisRoleExtend model ) { return null; }
+        protected override List<DbFieldInfo> ConvertFields( MisRoleExtend model ) {
+            var list = new List<DbFieldInfo>();
+            list.Add( ",RoleID", model.RoleID );
+            list.Add( ",RoleKey", model.RoleKey );
+            list.Add( ",RoleValue", model.RoleValue );
+            list.Add( ",Oper", model.Oper );
+            list.Add( ",DatCreate", model.DatCreate );
+            return list;
+        }
         #endregion
         #region 对象方法
         /// <summary>
@@ -113,7 +129,13 @@ namespace Dradatec.Information.Modules
         /// 获取角色扩展项
         /// </summary>
         /// <param name="userID">用户ID</param>
-        public List<MisRoleExtend> GetRoleExtends( int userID ) { return null; }
+        public List<MisRoleExtend> GetRoleExtends( int userID ) {
+            // 用户所属各角色的扩展项
+            SqlBuilder sb = new SqlBuilder();
+            sb.Append( "SELECT " + AllFields + " FROM mis_RoleExtend" );
+            sb.Append( " WHERE RoleID IN (SELECT RoleID FROM mis_UserRole WHERE UserID = @UserID)", new { UserID = userID } );
+            return GetList( sb );
+        }
         #endregion
     }
 }

@@ -19,7 +19,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>

@@ -24,22 +24,22 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取数据库读取配置
         /// </summary>
-        protected override DbConfig DbReadConfig { get; }
+        protected override DbConfig DbReadConfig { get { return InformationDbConfig.Config; } }
 
         /// <summary>
         /// 获取数据库写入配置
         /// </summary>
-        protected override DbConfig DbWriteConfig { get; }
+        protected override DbConfig DbWriteConfig { get { return InformationDbConfig.Config; } }
 
         /// <summary>
         /// 设置或获取表名
         /// </summary>
-        public override string TableName { get; }
+        public override string TableName { get { return "mis_UserOnline"; } }
 
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get; }
+        public override string AllFields { get { return "UserGuid,UserID,MenuUrl,LoginIp,DatLogin,DatLastTime,IsModifyRights"; } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -119,12 +119,32 @@ namespace Dradatec.Information.Modules
         /// 模型转换
         /// </summary>
         /// <param name="reader">数据读取器</param>
-        protected override MisUserOnline ConvertEntity( IDataReader reader ) { return null; }
+        protected override MisUserOnline ConvertEntity( IDataReader reader ) {
+            var model = new MisUserOnline();
+            model.UserGuid = reader["UserGuid"].ToStringTrim();
+            model.UserID = reader.ToValue<int>( "UserID" );
+            model.MenuUrl = reader["MenuUrl"].ToStringTrim();
+            model.LoginIp = reader["LoginIp"].ToStringTrim();
+            model.DatLogin = reader.ToValue<DateTime>( "DatLogin" );
+            model.DatLastTime = reader.ToValue<DateTime>( "DatLastTime" );
+            model.IsModifyRights = reader.ToValue<bool>( "IsModifyRights" );
+            return model;
+        }
         /// <summary>
         /// 模型转换
         /// </summary>
         /// <param name="model">数据模型</param>
-        protected override List<DbFieldInfo> ConvertFields( MisUserOnline model ) { return null; }
+        protected override List<DbFieldInfo> ConvertFields( MisUserOnline model ) {
+            var list = new List<DbFieldInfo>();
+            list.Add( ",UserGuid", model.UserGuid );
+            list.Add( ",UserID", model.UserID );
+            list.Add( ",MenuUrl", model.MenuUrl );
+            list.Add( ",LoginIp", model.LoginIp );
+            list.Add( ",DatLogin", model.DatLogin );
+            list.Add( ",DatLastTime", model.DatLastTime );
+            list.Add( ",IsModifyRights", model.IsModifyRights );
+            return list;
+        }
         #endregion
         #region 对象方法
         /// <summary>
@@ -132,12 +152,27 @@ namespace Dradatec.Information.Modules
         /// </summary>
         /// <param name="userID">用户ID</param>
         /// <param name="datVisit">访问时间</param>
-        public bool DeleteTimeOutUser( int userID, DateTime datVisit ) { return true; }
+        public bool DeleteTimeOutUser( int userID, DateTime datVisit ) {
+            // 该用户最后访问早于 datVisit 的记录
+            SqlBuilder deletebuilder = GetDeleteBuilder();
+            deletebuilder.Append( "WHERE UserID = @UserID AND DatLastTime < @DatVisit", new { UserID = userID, DatVisit = datVisit } );
+            return Delete( deletebuilder ) > 0;
+        }
         /// <summary>
         /// 根据GUID删除访问记录
         /// </summary>
         /// <param name="guidList">GUID列表，以","分割</param>
-        public bool DeleteByUserGuid( string guidList ) { return true; }
+        public bool DeleteByUserGuid( string guidList ) {
+            var guids = new List<string>();
+            foreach ( var guid in ( guidList ?? "" ).Split( ',' ) )
+                if ( guid.Trim().Length > 0 )
+                    guids.Add( guid.Trim() );
+            if ( guids.Count == 0 )
+                return false;
+            SqlBuilder deletebuilder = GetDeleteBuilder();
+            deletebuilder.Append( "WHERE UserGuid IN @guids", new { guids = guids } );
+            return Delete( deletebuilder ) > 0;
+        }
         #endregion
     }
 }

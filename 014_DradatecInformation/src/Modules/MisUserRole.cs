@@ -17,7 +17,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Dradatec.Information.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return InformationDbConfig.Config; }
         }
 
         /// <summary>

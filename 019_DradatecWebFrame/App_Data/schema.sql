@@ -1,0 +1,250 @@
+-- 信息库(mis_*)表结构及初始数据。MariaDB 10.x,utf8mb4。
+-- 载入: CREATE DATABASE dradatec CHARACTER SET utf8mb4;
+--       mariadb --default-character-set=utf8mb4 dradatec < schema.sql
+-- 表名、视图名一律小写:代码中同一张表写法大小写不一(mis_UserRole / mis_userrole),
+-- 数据层执行前把 mis_* 与 v_RoleRights* 名称转为小写(Util.Database.SqlDialect)。
+-- 布尔列为 TINYINT(1);文本按字符计长(mis_log.MenuUrl 150、LogInfo 1000 与 LogManager 截断一致)。
+
+SET NAMES utf8mb4;
+
+-- ---------------------------------------------------------------- 项目
+CREATE TABLE IF NOT EXISTS mis_project (
+    ID             INT          NOT NULL AUTO_INCREMENT,
+    Name           VARCHAR(50)  NOT NULL,
+    Remark         VARCHAR(500) NULL,
+    Version        VARCHAR(20)  NULL,
+    IsEnabled      TINYINT(1)   NOT NULL DEFAULT 1,
+    DatCreate      DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    UpdateFlag     VARCHAR(50)  NULL,
+    AllowUserTypes VARCHAR(50)  NULL,
+    IsRemoted      TINYINT(1)   NOT NULL DEFAULT 0,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_projectexample (
+    ID                   BIGINT       NOT NULL AUTO_INCREMENT,
+    ProjectID            INT          NOT NULL,
+    Name                 VARCHAR(50)  NOT NULL,
+    ObjFlag              VARCHAR(50)  NULL,
+    EncryptKey           VARCHAR(100) NULL,
+    EncryptType          VARCHAR(20)  NULL,
+    ObjVersion           VARCHAR(20)  NULL,
+    IsShareUserData      TINYINT(1)   NOT NULL DEFAULT 0,
+    IsEnabled            TINYINT(1)   NOT NULL DEFAULT 1,
+    DatCreate            DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    DatValid             DATETIME     NULL,
+    PullInterval         INT          NOT NULL DEFAULT 0,
+    IsSettingPulled      TINYINT(1)   NOT NULL DEFAULT 0,
+    IsMenuPulled         TINYINT(1)   NOT NULL DEFAULT 0,
+    IsMenuShortcutPulled TINYINT(1)   NOT NULL DEFAULT 0,
+    IsRightsPulled       TINYINT(1)   NOT NULL DEFAULT 0,
+    IsRightsPagePulled   TINYINT(1)   NOT NULL DEFAULT 0,
+    IsRolePulled         TINYINT(1)   NOT NULL DEFAULT 0,
+    IsRoleExtendPulled   TINYINT(1)   NOT NULL DEFAULT 0,
+    IsRoleRightsPulled   TINYINT(1)   NOT NULL DEFAULT 0,
+    IsUserPulled         TINYINT(1)   NOT NULL DEFAULT 0,
+    IsUserRolePulled     TINYINT(1)   NOT NULL DEFAULT 0,
+    UpdateFlag           VARCHAR(50)  NULL,
+    DatLastPull          DATETIME     NULL,
+    PRIMARY KEY (ID),
+    KEY IX_mis_projectexample_ProjectID (ProjectID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 设置
+CREATE TABLE IF NOT EXISTS mis_config (
+    ProjectID INT           NOT NULL,
+    Name      VARCHAR(50)   NOT NULL,
+    Value     VARCHAR(2000) NULL,
+    Remarks   VARCHAR(200)  NULL,
+    Sort      INT           NOT NULL DEFAULT 0,
+    PRIMARY KEY (ProjectID, Name)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_setting (
+    ProjectID INT           NOT NULL,
+    Name      VARCHAR(50)   NOT NULL,
+    ClsName   VARCHAR(100)  NOT NULL,
+    Value     VARCHAR(2000) NULL,
+    Remarks   VARCHAR(200)  NULL,
+    Sort      INT           NOT NULL DEFAULT 0,
+    PRIMARY KEY (ProjectID, ClsName, Name)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 菜单
+CREATE TABLE IF NOT EXISTS mis_menu (
+    ID                 INT          NOT NULL AUTO_INCREMENT,
+    ProjectID          INT          NOT NULL,
+    Name               VARCHAR(50)  NOT NULL,
+    NavSymbol          VARCHAR(20)  NULL,
+    Icon               VARCHAR(200) NULL,
+    DefaultUrl         VARCHAR(200) NULL,
+    IsEnabled          TINYINT(1)   NOT NULL DEFAULT 1,
+    IsNavigation       TINYINT(1)   NOT NULL DEFAULT 1,
+    IsExternal         TINYINT(1)   NOT NULL DEFAULT 0,
+    ParentID           INT          NOT NULL DEFAULT 0,
+    ParentIDBranchPath VARCHAR(500) NULL,
+    Sort               INT          NOT NULL DEFAULT 0,
+    Remark             VARCHAR(200) NULL,
+    UpdateFlag         VARCHAR(50)  NULL,
+    PRIMARY KEY (ID),
+    KEY IX_mis_menu_ProjectID (ProjectID, ParentID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_menushortcut (
+    ID         INT          NOT NULL AUTO_INCREMENT,
+    ProjectID  INT          NOT NULL,
+    Name       VARCHAR(50)  NOT NULL,
+    NavSymbol  VARCHAR(20)  NULL,
+    IconUrl    VARCHAR(200) NULL,
+    MenuUrl    VARCHAR(200) NULL,
+    IsEnabled  TINYINT(1)   NOT NULL DEFAULT 1,
+    IsExternal TINYINT(1)   NOT NULL DEFAULT 0,
+    UpdateFlag VARCHAR(50)  NULL,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 权限
+CREATE TABLE IF NOT EXISTS mis_rights (
+    ID        BIGINT       NOT NULL AUTO_INCREMENT,
+    ProjectID INT          NOT NULL,
+    MenuID    INT          NOT NULL DEFAULT 0,
+    Name      VARCHAR(50)  NOT NULL,
+    Sort      INT          NOT NULL DEFAULT 0,
+    Remark    VARCHAR(200) NULL,
+    PRIMARY KEY (ID),
+    KEY IX_mis_rights_MenuID (MenuID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_rights_page (
+    ID             BIGINT       NOT NULL AUTO_INCREMENT,
+    ProjectID      INT          NOT NULL,
+    RightsID       BIGINT       NOT NULL,
+    AreaName       VARCHAR(50)  NULL,
+    ControllerName VARCHAR(100) NOT NULL,
+    ActionName     VARCHAR(100) NOT NULL,
+    HttpMethod     VARCHAR(10)  NOT NULL DEFAULT 'GET',
+    PRIMARY KEY (ID),
+    KEY IX_mis_rights_page_RightsID (RightsID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 角色
+CREATE TABLE IF NOT EXISTS mis_role (
+    ID         INT          NOT NULL AUTO_INCREMENT,
+    ProjectID  INT          NOT NULL,
+    Name       VARCHAR(50)  NOT NULL,
+    IsEnabled  TINYINT(1)   NOT NULL DEFAULT 1,
+    Remark     VARCHAR(200) NULL,
+    UpdateFlag VARCHAR(50)  NULL,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_rolerights (
+    RoleID   INT    NOT NULL,
+    RightsID BIGINT NOT NULL,
+    PRIMARY KEY (RoleID, RightsID),
+    KEY IX_mis_rolerights_RightsID (RightsID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_roleextend (
+    RoleID    INT           NOT NULL,
+    RoleKey   VARCHAR(50)   NOT NULL,
+    RoleValue VARCHAR(2000) NULL,
+    Oper      VARCHAR(50)   NULL,
+    DatCreate DATETIME      NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    PRIMARY KEY (RoleID, RoleKey)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 用户
+CREATE TABLE IF NOT EXISTS mis_user (
+    ID         INT              NOT NULL AUTO_INCREMENT,
+    UserName   VARCHAR(50)      NOT NULL,
+    Password   VARCHAR(64)      NOT NULL,
+    NickName   VARCHAR(50)      NULL,
+    IsEnabled  TINYINT(1)       NOT NULL DEFAULT 1,
+    UserType   TINYINT UNSIGNED NOT NULL DEFAULT 0 COMMENT '0未知,1超级管理员,2管理员,3普通用户',
+    DatCreate  DATETIME         NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    UpdateFlag VARCHAR(50)      NULL,
+    PRIMARY KEY (ID),
+    UNIQUE KEY UX_mis_user_UserName (UserName)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_userrole (
+    ID        BIGINT NOT NULL AUTO_INCREMENT,
+    ProjectID INT    NOT NULL,
+    UserID    INT    NOT NULL,
+    RoleID    INT    NOT NULL,
+    PRIMARY KEY (ID),
+    KEY IX_mis_userrole_UserID (UserID),
+    KEY IX_mis_userrole_RoleID (RoleID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_useronline (
+    UserGuid       VARCHAR(50)  NOT NULL,
+    UserID         INT          NOT NULL,
+    MenuUrl        VARCHAR(200) NULL,
+    LoginIp        VARCHAR(50)  NULL,
+    DatLogin       DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    DatLastTime    DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    IsModifyRights TINYINT(1)   NOT NULL DEFAULT 0,
+    PRIMARY KEY (UserGuid),
+    KEY IX_mis_useronline_UserID (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 日志
+CREATE TABLE IF NOT EXISTS mis_log (
+    ID        BIGINT        NOT NULL AUTO_INCREMENT,
+    MenuUrl   VARCHAR(150)  NULL,
+    LogType   VARCHAR(50)   NULL,
+    LogSign   VARCHAR(50)   NULL,
+    LogInfo   VARCHAR(1000) NULL,
+    DatCreate DATETIME      NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    Oper      VARCHAR(50)   NULL,
+    PRIMARY KEY (ID),
+    KEY IX_mis_log_DatCreate (DatCreate),
+    KEY IX_mis_log_Oper (Oper)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ---------------------------------------------------------------- 视图(MisRights / MisRightsPage 按角色读取)
+CREATE OR REPLACE VIEW v_rolerights AS
+    SELECT r.ID, r.ProjectID, r.MenuID, r.Name, r.Sort, r.Remark, rr.RoleID
+    FROM mis_rights r INNER JOIN mis_rolerights rr ON rr.RightsID = r.ID;
+
+CREATE OR REPLACE VIEW v_rolerightspage AS
+    SELECT p.ID, p.ProjectID, p.RightsID, p.AreaName, p.ControllerName, p.ActionName, p.HttpMethod, rr.RoleID
+    FROM mis_rights_page p INNER JOIN mis_rolerights rr ON rr.RightsID = p.RightsID;
+
+-- ---------------------------------------------------------------- 初始数据
+INSERT IGNORE INTO mis_project (ID, Name, Remark, Version, IsEnabled, DatCreate, AllowUserTypes, IsRemoted)
+VALUES (1, '主系统', '系统管理', '2.7.0.0', 1, NOW(), '0', 0);
+
+-- 管理员 admin / admin123:Password = MD5('admin123' + 盐) 的32位小写十六进制,
+-- 盐为 appSettings "Encrypt.PasswordSalt" 的默认值 'Mis#Salt@2019'(改盐须重设密码)。
+INSERT IGNORE INTO mis_user (ID, UserName, Password, NickName, IsEnabled, UserType, DatCreate)
+VALUES (1, 'admin', 'f8223a281737bfa3c64e2a8a5f6d487f', '系统管理员', 1, 1, NOW());
+
+INSERT IGNORE INTO mis_role (ID, ProjectID, Name, IsEnabled, Remark)
+VALUES (1, 1, 'SysAdmin', 1, '系统管理员');
+
+INSERT INTO mis_userrole (ProjectID, UserID, RoleID)
+SELECT 1, 1, 1 FROM DUAL
+WHERE NOT EXISTS (SELECT 1 FROM mis_userrole WHERE ProjectID = 1 AND UserID = 1 AND RoleID = 1);
+
+-- 系统设置(Config.MisConfig 的属性名)
+INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
+    (1, 'SysName',               '管理系统', '系统名称', 1),
+    (1, 'SysLogoUrl',            '',         '系统LogoUrl', 2),
+    (1, 'SysState',              'SysOpen',  '系统状态(SysClose,SysOpen)', 3),
+    (1, 'SysCloseCause',         '',         '系统关闭原因', 4),
+    (1, 'UserLoginModel',        'Multi',    '用户登录方式(Single,Multi)', 5),
+    (1, 'PageSize',              '20',       '默认分页数目', 6),
+    (1, 'IsShowNavSymbol',       'false',    '是否导航显示助记符(0或false,1或true)', 7),
+    (1, 'IsSingleNavStyle',      'false',    '是否侧栏单模块导航样式(0或false,1或true)', 8),
+    (1, 'IsUseSiteErrorLog',     'true',     '是否启用站点异常日志文件(0或false,1或true)', 9),
+    (1, 'IsUseLoginCaptcha',     'false',    '是否登录启用验证码(0或false,1或true)', 10),
+    (1, 'BackstageHomePageUrl',  '',         '后台首页路径(为空则为默认页)', 11),
+    (1, 'IsDelayLoadMis_Plugin', 'false',    '是否延时加载插件(0或false,1或true)', 12),
+    (1, 'IsUsedSSL',             'false',    '是否用了SSL,将启用登录和授权更改权限(0或false|1或true)', 13),
+    (1, 'StyleSkinName',         '',         '样式皮肤文件名', 14);
+
+INSERT IGNORE INTO mis_setting (ProjectID, Name, ClsName, Value, Remarks, Sort)
+SELECT ProjectID, Name, 'MisConfig', Value, Remarks, Sort FROM mis_config WHERE ProjectID = 1;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Dradatec.WebFrame.MvcApplication" Language="C#" %>
