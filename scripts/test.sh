@@ -2,6 +2,7 @@
 # The one test command: installs what is missing, builds, starts the site, runs the tests, stops.
 set -uo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
+export SITE_URL=${SITE_URL:-http://127.0.0.1:${SITE_PORT:-8080}/}
 "$root/scripts/install.sh" || exit 1
 "$root/scripts/start.sh" || { "$root/scripts/stop.sh"; exit 1; }
 dotnet build "$root/tests/SiteTests/SiteTests.csproj" -nologo -v q -o "$root/.run/tests" >"$root/.run/tests-build.log" 2>&1 \
