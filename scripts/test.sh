@@ -5,10 +5,10 @@ root=$(cd "$(dirname "$0")/.." && pwd)
 export SITE_URL=${SITE_URL:-http://127.0.0.1:${SITE_PORT:-8080}/}
 "$root/scripts/install.sh" || exit 1
 "$root/scripts/start.sh" || { "$root/scripts/stop.sh"; exit 1; }
-dotnet build "$root/tests/SiteTests/SiteTests.csproj" -nologo -v q -o "$root/.run/tests" >"$root/.run/tests-build.log" 2>&1 \
+dotnet build "$root/tests/SiteTests/SiteTests.csproj" -nologo -v q >"$root/.run/tests-build.log" 2>&1 \
   || { tail -40 "$root/.run/tests-build.log"; "$root/scripts/stop.sh"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-MONO_IOMAP=all mono "$runner" "$root/.run/tests/SiteTests.dll" -noappdomain | tee "$root/.run/tests.log"
+MONO_IOMAP=all mono "$runner" "$root/tests/SiteTests/bin/Debug/net48/SiteTests.dll" | tee "$root/.run/tests.log"
 rc=${PIPESTATUS[0]}
 "$root/scripts/stop.sh"
 line=$(grep -E "Total: [0-9]+" "$root/.run/tests.log" | tail -1)

@@ -157,9 +157,9 @@ namespace Dradatec.Information.Common {
 		/// delegate of the same type.
 		/// </summary>
 		private static LogHelper.DbLogWrite _dbLogWriter;
-		public static LogHelper.DbLogWrite WriteDbLogInfo { [MethodImpl(MethodImplOptions.NoInlining)]get { return default(LogHelper.DbLogWrite); } }
+		public static LogHelper.DbLogWrite WriteDbLogInfo { [MethodImpl(MethodImplOptions.NoInlining)]get { return _dbLogWriter; } }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void UseDbLogWriter(LogHelper.DbLogWrite writeLogInfo) { }
+		public static void UseDbLogWriter(LogHelper.DbLogWrite writeLogInfo) { lock (_syncRoot) { _dbLogWriter = writeLogInfo; } }
 		static LogHelper() {
 			_syncRoot=new object();
 			_dbLogWriter=null;
