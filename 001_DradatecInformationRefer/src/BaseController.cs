@@ -16,13 +16,14 @@ using Dradatec.Information.Common;
 using Dradatec.Information.Config;
 using Dradatec.Information.Modules;
 using Dradatec.Information.Repository;
+using Dradatec.Information.Init;
 
 namespace Dradatec.Information.Refer
 {
     /// <summary>
     /// 基类Controller
     /// </summary>
-    public class BaseController: Controller
+    public partial class BaseController: Controller
     {
         #region 变量
         /// <summary>
@@ -56,8 +57,7 @@ namespace Dradatec.Information.Refer
         /// </summary>       
         protected string ActionName
         {
-            // Empty until OnActionExecuting reads it from route data; "Index" when the route has
-            // no action value.
+            // Read from route data in OnAuthorization; "Index" when the route has no action value.
             get { return actionName; }
         }
         /// <summary>
@@ -65,8 +65,8 @@ namespace Dradatec.Information.Refer
         /// </summary>      
         protected string ControllerName
         {
-            // Empty until OnActionExecuting reads it from route data; "Index" when the route has
-            // no controller value.
+            // Read from route data in OnAuthorization; "Index" when the route has no controller
+            // value.
             get { return controllerName; }
         }
         /// <summary>
@@ -83,8 +83,8 @@ namespace Dradatec.Information.Refer
         /// </summary>    
         protected string HttpMethod
         {
-            // Lower-cased request type such as "get" or "post", set in OnActionExecuting before
-            // the parameter dictionary is built.
+            // Lower-cased request type such as "get" or "post", set in OnAuthorization before the
+            // rights check.
             get { return httpMethod; }
         }
         /// <summary>
@@ -230,6 +230,8 @@ namespace Dradatec.Information.Refer
             TempMssage = new { Mssage = message, IsRedirectToLogin = isRedirectToLogin };
             SetCrossDomain();
             JsonResult jsr = new JsonResult();
+            // Ajax GET requests get the same JSON.
+            jsr.JsonRequestBehavior = JsonRequestBehavior.AllowGet;
             jsr.Data = new { IsRedirectToLogin = isRedirectToLogin, Success = false, Message = message, Title = title };
             return jsr;
         }
@@ -262,6 +264,10 @@ namespace Dradatec.Information.Refer
             {
                 return;
             }
+            // The rights check below needs the route names and HTTP method.
+            this.actionName = RouteData.Values["action"] == null ? "Index" : RouteData.Values["action"].ToString();
+            this.controllerName = RouteData.Values["controller"] == null ? "Index" : RouteData.Values["controller"].ToString();
+            this.httpMethod = filterContext.HttpContext.Request.RequestType.ToLower();
             // AllowAnonymous on either the action or its controller, inherited attributes
             // included, skips login, online tracking and the rights check.
             if (!filterContext.ActionDescriptor.IsDefined(typeof(AllowAnonymousAttribute), true) &&
@@ -306,10 +312,10 @@ namespace Dradatec.Information.Refer
                 MisUserOnline online = new MisUserOnline()
                 {
                     BrowserInfo = WebHelper.GetBrowser(),
-                    LastRefreshTime = DateTime.Now,
+                    DatLastTime = DateTime.Now,
                     OSInfo = WebHelper.GetOSInfo(),
                     UserID = userCert.UserID,
-                    UserIP = WebHelper.GetIP()
+                    LoginIp = WebHelper.GetIP()
                 };
                 // Every authorized, non-child request saves an online record with the current
                 // time, browser, OS and IP.
@@ -318,7 +324,7 @@ namespace Dradatec.Information.Refer
                 string area = GetAuthProjectName();
                 // The lookup goes through CacheHelper's per-user rights cache; GetProjectID always
                 // gives 0 here.
-                if (!PageHelper.HasRights(CurrentUser.UserID, GetProjectID(), area, this.controllerName, this.actionName, this.httpMethod))
+                if (!PageHelper.HasRights(CurrentUser.ID, GetProjectID(), area, this.controllerName, this.actionName, this.httpMethod))
                 {
                     if (filterContext.HttpContext.Request.IsAjaxRequest())
                     {

@@ -35,7 +35,7 @@ namespace Dradatec.Information.Refer
         public static void RemoveUser(int userID)
         {
             // Call after changing a user, so the next GetUser reloads it from the database.
-            ListCacheModel<MisUser>.RemoveModel(m => m.UserID == userID);
+            ListCacheModel<MisUser>.RemoveModel(m => m.ID == userID);
         }
         /// <summary>
         /// 获取指定用户缓存
@@ -44,12 +44,12 @@ namespace Dradatec.Information.Refer
         /// <returns></returns>
         public static MisUser GetUser(int userID)
         {
-            MisUser model = ListCacheModel<MisUser>.GetModel(m => m.UserID == userID);
+            MisUser model = ListCacheModel<MisUser>.GetModel(m => m.ID == userID);
             if (model == null)
             {
                 // Cache miss: the user is loaded from the repository, and a null result is not
                 // cached.
-                model = provider.Repository<MisUser>().FirstOrDefault(m => m.UserID == userID);
+                model = provider.Repository<MisUser>().FirstOrDefault(m => m.ID == userID);
                 if (model != null)
                 {
                     ListCacheModel<MisUser>.AddModel(model);

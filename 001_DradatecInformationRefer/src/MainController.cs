@@ -15,12 +15,11 @@ using System.Text;
 using System.Web.Mvc;
 using Newtonsoft.Json;
 using Util.Common;
-using Util.Exceptions;
-using Util.Extentions;
 using Dradatec.Information.Common;
 using Dradatec.Information.Modules;
+using Dradatec.Information.Services;
 using Util.Security;
-using Util.Host.Services;
+using UrlParameter = Util.Common.UrlParameter;
 using System.Web;
 
 #endregion
@@ -52,8 +51,14 @@ namespace Dradatec.Information.Refer
         [HttpGet]
         public virtual ActionResult Login( string returnUrl )
         {
-            return null;
+            ViewBag.ReturnUrl = returnUrl;
+            ViewBag.IsUseLoginCaptcha = MisConfig.GetConfigInfo<Config.MisConfig>().IsUseLoginCaptcha;
+            return View();
         }
+        /// <summary>
+        /// 连续密码错误达到此次数即锁定登录
+        /// </summary>
+        private const int MaxLoginTimes = 5;
         /// <summary>
         /// 登录
         /// </summary>
@@ -61,7 +66,36 @@ namespace Dradatec.Information.Refer
         [HttpPost]
         public virtual ActionResult Login( MisUser model )
         {
-            return null;
+            if ( model == null || string.IsNullOrWhiteSpace( model.UserName ) )
+                return Json( new { success = false, message = "请输入用户名" } );
+            // 验证码一次有效
+            if ( MisConfig.GetConfigInfo<Config.MisConfig>().IsUseLoginCaptcha )
+            {
+                string code = Session[ "RegCode" ] as string;
+                Session.Remove( "RegCode" );
+                if ( string.IsNullOrEmpty( code ) || !string.Equals( code, model.VerifyCode, StringComparison.OrdinalIgnoreCase ) )
+                    return Json( new { success = false, message = "验证码错误" } );
+            }
+            MisUser user = UserService.Instance.GetModelByAccount( model.UserName.Trim() );
+            if ( user == null )
+                return Json( new { success = false, message = "用户名或密码错误" } );
+            if ( user.PwdErrorCount >= MaxLoginTimes )
+                return Json( new { success = false, message = "密码错误次数过多,账号已锁定" } );
+            if ( user.Password != user.SaltPassword( model.Password ?? "" ) )
+            {
+                user.PwdErrorCount++;
+                UserService.Instance.Modify( user );
+                Dradatec.WebFrame.LogManager.DbLogWrite( "登录", "登录失败", Request.RawUrl, user.UserName );
+                return Json( new { success = false, message = "用户名或密码错误" } );
+            }
+            user.PwdErrorCount = 0;
+            UserService.Instance.Modify( user );
+            user.LoginIp = Request.UserHostAddress;
+            string error;
+            if ( !UserManager.Login( user, out error ) )
+                return Json( new { success = false, message = error } );
+            Dradatec.WebFrame.LogManager.DbLogWrite( "登录", "登录成功", Request.RawUrl, user.UserName );
+            return Json( new { success = true, message = "登录成功" } );
         }
         /// <summary>
         /// 退出登录
@@ -69,7 +103,13 @@ namespace Dradatec.Information.Refer
         [HttpGet]
         public virtual ActionResult LogOff()
         {
-            return null;
+            string identityName = User.Identity.IsAuthenticated ? User.Identity.Name : null;
+            UserCertificate cert = UserManager.GetUserCertificate( identityName );
+            MisUser user = cert == null ? null : UserService.Instance.Get( cert.UserID );
+            UserManager.LogOff( identityName );
+            if ( user != null )
+                Dradatec.WebFrame.LogManager.DbLogWrite( "退出", "安全退出成功", Request.RawUrl, user.UserName );
+            return RedirectToAction( "Login" );
         }
         /// <summary>
         /// 获取验证码
@@ -134,9 +174,9 @@ namespace Dradatec.Information.Refer
             int minNumber = 100; //最小数
             int number = 0; //一个整数 不可超过32767
 
-            // Keeps the text from the last '?' onward, so a request to /Main/GetRegCode?x=1 leaves
-            // "?x=1".
-            string url = Request.Url.ToString().Remove( 0, Request.Url.ToString().LastIndexOf( "?" ) );
+            // Keeps the query string, so a request to /Main/GetRegCode?x=1 leaves "?x=1" and one
+            // without a query leaves "".
+            string url = Request.Url.Query;
             Dictionary<string, string> urlParams = new UrlParameter( url ).GetParamDictionary();
             Dictionary<string, string> bodyParams = new Dictionary<string, string>();
 

@@ -164,6 +164,9 @@ CREATE TABLE IF NOT EXISTS mis_user (
     UserType   TINYINT UNSIGNED NOT NULL DEFAULT 0 COMMENT '0未知,1超级管理员,2管理员,3普通用户',
     DatCreate  DATETIME         NOT NULL DEFAULT CURRENT_TIMESTAMP,
     UpdateFlag VARCHAR(50)      NULL,
+    Email         VARCHAR(100)  NULL,
+    PwdErrorCount INT           NOT NULL DEFAULT 0,
+    UpdateTime    DATETIME      NULL,
     PRIMARY KEY (ID),
     UNIQUE KEY UX_mis_user_UserName (UserName)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -186,6 +189,8 @@ CREATE TABLE IF NOT EXISTS mis_useronline (
     DatLogin       DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
     DatLastTime    DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
     IsModifyRights TINYINT(1)   NOT NULL DEFAULT 0,
+    BrowserInfo    VARCHAR(100) NULL,
+    OSInfo         VARCHAR(50)  NULL,
     PRIMARY KEY (UserGuid),
     KEY IX_mis_useronline_UserID (UserID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -219,8 +224,9 @@ VALUES (1, '主系统', '系统管理', '2.7.0.0', 1, NOW(), '0', 0);
 
 -- 管理员 admin / admin123:Password = MD5('admin123' + 盐) 的32位小写十六进制,
 -- 盐为 appSettings "Encrypt.PasswordSalt" 的默认值 'Mis#Salt@2019'(改盐须重设密码)。
-INSERT IGNORE INTO mis_user (ID, UserName, Password, NickName, IsEnabled, UserType, DatCreate)
-VALUES (1, 'admin', 'f8223a281737bfa3c64e2a8a5f6d487f', '系统管理员', 1, 1, NOW());
+-- 用户类型1(超级管理员)拥有全部页面权限(RightsInfo.IsSuperManager)。
+INSERT IGNORE INTO mis_user (ID, UserName, Password, NickName, IsEnabled, UserType, DatCreate, Email)
+VALUES (1, 'admin', 'f8223a281737bfa3c64e2a8a5f6d487f', '系统管理员', 1, 1, NOW(), 'admin@example.com');
 
 INSERT IGNORE INTO mis_role (ID, ProjectID, Name, IsEnabled, Remark)
 VALUES (1, 1, 'SysAdmin', 1, '系统管理员');
@@ -240,7 +246,7 @@ INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
     (1, 'IsShowNavSymbol',       'false',    '是否导航显示助记符(0或false,1或true)', 7),
     (1, 'IsSingleNavStyle',      'false',    '是否侧栏单模块导航样式(0或false,1或true)', 8),
     (1, 'IsUseSiteErrorLog',     'true',     '是否启用站点异常日志文件(0或false,1或true)', 9),
-    (1, 'IsUseLoginCaptcha',     'false',    '是否登录启用验证码(0或false,1或true)', 10),
+    (1, 'IsUseLoginCaptcha',     'true',     '是否登录启用验证码(0或false,1或true)', 10),
     (1, 'BackstageHomePageUrl',  '',         '后台首页路径(为空则为默认页)', 11),
     (1, 'IsDelayLoadMis_Plugin', 'false',    '是否延时加载插件(0或false,1或true)', 12),
     (1, 'IsUsedSSL',             'false',    '是否用了SSL,将启用登录和授权更改权限(0或false|1或true)', 13),

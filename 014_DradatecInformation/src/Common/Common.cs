@@ -101,6 +101,29 @@ namespace Dradatec.Information.Common
         }
 
         /// <summary>
+        /// 用户ID
+        /// </summary>
+        public int UserID { get; set; }
+
+        /// <summary>
+        /// 权限页的键:区域/控制器/方法/请求方式(小写)
+        /// </summary>
+        public static string GetRightKey(string area, string controller, string action, string httpMethod)
+        {
+            return ((area ?? "") + "/" + controller + "/" + action + "/" + httpMethod).ToLower();
+        }
+
+        /// <summary>
+        /// 是否有指定项目的页面权限,超级管理员全部允许
+        /// </summary>
+        public bool CheckRight(int projectID, string area, string controller, string action, string httpMethod)
+        {
+            ProjectRightsInfo project;
+            return IsSuperManager || (ProjectRights != null && ProjectRights.TryGetValue(projectID, out project)
+                && project.Rights != null && project.Rights.Contains(GetRightKey(area, controller, action, httpMethod)));
+        }
+
+        /// <summary>
         /// 所有项目的权限
         /// </summary>
         public Dictionary<int, ProjectRightsInfo> ProjectRights

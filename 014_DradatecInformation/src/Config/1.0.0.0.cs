@@ -171,8 +171,9 @@ namespace Dradatec.Information.Common {
 	public class KeyValueInfo<T> {
 		private string _key;
 		private T _value;
-		public string Key { [MethodImpl(MethodImplOptions.NoInlining)]get {  return default(string);} [MethodImpl(MethodImplOptions.NoInlining)]set { } }
-		public T Value { [MethodImpl(MethodImplOptions.NoInlining)]get {  return default(T);} [MethodImpl(MethodImplOptions.NoInlining)]set { } }
+		public KeyValueInfo(string key, T value) { _key = key; _value = value; }
+		public string Key { get { return _key; } set { _key = value; } }
+		public T Value { get { return _value; } set { _value = value; } }
 	}
 	/// <summary>
 	/// One cached page entry: its key, a time stamp and the HTML text.
@@ -210,8 +211,8 @@ namespace Dradatec.Information.Common {
 		private int _userID;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string _guidCode;
-		public int UserID { [MethodImpl(MethodImplOptions.NoInlining)]get {  return default(int);} [MethodImpl(MethodImplOptions.NoInlining)]set { } }
-		public string GuidCode { [MethodImpl(MethodImplOptions.NoInlining)]get {  return default(string);} [MethodImpl(MethodImplOptions.NoInlining)]set { } }
+		public int UserID { get { return _userID; } set { _userID = value; } }
+		public string GuidCode { get { return _guidCode; } set { _guidCode = value; } }
 	}
 	public class UserManager {
 		/// <summary>
@@ -225,31 +226,62 @@ namespace Dradatec.Information.Common {
 		/// </summary>
 		private static Lazy<List<string>> _superManagerNames;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string GetIdentityName(int userID, string guidCode) {  return default(string);}
+		/// <summary>
+		/// 身份名:5位用户ID + 32位Guid + 3位随机数
+		/// </summary>
+		public static string GetIdentityName(int userID, string guidCode) {
+			return userID.ToString().PadLeft(5, '0') + guidCode + new Random().Next(100, 1000);
+		}
 		/// <summary>
 		/// Returns the same pair, a user ID and a guid code, that GetIdentityName takes as its
 		/// inputs.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static Dradatec.Information.Common.UserCertificate GetUserCertificate(string identityName) {  return default(Dradatec.Information.Common.UserCertificate);}
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static int GetOnlineCount() {  return default(int);}
+		public static Dradatec.Information.Common.UserCertificate GetUserCertificate(string identityName) {
+			if (identityName == null || identityName.Length != 40) { return null; }
+			return new UserCertificate() { UserID = Convert.ToInt32(identityName.Substring(0, 5)), GuidCode = identityName.Substring(5, 32) };
+		}
+		/// <summary>
+		/// 超时时间内有访问的在线记录数
+		/// </summary>
+		public static int GetOnlineCount() {
+			return new MisUserOnline().GetCount("DatLastTime >= @Time", new Util.Database.DbParamCollection { { "Time", System.Data.DbType.DateTime, DateTime.Now.AddSeconds(-TimeOutSeconds) } });
+		}
 		/// <summary>
 		/// Reports failure in two ways: a bool return and a text message in error.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static bool Login(Dradatec.Information.Modules.MisUser usr, out string error) { error = null; return true;}
+		/// <summary>
+		/// 登录:清除该用户超时的在线记录,新建在线记录并写认证票据(名为身份名)
+		/// </summary>
+		public static bool Login(Dradatec.Information.Modules.MisUser usr, out string error) {
+			if (!usr.IsEnabled) { error = "用户账号不允许登录系统"; return false; }
+			DateTime now = DateTime.Now;
+			string guidCode = Guid.NewGuid().ToString("N");
+			new MisUserOnline().DeleteTimeOutUser(usr.ID, now.AddSeconds(-TimeOutSeconds));
+			var online = new MisUserOnline() { UserGuid = guidCode, UserID = usr.ID, LoginIp = usr.LoginIp, DatLogin = now, DatLastTime = now };
+			online.Insert();
+			FormsAuthentication.SetAuthCookie(GetIdentityName(usr.ID, guidCode), false);
+			usr.GuidCode = guidCode;
+			error = null;
+			return true;
+		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool Offline(Dradatec.Information.Modules.MisUserOnline online, string guidCode) {  return true;}
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void LogOff(string identityName) { }
+		/// <summary>
+		/// 退出:删除在线记录,清除认证票据
+		/// </summary>
+		public static void LogOff(string identityName) {
+			UserCertificate cert = GetUserCertificate(identityName);
+			if (cert != null) { new MisUserOnline().DeleteByUserGuid(cert.GuidCode); }
+			FormsAuthentication.SignOut();
+		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsSuperManager(string userName) {  return true;}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		static UserManager() {
 			// TotalSeconds is a double and the cast drops any fraction; a 30-minute timeout gives
 			// 1800.
+			// Mono reads the forms settings only in Initialize.
+			FormsAuthentication.Initialize();
 			TimeOutSeconds = (int)FormsAuthentication.Timeout.TotalSeconds;
 			_superManagerNames = new Lazy<List<string>>(delegate() {
 				return null;

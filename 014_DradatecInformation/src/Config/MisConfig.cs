@@ -136,10 +136,13 @@ namespace Dradatec.Information.Config
 		[SysConfigTag(Description = "是否登录启用验证码(0或false,1或true)")]
 		public bool IsUseLoginCaptcha
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return _IsUseLoginCaptcha;
+			}
+			set
+			{
+				_IsUseLoginCaptcha = value;
 			}
 		}
 		/// <summary>
@@ -194,6 +197,7 @@ namespace Dradatec.Information.Config
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MisConfig()
 		{
+			_IsUseLoginCaptcha = true;
 		}
 		public static bool IsFixHostName
 		{

@@ -79,6 +79,21 @@ namespace Dradatec.Information.Modules
         public string UpdateFlag { get; set; }
 
         /// <summary>
+        /// 邮箱(重置密码时核对)
+        /// </summary>
+        public string Email { get; set; }
+
+        /// <summary>
+        /// 连续密码错误次数,达到上限即锁定登录
+        /// </summary>
+        public int PwdErrorCount { get; set; }
+
+        /// <summary>
+        /// 更新时间
+        /// </summary>
+        public DateTime? UpdateTime { get; set; }
+
+        /// <summary>
         /// When referenced any table, indicates all fields that must be included.
         /// <para>引用任意表时，需包含的所有字段，用于左联表时查询。</para>
         /// </summary>
@@ -102,6 +117,9 @@ namespace Dradatec.Information.Modules
             entity.UserType = reader.GetOrdinal( "UserType" ) == -1 ? default(byte) : reader.GetValue<byte>( "UserType" );
             entity.DatCreate = reader.GetOrdinal( "DatCreate" ) == -1 ? default(DateTime) : reader.GetValue<DateTime>( "DatCreate" );
             entity.UpdateFlag = reader.GetOrdinal( "UpdateFlag" ) == -1 ? default(string) : reader.GetValue<string>( "UpdateFlag" );
+            entity.Email = reader.GetOrdinal( "Email" ) == -1 ? default(string) : reader.GetValue<string>( "Email" );
+            entity.PwdErrorCount = reader.GetOrdinal( "PwdErrorCount" ) == -1 ? default(int) : reader.GetValue<int>( "PwdErrorCount" );
+            entity.UpdateTime = reader.GetOrdinal( "UpdateTime" ) == -1 ? default(DateTime?) : reader.GetValue<DateTime?>( "UpdateTime" );
             return entity;
         }
 
@@ -119,6 +137,9 @@ namespace Dradatec.Information.Modules
             builder.Add( "UserType", model.UserType );
             builder.Add( "DatCreate", model.DatCreate );
             builder.Add( "UpdateFlag", model.UpdateFlag );
+            builder.Add( "Email", model.Email );
+            builder.Add( "PwdErrorCount", model.PwdErrorCount );
+            builder.Add( "UpdateTime", model.UpdateTime );
             return builder.Fields;
         }
 

@@ -39,7 +39,7 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get { return "UserGuid,UserID,MenuUrl,LoginIp,DatLogin,DatLastTime,IsModifyRights"; } }
+        public override string AllFields { get { return "UserGuid,UserID,MenuUrl,LoginIp,DatLogin,DatLastTime,IsModifyRights,BrowserInfo,OSInfo"; } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -116,6 +116,14 @@ namespace Dradatec.Information.Modules
             set { _isModifyRights = value; }
         }
         /// <summary>
+        /// 设置或获取浏览器
+        /// </summary>
+        public string BrowserInfo { get; set; }
+        /// <summary>
+        /// 设置或获取操作系统
+        /// </summary>
+        public string OSInfo { get; set; }
+        /// <summary>
         /// 模型转换
         /// </summary>
         /// <param name="reader">数据读取器</param>
@@ -128,6 +136,8 @@ namespace Dradatec.Information.Modules
             model.DatLogin = reader.ToValue<DateTime>( "DatLogin" );
             model.DatLastTime = reader.ToValue<DateTime>( "DatLastTime" );
             model.IsModifyRights = reader.ToValue<bool>( "IsModifyRights" );
+            model.BrowserInfo = reader["BrowserInfo"].ToStringTrim();
+            model.OSInfo = reader["OSInfo"].ToStringTrim();
             return model;
         }
         /// <summary>
@@ -143,6 +153,8 @@ namespace Dradatec.Information.Modules
             list.Add( ",DatLogin", model.DatLogin );
             list.Add( ",DatLastTime", model.DatLastTime );
             list.Add( ",IsModifyRights", model.IsModifyRights );
+            list.Add( ",BrowserInfo", model.BrowserInfo );
+            list.Add( ",OSInfo", model.OSInfo );
             return list;
         }
         #endregion

@@ -27,5 +27,32 @@ namespace Dradatec.Information.Init
         {
             return ConfigurationManager.AppSettings[key];
         }
+
+        /// <summary>
+        /// 默认数据库连接名
+        /// </summary>
+        public static string GetDefaultDbKey()
+        {
+            return "Information";
+        }
+
+        /// <summary>
+        /// 系统配置(appSettings)
+        /// </summary>
+        public static SystemConfig GetSystemConfig()
+        {
+            return new SystemConfig { CrossDomain = GetAppSettings("CrossDomain") };
+        }
+    }
+
+    /// <summary>
+    /// 系统配置
+    /// </summary>
+    public class SystemConfig
+    {
+        /// <summary>
+        /// 允许跨域ajax的域名(逗号分隔,* 为全部)
+        /// </summary>
+        public string CrossDomain { get; set; }
     }
 }

@@ -322,6 +322,16 @@ namespace Util.Mapping
         }
 
         /// <summary>
+        /// 满足条件的第一条记录,没有为null。条件写法同 ExistsByWhere
+        /// </summary>
+        public T FirstOrDefault( Expression<Func<T, bool>> where )
+        {
+            var pms = new DynamicParameters();
+            int n = 0;
+            return ReadList( SelectSql + " WHERE " + ToSql( where.Body, pms, ref n ) + " LIMIT 1", pms ).FirstOrDefault();
+        }
+
+        /// <summary>
         /// 按条件计数
         /// </summary>
         /// <param name="whereSql">条件(不含WHERE,可为空)</param>

@@ -31,7 +31,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpGet]
         public JsonResult OnlineCount()
         {
-            int count = UserOnlineService.Instance.Count();
+            int count = UserManager.GetOnlineCount();
             return Json(new { success = true, count = count }, JsonRequestBehavior.AllowGet);
         }
         #endregion
@@ -106,7 +106,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
             {
                 return Content("用户错误重新强求!");
             }
-            if (!Util.Regex.IsMatch(user.Email, sendMail))
+            if (!System.Text.RegularExpressions.Regex.IsMatch(user.Email, sendMail))
             {
                 return Content("用户邮箱错误!");
             }
