@@ -5,7 +5,7 @@
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 site="$root/019_DradatecWebFrame"
-run="$root/.run"
+run="${RUN_DIR:-$root/.run}"
 SITE_PORT=${SITE_PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9010}; DB_PORT=${DB_PORT:-3307}
 mkdir -p "$run"
 "$root/scripts/stop.sh" >/dev/null 2>&1 || true

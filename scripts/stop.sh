@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Ends the processes that scripts/start.sh started, by the ids it kept.
-run="$(cd "$(dirname "$0")/.." && pwd)/.run"
+run="${RUN_DIR:-$(cd "$(dirname "$0")/.." && pwd)/.run}"
 for p in nginx fastcgi db; do
   if [ -f "$run/$p.proc" ]; then
     pid=$(cat "$run/$p.proc")
