@@ -22,7 +22,7 @@ namespace Dradatec.Information.Refer
     /// <summary>
     /// 基类Controller
     /// </summary>
-    public class BaseController: Controller
+    public partial class BaseController: Controller
     {
         #region 变量
         /// <summary>

@@ -11,7 +11,7 @@ namespace Dradatec.Information.Services
     /// <summary>
     /// 用户角色服务
     /// </summary>
-    public class MisUserRoleService : ApplicationService
+    public partial class MisUserRoleService : ApplicationService
     {
         private MisDataAccessStorage dbContext;
 

@@ -18,6 +18,7 @@ CREATE TABLE IF NOT EXISTS mis_project (
     UpdateFlag     VARCHAR(50)  NULL,
     AllowUserTypes VARCHAR(50)  NULL,
     IsRemoted      TINYINT(1)   NOT NULL DEFAULT 0,
+    UpdateTime     DATETIME     NULL,
     PRIMARY KEY (ID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
@@ -86,6 +87,11 @@ CREATE TABLE IF NOT EXISTS mis_menu (
     Sort               INT          NOT NULL DEFAULT 0,
     Remark             VARCHAR(200) NULL,
     UpdateFlag         VARCHAR(50)  NULL,
+    CreateTime         DATETIME     NULL,
+    UpdateTime         DATETIME     NULL,
+    SysCreateTime      DATETIME     NULL,
+    SysUpdateTime      DATETIME     NULL,
+    IsDelete           INT          NOT NULL DEFAULT 0,
     PRIMARY KEY (ID),
     KEY IX_mis_menu_ProjectID (ProjectID, ParentID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -100,7 +106,16 @@ CREATE TABLE IF NOT EXISTS mis_menushortcut (
     IsEnabled  TINYINT(1)   NOT NULL DEFAULT 1,
     IsExternal TINYINT(1)   NOT NULL DEFAULT 0,
     UpdateFlag VARCHAR(50)  NULL,
+    AddTime    DATETIME     NULL,
+    UpdateTime DATETIME     NULL,
     PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS mis_menushortcutaction (
+    ID     INT NOT NULL AUTO_INCREMENT,
+    MenuId INT NOT NULL,
+    PRIMARY KEY (ID),
+    KEY IX_mis_menushortcutaction_MenuId (MenuId)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- ---------------------------------------------------------------- 权限
@@ -111,6 +126,9 @@ CREATE TABLE IF NOT EXISTS mis_rights (
     Name      VARCHAR(50)  NOT NULL,
     Sort      INT          NOT NULL DEFAULT 0,
     Remark    VARCHAR(200) NULL,
+    Flag      VARCHAR(50)  NULL,
+    Type      INT          NOT NULL DEFAULT 0 COMMENT '0菜单,1页面',
+    IsChild   TINYINT(1)   NOT NULL DEFAULT 0,
     PRIMARY KEY (ID),
     KEY IX_mis_rights_MenuID (MenuID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -123,6 +141,8 @@ CREATE TABLE IF NOT EXISTS mis_rights_page (
     ControllerName VARCHAR(100) NOT NULL,
     ActionName     VARCHAR(100) NOT NULL,
     HttpMethod     VARCHAR(10)  NOT NULL DEFAULT 'GET',
+    Flag           VARCHAR(50)  NULL,
+    Name           VARCHAR(50)  NULL,
     PRIMARY KEY (ID),
     KEY IX_mis_rights_page_RightsID (RightsID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -135,6 +155,9 @@ CREATE TABLE IF NOT EXISTS mis_role (
     IsEnabled  TINYINT(1)   NOT NULL DEFAULT 1,
     Remark     VARCHAR(200) NULL,
     UpdateFlag VARCHAR(50)  NULL,
+    Flag       VARCHAR(50)  NULL,
+    DataAuth   INT          NOT NULL DEFAULT 0,
+    IsLocked   INT          NOT NULL DEFAULT 0,
     PRIMARY KEY (ID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
@@ -145,13 +168,25 @@ CREATE TABLE IF NOT EXISTS mis_rolerights (
     KEY IX_mis_rolerights_RightsID (RightsID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- 角色扩展:键值项(RoleKey),或授予角色的权限 MenuID(mis_rights.ID)及其操作标志
 CREATE TABLE IF NOT EXISTS mis_roleextend (
-    RoleID    INT           NOT NULL,
-    RoleKey   VARCHAR(50)   NOT NULL,
-    RoleValue VARCHAR(2000) NULL,
-    Oper      VARCHAR(50)   NULL,
-    DatCreate DATETIME      NOT NULL DEFAULT CURRENT_TIMESTAMP,
-    PRIMARY KEY (RoleID, RoleKey)
+    ID         BIGINT        NOT NULL AUTO_INCREMENT,
+    RoleID     INT           NOT NULL,
+    RoleKey    VARCHAR(50)   NOT NULL DEFAULT '',
+    RoleValue  VARCHAR(2000) NULL,
+    Oper       VARCHAR(50)   NULL,
+    DatCreate  DATETIME      NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    MenuID     INT           NOT NULL DEFAULT 0,
+    MenuParent INT           NOT NULL DEFAULT 0,
+    Type       INT           NOT NULL DEFAULT 0,
+    `Add`      TINYINT(1)    NOT NULL DEFAULT 0,
+    Del        TINYINT(1)    NOT NULL DEFAULT 0,
+    `Update`   TINYINT(1)    NOT NULL DEFAULT 0,
+    Query      TINYINT(1)    NOT NULL DEFAULT 0,
+    Menu       TINYINT(1)    NOT NULL DEFAULT 0,
+    View       TINYINT(1)    NOT NULL DEFAULT 0,
+    PRIMARY KEY (ID),
+    UNIQUE KEY UX_mis_roleextend (RoleID, RoleKey, MenuID, Type)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- ---------------------------------------------------------------- 用户
@@ -164,6 +199,8 @@ CREATE TABLE IF NOT EXISTS mis_user (
     UserType   TINYINT UNSIGNED NOT NULL DEFAULT 0 COMMENT '0未知,1超级管理员,2管理员,3普通用户',
     DatCreate  DATETIME         NOT NULL DEFAULT CURRENT_TIMESTAMP,
     UpdateFlag VARCHAR(50)      NULL,
+    UpdateTime DATETIME         NULL,
+    SafeLevel  INT              NOT NULL DEFAULT 0,
     PRIMARY KEY (ID),
     UNIQUE KEY UX_mis_user_UserName (UserName)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -179,6 +216,7 @@ CREATE TABLE IF NOT EXISTS mis_userrole (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS mis_useronline (
+    ID             INT          NOT NULL AUTO_INCREMENT,
     UserGuid       VARCHAR(50)  NOT NULL,
     UserID         INT          NOT NULL,
     MenuUrl        VARCHAR(200) NULL,
@@ -187,6 +225,7 @@ CREATE TABLE IF NOT EXISTS mis_useronline (
     DatLastTime    DATETIME     NOT NULL DEFAULT CURRENT_TIMESTAMP,
     IsModifyRights TINYINT(1)   NOT NULL DEFAULT 0,
     PRIMARY KEY (UserGuid),
+    UNIQUE KEY UX_mis_useronline_ID (ID),
     KEY IX_mis_useronline_UserID (UserID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
@@ -205,13 +244,49 @@ CREATE TABLE IF NOT EXISTS mis_log (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- ---------------------------------------------------------------- 视图(MisRights / MisRightsPage 按角色读取)
+-- 角色的权限:mis_rolerights 的关联,及角色权限页(MisRole/Rights)授予的 mis_roleextend.MenuID
+CREATE OR REPLACE VIEW v_rolerightsgrant AS
+    SELECT RoleID, RightsID FROM mis_rolerights
+    UNION SELECT RoleID, MenuID FROM mis_roleextend WHERE MenuID > 0;
+
 CREATE OR REPLACE VIEW v_rolerights AS
     SELECT r.ID, r.ProjectID, r.MenuID, r.Name, r.Sort, r.Remark, rr.RoleID
-    FROM mis_rights r INNER JOIN mis_rolerights rr ON rr.RightsID = r.ID;
+    FROM mis_rights r INNER JOIN v_rolerightsgrant rr ON rr.RightsID = r.ID;
 
 CREATE OR REPLACE VIEW v_rolerightspage AS
     SELECT p.ID, p.ProjectID, p.RightsID, p.AreaName, p.ControllerName, p.ActionName, p.HttpMethod, rr.RoleID
-    FROM mis_rights_page p INNER JOIN mis_rolerights rr ON rr.RightsID = p.RightsID;
+    FROM mis_rights_page p INNER JOIN v_rolerightsgrant rr ON rr.RightsID = p.RightsID;
+
+-- ---------------------------------------------------------------- 存储过程(016 权限、角色、用户角色)
+DELIMITER //
+CREATE OR REPLACE PROCEDURE DeleteMisRights(IN pID BIGINT)
+BEGIN
+    DELETE FROM mis_roleextend WHERE MenuID = pID;
+    DELETE FROM mis_rolerights WHERE RightsID = pID;
+    DELETE FROM mis_rights WHERE ID = pID;
+END //
+CREATE OR REPLACE PROCEDURE DeleteMisRightsPage(IN pID BIGINT)
+BEGIN
+    DELETE FROM mis_rights_page WHERE ID = pID;
+END //
+-- pIDList: 逗号分隔的角色ID
+CREATE OR REPLACE PROCEDURE DeleteMisRole(IN pIDList VARCHAR(4000))
+BEGIN
+    SET pIDList = REPLACE(pIDList, ' ', '');
+    DELETE FROM mis_userrole WHERE FIND_IN_SET(RoleID, pIDList) > 0;
+    DELETE FROM mis_rolerights WHERE FIND_IN_SET(RoleID, pIDList) > 0;
+    DELETE FROM mis_roleextend WHERE FIND_IN_SET(RoleID, pIDList) > 0;
+    DELETE FROM mis_role WHERE FIND_IN_SET(ID, pIDList) > 0;
+END //
+-- 用户的角色设为 pIDList(逗号分隔的角色ID)
+CREATE OR REPLACE PROCEDURE UpdateUserRole(IN pIDList VARCHAR(4000), IN pUserID INT)
+BEGIN
+    SET pIDList = REPLACE(IFNULL(pIDList, ''), ' ', '');
+    DELETE FROM mis_userrole WHERE UserID = pUserID;
+    INSERT INTO mis_userrole (ProjectID, UserID, RoleID)
+        SELECT ProjectID, pUserID, ID FROM mis_role WHERE FIND_IN_SET(ID, pIDList) > 0;
+END //
+DELIMITER ;
 
 -- ---------------------------------------------------------------- 初始数据
 INSERT IGNORE INTO mis_project (ID, Name, Remark, Version, IsEnabled, DatCreate, AllowUserTypes, IsRemoted)
@@ -222,8 +297,18 @@ VALUES (1, '主系统', '系统管理', '2.7.0.0', 1, NOW(), '0', 0);
 INSERT IGNORE INTO mis_user (ID, UserName, Password, NickName, IsEnabled, UserType, DatCreate)
 VALUES (1, 'admin', 'f8223a281737bfa3c64e2a8a5f6d487f', '系统管理员', 1, 1, NOW());
 
-INSERT IGNORE INTO mis_role (ID, ProjectID, Name, IsEnabled, Remark)
-VALUES (1, 1, 'SysAdmin', 1, '系统管理员');
+INSERT IGNORE INTO mis_role (ID, ProjectID, Name, IsEnabled, Remark, Flag)
+VALUES (1, 1, 'SysAdmin', 1, '系统管理员', 'SysAdmin');
+
+-- 菜单、快捷方式、权限(菜单"系统管理"及其角色页面),SysAdmin 角色持有该权限
+INSERT IGNORE INTO mis_menu (ID, ProjectID, Name, DefaultUrl, ParentID, Sort) VALUES
+    (1, 1, '系统管理', '', 0, 1),
+    (2, 1, '用户管理', '/initial/Manage/Views/MisUser/Index', 1, 1);
+INSERT IGNORE INTO mis_menushortcut (ID, ProjectID, Name, MenuUrl) VALUES (1, 1, '用户', '/initial/Manage/Views/MisUser/Index');
+INSERT IGNORE INTO mis_rights (ID, ProjectID, MenuID, Name, Sort, Flag, Type) VALUES (1, 1, 0, '系统管理', 1, 'System', 0);
+INSERT IGNORE INTO mis_rights_page (ID, ProjectID, RightsID, ControllerName, ActionName, HttpMethod, Flag, Name)
+VALUES (1, 1, 1, 'MisRole', 'Index', 'GET', 'RoleIndex', '角色列表');
+INSERT IGNORE INTO mis_roleextend (ID, RoleID, MenuID, MenuParent, Type) VALUES (1, 1, 1, 0, 0);
 
 INSERT INTO mis_userrole (ProjectID, UserID, RoleID)
 SELECT 1, 1, 1 FROM DUAL

@@ -201,7 +201,7 @@ namespace Dradatec.Information.Common {
 			_scripts=null;
 		}
 	}
-	public class UserCertificate {
+	public partial class UserCertificate {
 		/// <summary>
 		/// Hides the backing fields from debugger variable windows, so only the properties are
 		/// shown.

@@ -124,11 +124,36 @@ namespace Dradatec.Information.Modules
         public string UpdateFlag {get; set; }
 
         /// <summary>
+        /// 创建时间
+        /// </summary>
+        public System.DateTime? CreateTime { get; set; }
+
+        /// <summary>
+        /// 更新时间
+        /// </summary>
+        public System.DateTime? UpdateTime { get; set; }
+
+        /// <summary>
+        /// 系统创建时间
+        /// </summary>
+        public System.DateTime? SysCreateTime { get; set; }
+
+        /// <summary>
+        /// 系统更新时间
+        /// </summary>
+        public System.DateTime? SysUpdateTime { get; set; }
+
+        /// <summary>
+        /// 是否删除(1已删除)
+        /// </summary>
+        public int IsDelete { get; set; }
+
+        /// <summary>
         /// 全部字段，格式：[name],[sort]，带[]，以逗号分隔
         /// </summary>
         public override string AllFields
         {
-            get { return "[ID],[ProjectID],[Name],[NavSymbol],[Icon],[DefaultUrl],[IsEnabled],[IsNavigation],[IsExternal],[ParentID],[ParentIDBranchPath],[Sort],[Remark],[UpdateFlag]"; }
+            get { return "[ID],[ProjectID],[Name],[NavSymbol],[Icon],[DefaultUrl],[IsEnabled],[IsNavigation],[IsExternal],[ParentID],[ParentIDBranchPath],[Sort],[Remark],[UpdateFlag],[CreateTime],[UpdateTime],[SysCreateTime],[SysUpdateTime],[IsDelete]"; }
         }
 
         /// <summary>
@@ -151,6 +176,11 @@ namespace Dradatec.Information.Modules
             model.Sort = reader.ToValue<int>( "Sort" );
             model.Remark = reader["Remark"].ToStringTrim();
             model.UpdateFlag = reader["UpdateFlag"].ToStringTrim();
+            model.CreateTime = reader.ToValue<System.DateTime?>( "CreateTime" );
+            model.UpdateTime = reader.ToValue<System.DateTime?>( "UpdateTime" );
+            model.SysCreateTime = reader.ToValue<System.DateTime?>( "SysCreateTime" );
+            model.SysUpdateTime = reader.ToValue<System.DateTime?>( "SysUpdateTime" );
+            model.IsDelete = reader.ToValue<int>( "IsDelete" );
             return model;
         }
 
@@ -173,6 +203,11 @@ namespace Dradatec.Information.Modules
             list.Add( ",Sort", model.Sort );
             list.Add( ",Remark", model.Remark );
             list.Add( ",UpdateFlag", model.UpdateFlag );
+            list.Add( ",CreateTime", model.CreateTime );
+            list.Add( ",UpdateTime", model.UpdateTime );
+            list.Add( ",SysCreateTime", model.SysCreateTime );
+            list.Add( ",SysUpdateTime", model.SysUpdateTime );
+            list.Add( ",IsDelete", model.IsDelete );
             return list;
         }
 

@@ -94,11 +94,21 @@ namespace Dradatec.Information.Modules
         public string UpdateFlag {get; set; }
 
         /// <summary>
+        /// 添加时间
+        /// </summary>
+        public System.DateTime? AddTime { get; set; }
+
+        /// <summary>
+        /// 更新时间
+        /// </summary>
+        public System.DateTime? UpdateTime { get; set; }
+
+        /// <summary>
         /// 全部字段，格式：[name],[sort]，带[]，以逗号分隔
         /// </summary>
         public override string AllFields
         {
-            get { return "[ID],[ProjectID],[Name],[NavSymbol],[IconUrl],[MenuUrl],[IsEnabled],[IsExternal],[UpdateFlag]"; }
+            get { return "[ID],[ProjectID],[Name],[NavSymbol],[IconUrl],[MenuUrl],[IsEnabled],[IsExternal],[UpdateFlag],[AddTime],[UpdateTime]"; }
         }
 
         /// <summary>
@@ -116,6 +126,8 @@ namespace Dradatec.Information.Modules
             model.IsEnabled = reader.ToValue<bool>( "IsEnabled" );
             model.IsExternal = reader.ToValue<bool>( "IsExternal" );
             model.UpdateFlag = reader["UpdateFlag"].ToStringTrim();
+            model.AddTime = reader.ToValue<System.DateTime?>( "AddTime" );
+            model.UpdateTime = reader.ToValue<System.DateTime?>( "UpdateTime" );
             return model;
         }
 
@@ -133,6 +145,8 @@ namespace Dradatec.Information.Modules
             list.Add( ",IsEnabled", model.IsEnabled );
             list.Add( ",IsExternal", model.IsExternal );
             list.Add( ",UpdateFlag", model.UpdateFlag );
+            list.Add( ",AddTime", model.AddTime );
+            list.Add( ",UpdateTime", model.UpdateTime );
             return list;
         }
 

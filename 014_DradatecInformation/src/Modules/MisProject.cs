@@ -73,6 +73,11 @@ namespace Dradatec.Information.Modules
         public string UpdateFlag { get; set; }
 
         /// <summary>
+        /// 更新时间
+        /// </summary>
+        public DateTime? UpdateTime { get; set; }
+
+        /// <summary>
         /// When referenced any table, indicates all fields that must be included.
         /// <para>引用任意表时，需包含的所有字段，用于左联表时查询。</para>
         /// </summary>
@@ -95,6 +100,7 @@ namespace Dradatec.Information.Modules
             entity.IsEnabled = reader.GetOrdinal( "IsEnabled" ) == -1 ? default(bool) : reader.GetValue<bool>( "IsEnabled" );
             entity.DatCreate = reader.GetOrdinal( "DatCreate" ) == -1 ? default(DateTime) : reader.GetValue<DateTime>( "DatCreate" );
             entity.UpdateFlag = reader.GetOrdinal( "UpdateFlag" ) == -1 ? default(string) : reader.GetValue<string>( "UpdateFlag" );
+            entity.UpdateTime = reader.ToValue<DateTime?>( "UpdateTime" );
             return entity;
         }
 
@@ -111,6 +117,7 @@ namespace Dradatec.Information.Modules
             builder.Add( "IsEnabled", model.IsEnabled );
             builder.Add( "DatCreate", model.DatCreate );
             builder.Add( "UpdateFlag", model.UpdateFlag );
+            builder.Add( "UpdateTime", model.UpdateTime );
             return builder.Fields;
         }
 

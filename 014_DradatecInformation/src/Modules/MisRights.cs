@@ -122,6 +122,33 @@ namespace Dradatec.Information.Modules
             set { Set( "Remark", value ); }
         }
 
+        /// <summary>
+        /// 标识
+        /// </summary>
+        public string Flag
+        {
+            get { return Get<string>("Flag"); }
+            set { Set( "Flag", value ); }
+        }
+
+        /// <summary>
+        /// 类型(MisMenuType)
+        /// </summary>
+        public int Type
+        {
+            get { return Get<int>("Type"); }
+            set { Set( "Type", value ); }
+        }
+
+        /// <summary>
+        /// 是否子项
+        /// </summary>
+        public bool IsChild
+        {
+            get { return Get<bool>("IsChild"); }
+            set { Set( "IsChild", value ); }
+        }
+
         #endregion
 
         #region 所有字段
@@ -133,7 +160,7 @@ namespace Dradatec.Information.Modules
             get {
                 // Holds the same columns, in the same order, as ConvertEntity and ConvertFields; a
                 // new column has to be added in all three places.
-                return "ID,ProjectID,MenuID,Name,Sort,Remark";
+                return "ID,ProjectID,MenuID,Name,Sort,Remark,Flag,Type,IsChild";
             }
         }
 
@@ -155,6 +182,9 @@ namespace Dradatec.Information.Modules
             model.Name = reader["Name"].ToStringTrim();
             model.Sort = reader.ToValue<int>("Sort");
             model.Remark = reader["Remark"].ToStringTrim();
+            model.Flag = reader["Flag"].ToStringTrim();
+            model.Type = reader.ToValue<int>( "Type" );
+            model.IsChild = reader.ToValue<bool>( "IsChild" );
             return model;
         }
 
@@ -176,6 +206,9 @@ namespace Dradatec.Information.Modules
             list.Add( ",Name", model.Name );
             list.Add( ",Sort", model.Sort );
             list.Add( ",Remark", model.Remark );
+            list.Add( ",Flag", model.Flag );
+            list.Add( ",Type", model.Type );
+            list.Add( ",IsChild", model.IsChild );
             return list;
         }
 

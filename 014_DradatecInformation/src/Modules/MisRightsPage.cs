@@ -129,6 +129,24 @@ namespace Dradatec.Information.Modules
             set { Set( "HttpMethod", value ); }
         }
 
+        /// <summary>
+        /// 标识
+        /// </summary>
+        public string Flag
+        {
+            get { return Get<string>("Flag"); }
+            set { Set( "Flag", value ); }
+        }
+
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string Name
+        {
+            get { return Get<string>("Name"); }
+            set { Set( "Name", value ); }
+        }
+
         #endregion
 
         #region 所有字段
@@ -139,7 +157,7 @@ namespace Dradatec.Information.Modules
         public override string AllFields {
             get {
                 // Keep this list in step with ConvertEntity and ConvertFields, in the same order.
-                return "ID,ProjectID,RightsID,AreaName,ControllerName,ActionName,HttpMethod";
+                return "ID,ProjectID,RightsID,AreaName,ControllerName,ActionName,HttpMethod,Flag,Name";
             }
         }
 
@@ -162,6 +180,8 @@ namespace Dradatec.Information.Modules
             model.ControllerName = reader["ControllerName"].ToStringTrim();
             model.ActionName = reader["ActionName"].ToStringTrim();
             model.HttpMethod = reader["HttpMethod"].ToStringTrim();
+            model.Flag = reader["Flag"].ToStringTrim();
+            model.Name = reader["Name"].ToStringTrim();
             return model;
         }
 
@@ -183,6 +203,8 @@ namespace Dradatec.Information.Modules
             list.Add( ",ControllerName", model.ControllerName );
             list.Add( ",ActionName", model.ActionName );
             list.Add( ",HttpMethod", model.HttpMethod );
+            list.Add( ",Flag", model.Flag );
+            list.Add( ",Name", model.Name );
             return list;
         }
 

@@ -118,6 +118,33 @@ namespace Dradatec.Information.Modules
             set { Set( "UpdateFlag", value ); }
         }
 
+        /// <summary>
+        /// 标识
+        /// </summary>
+        public string Flag
+        {
+            get { return Get<string>("Flag"); }
+            set { Set( "Flag", value ); }
+        }
+
+        /// <summary>
+        /// 数据权限
+        /// </summary>
+        public int DataAuth
+        {
+            get { return Get<int>("DataAuth"); }
+            set { Set( "DataAuth", value ); }
+        }
+
+        /// <summary>
+        /// 是否锁定
+        /// </summary>
+        public int IsLocked
+        {
+            get { return Get<int>("IsLocked"); }
+            set { Set( "IsLocked", value ); }
+        }
+
         #endregion
 
         #region 所有字段
@@ -128,7 +155,7 @@ namespace Dradatec.Information.Modules
         public override string AllFields {
             get {
                 // Same columns and order as ConvertEntity and ConvertFields.
-                return "ID,ProjectID,Name,IsEnabled,Remark,UpdateFlag";
+                return "ID,ProjectID,Name,IsEnabled,Remark,UpdateFlag,Flag,DataAuth,IsLocked";
             }
         }
 
@@ -150,6 +177,9 @@ namespace Dradatec.Information.Modules
             model.IsEnabled = reader.ToValue<bool>("IsEnabled");
             model.Remark = reader["Remark"].ToStringTrim();
             model.UpdateFlag = reader["UpdateFlag"].ToStringTrim();
+            model.Flag = reader["Flag"].ToStringTrim();
+            model.DataAuth = reader.ToValue<int>( "DataAuth" );
+            model.IsLocked = reader.ToValue<int>( "IsLocked" );
             return model;
         }
 
@@ -171,6 +201,9 @@ namespace Dradatec.Information.Modules
             list.Add( ",IsEnabled", model.IsEnabled );
             list.Add( ",Remark", model.Remark );
             list.Add( ",UpdateFlag", model.UpdateFlag );
+            list.Add( ",Flag", model.Flag );
+            list.Add( ",DataAuth", model.DataAuth );
+            list.Add( ",IsLocked", model.IsLocked );
             return list;
         }
 

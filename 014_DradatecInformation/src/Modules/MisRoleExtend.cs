@@ -38,7 +38,7 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get { return "RoleID,RoleKey,RoleValue,Oper,DatCreate"; } }
+        public override string AllFields { get { return "ID,RoleID,RoleKey,RoleValue,Oper,DatCreate,MenuID,MenuParent,Type,`Add`,Del,`Update`,Query,Menu,View"; } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -85,7 +85,7 @@ namespace Dradatec.Information.Modules
         /// Unset, this stays at DateTime.MinValue, so code creating a new record should assign the
         /// creation time itself.
         /// </summary>
-        DateTime _datCreate;
+        DateTime _datCreate = DateTime.Now;
         /// <summary>
         /// 设置或获取创建时间
         /// </summary>
@@ -93,6 +93,39 @@ namespace Dradatec.Information.Modules
             get { return _datCreate; }
             set { _datCreate = value; }
         }
+        /// <summary>
+        /// 自增ID
+        /// </summary>
+        public long ID { get; set; }
+        /// <summary>
+        /// 权限(MisRights)ID
+        /// </summary>
+        public int MenuID { get; set; }
+        /// <summary>
+        /// 权限的父ID
+        /// </summary>
+        public int MenuParent { get; set; }
+        /// <summary>
+        /// 类型(MisMenuType)
+        /// </summary>
+        public int Type { get; set; }
+        /// <summary>
+        /// 新增、删除、修改、查询、菜单、查看权限
+        /// </summary>
+        public bool Add { get; set; }
+        public bool Del { get; set; }
+        public bool Update { get; set; }
+        public bool Query { get; set; }
+        public bool Menu { get; set; }
+        public bool View { get; set; }
+        /// <summary>
+        /// 权限名称(显示用,不存库)
+        /// </summary>
+        public string Name { get; set; }
+        /// <summary>
+        /// 权限排序(显示用,不存库)
+        /// </summary>
+        public int DisOrder { get; set; }
         /// <summary>
         /// 模型转换
         /// </summary>
@@ -104,6 +137,16 @@ namespace Dradatec.Information.Modules
             model.RoleValue = reader["RoleValue"].ToStringTrim();
             model.Oper = reader["Oper"].ToStringTrim();
             model.DatCreate = reader.ToValue<DateTime>( "DatCreate" );
+            model.ID = reader.ToValue<long>( "ID" );
+            model.MenuID = reader.ToValue<int>( "MenuID" );
+            model.MenuParent = reader.ToValue<int>( "MenuParent" );
+            model.Type = reader.ToValue<int>( "Type" );
+            model.Add = reader.ToValue<bool>( "Add" );
+            model.Del = reader.ToValue<bool>( "Del" );
+            model.Update = reader.ToValue<bool>( "Update" );
+            model.Query = reader.ToValue<bool>( "Query" );
+            model.Menu = reader.ToValue<bool>( "Menu" );
+            model.View = reader.ToValue<bool>( "View" );
             return model;
         }
         /// <summary>
@@ -117,6 +160,15 @@ namespace Dradatec.Information.Modules
             list.Add( ",RoleValue", model.RoleValue );
             list.Add( ",Oper", model.Oper );
             list.Add( ",DatCreate", model.DatCreate );
+            list.Add( ",MenuID", model.MenuID );
+            list.Add( ",MenuParent", model.MenuParent );
+            list.Add( ",Type", model.Type );
+            list.Add( ",Add", model.Add );
+            list.Add( ",Del", model.Del );
+            list.Add( ",Update", model.Update );
+            list.Add( ",Query", model.Query );
+            list.Add( ",Menu", model.Menu );
+            list.Add( ",View", model.View );
             return list;
         }
         #endregion

@@ -79,6 +79,16 @@ namespace Dradatec.Information.Modules
         public string UpdateFlag { get; set; }
 
         /// <summary>
+        /// 更新时间
+        /// </summary>
+        public DateTime? UpdateTime { get; set; }
+
+        /// <summary>
+        /// 安全级别
+        /// </summary>
+        public int SafeLevel { get; set; }
+
+        /// <summary>
         /// When referenced any table, indicates all fields that must be included.
         /// <para>引用任意表时，需包含的所有字段，用于左联表时查询。</para>
         /// </summary>
@@ -102,6 +112,8 @@ namespace Dradatec.Information.Modules
             entity.UserType = reader.GetOrdinal( "UserType" ) == -1 ? default(byte) : reader.GetValue<byte>( "UserType" );
             entity.DatCreate = reader.GetOrdinal( "DatCreate" ) == -1 ? default(DateTime) : reader.GetValue<DateTime>( "DatCreate" );
             entity.UpdateFlag = reader.GetOrdinal( "UpdateFlag" ) == -1 ? default(string) : reader.GetValue<string>( "UpdateFlag" );
+            entity.UpdateTime = reader.ToValue<DateTime?>( "UpdateTime" );
+            entity.SafeLevel = reader.ToValue<int>( "SafeLevel" );
             return entity;
         }
 
@@ -119,6 +131,8 @@ namespace Dradatec.Information.Modules
             builder.Add( "UserType", model.UserType );
             builder.Add( "DatCreate", model.DatCreate );
             builder.Add( "UpdateFlag", model.UpdateFlag );
+            builder.Add( "UpdateTime", model.UpdateTime );
+            builder.Add( "SafeLevel", model.SafeLevel );
             return builder.Fields;
         }
 

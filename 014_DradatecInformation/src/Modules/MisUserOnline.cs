@@ -39,7 +39,7 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get { return "UserGuid,UserID,MenuUrl,LoginIp,DatLogin,DatLastTime,IsModifyRights"; } }
+        public override string AllFields { get { return "ID,UserGuid,UserID,MenuUrl,LoginIp,DatLogin,DatLastTime,IsModifyRights"; } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -47,6 +47,10 @@ namespace Dradatec.Information.Modules
         /// parameter description DeleteByUserGuid takes these values joined with commas, so a value
         /// containing a comma would be split apart there.
         /// </summary>
+        /// <summary>
+        /// 自增ID
+        /// </summary>
+        public int ID { get; set; }
         string _userGuid;
         /// <summary>
         /// 设置或获取用户Guid
@@ -121,6 +125,7 @@ namespace Dradatec.Information.Modules
         /// <param name="reader">数据读取器</param>
         protected override MisUserOnline ConvertEntity( IDataReader reader ) {
             var model = new MisUserOnline();
+            model.ID = reader.ToValue<int>( "ID" );
             model.UserGuid = reader["UserGuid"].ToStringTrim();
             model.UserID = reader.ToValue<int>( "UserID" );
             model.MenuUrl = reader["MenuUrl"].ToStringTrim();

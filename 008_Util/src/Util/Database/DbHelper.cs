@@ -215,7 +215,7 @@ namespace Util.Database
             return -1;
         }
 
-        public object this[string name] { get { return _r[name]; } }
+        public object this[string name] { get { int i = GetOrdinal( name ); return i < 0 ? null : _r[i]; } }
         public object this[int i] { get { return _r[i]; } }
         public int Depth { get { return _r.Depth; } }
         public bool IsClosed { get { return _r.IsClosed; } }

@@ -8,6 +8,7 @@
  *   SELECT TOP n ...              -> SELECT ... LIMIT n        (语句开头的TOP)
  *   EXEC[UTE] proc @a, @b         -> CALL proc(@a, @b)
  *   mis_Xxx / v_RoleRights[Page]  -> 小写表名(代码中同一张表有多种大小写,库中表名一律小写)
+ *   FROM/INTO/UPDATE/JOIN MisXxx  -> mis_xxx(模块类名写作表名,同 Information.Entitys.TableNames)
  * 参数一律以 @name(或 ?name)传入;列表参数的 IN @list 展开由执行层(Dapper)完成。
  */
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ namespace Util.Database
         static readonly Regex IsNull = new Regex( @"\bISNULL\s*\(", Opt );
         static readonly Regex GetDate = new Regex( @"\bGETDATE\s*\(\s*\)", Opt );
         static readonly Regex TableCase = new Regex( @"\b(?:mis_\w+|v_RoleRights\w*)", Opt );
+        static readonly Regex ClassTable = new Regex( @"\b((?i:FROM|INTO|UPDATE|JOIN))(\s+)Mis([A-Z]\w*)", RegexOptions.CultureInvariant | RegexOptions.Compiled );
         static readonly Regex DeleteNoFrom = new Regex( @"\bDELETE\s+(?!FROM\b)([`\w\.]+)\s+WHERE\b", Opt );
         static readonly Regex Top = new Regex( @"^(\s*SELECT\s+)TOP\s*\(?\s*(\d+)\s*\)?\s+(.*?)\s*$", Opt | RegexOptions.Singleline );
         static readonly Regex Exec = new Regex( @"^\s*EXEC(?:UTE)?\s+([`\w\.]+)\s*(.*?)\s*$", Opt | RegexOptions.Singleline );
@@ -42,6 +44,7 @@ namespace Util.Database
             s = Bracket.Replace( s, "`$1`" );
             s = IsNull.Replace( s, "IFNULL(" );
             s = GetDate.Replace( s, "NOW()" );
+            s = ClassTable.Replace( s, m => m.Groups[1].Value + m.Groups[2].Value + "mis_" + m.Groups[3].Value.ToLowerInvariant() );
             s = TableCase.Replace( s, m => m.Value.ToLowerInvariant() );
             s = DeleteNoFrom.Replace( s, "DELETE FROM $1 WHERE" );
             var statements = s.Split( ';' );

@@ -172,7 +172,7 @@ namespace Util.Mapping
             }
         }
 
-        string SelectSql
+        internal string SelectSql
         {
             get { return "SELECT " + AllFields + " FROM " + TableName; }
         }
@@ -193,6 +193,11 @@ namespace Util.Mapping
                 db.Params = pms;
                 return db.ExecuteScalar( sql );
             }
+        }
+
+        internal List<T> ReadList( DbExecutor db, string sql )
+        {
+            return db.Reader( sql, ConvertEntity );
         }
 
         int WriteSql( string sql, DynamicParameters pms )
@@ -242,6 +247,35 @@ namespace Util.Mapping
             string sql = BuildInsert( (T)this, pms );
             db.Params = pms;
             return db.ExecuteSql( sql );
+        }
+
+        /// <summary>
+        /// 用给定的操作对象按主键更新当前实体的字段,返回受影响行数
+        /// </summary>
+        public int Update( DbExecutor db, string key = "ID" )
+        {
+            var pms = new DynamicParameters();
+            var sets = new List<string>();
+            foreach ( var f in ConvertFields( (T)this ) )
+            {
+                if ( string.Equals( f.Name, key, StringComparison.OrdinalIgnoreCase ) )
+                    continue;
+                string name = "f" + sets.Count;
+                sets.Add( SqlQuery.Quote( f.Name ) + " = @" + name );
+                pms.Add( name, f.Value, f.Type, size: f.Size > 0 ? f.Size : (int?)null );
+            }
+            pms.Add( "k", GetType().GetProperty( key ).GetValue( this, null ) );
+            db.Params = pms;
+            return db.ExecuteSql( "UPDATE " + TableName + " SET " + string.Join( ",", sets ) + " WHERE " + SqlQuery.Quote( key ) + " = @k" );
+        }
+
+        /// <summary>
+        /// 按主键ID更新当前实体,返回受影响行数
+        /// </summary>
+        public int Update()
+        {
+            using ( var db = CreateDatabase() )
+                return Update( db );
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 
 namespace Dradatec.WebFrame.WebUI.Controllers
 {
-    public class HomeController : MainController
+    public partial class HomeController : MainController
     {
         #region 主页
 

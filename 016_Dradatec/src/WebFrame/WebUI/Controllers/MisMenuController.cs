@@ -23,7 +23,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns></returns>
         public ActionResult Index()
         {
-            return View();
+            return View(MenuService.Instance.GetList(m => m.IsDelete == 0));
         }
         #endregion
 
@@ -110,16 +110,17 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(int id)
         {
-            MisMenu model = new MisMenu() { ID = id, IsDelete = 1 };
+            MisMenu model = MenuService.Instance.Get(id);
+            model.IsDelete = 1;
             //先把节点删除
             model.SysUpdateTime = DateTime.Now;
             MenuService.Instance.Modify(model);
 
             foreach (MisMenu item in MenuService.Instance.GetChildren(id))
             {
-                model.ID = item.ID;
-                model.SysUpdateTime = DateTime.Now;
-                MenuService.Instance.Modify(model);
+                item.IsDelete = 1;
+                item.SysUpdateTime = DateTime.Now;
+                MenuService.Instance.Modify(item);
             }
             return Json(new { success = true, message = "删除成功" });
         }

@@ -18,7 +18,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns></returns>
         public ActionResult Index()
         {
-            return View();
+            return View(MenuShortcutService.Instance.GetList(m => true));
         }
 
         #endregion
@@ -55,7 +55,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         {
             int projectID = Util.Config.GetInt("ProjectId");
 
-            menu.WebSiteID = projectID;
+            menu.ProjectID = projectID;
             menu.AddTime = DateTime.Now;
             menu.UpdateTime = DateTime.Now;
 

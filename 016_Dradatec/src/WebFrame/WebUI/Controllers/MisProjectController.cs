@@ -17,7 +17,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns></returns>
         public ActionResult Index()
         {
-            return View();
+            return View(ProjectService.Instance.GetList(m => true));
         }
         #endregion
 
@@ -44,7 +44,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Add(MisProject project)
         {
-            project.CreateTime = DateTime.Now;
+            project.DatCreate = DateTime.Now;
             project.UpdateTime = DateTime.Now;
 
             ProjectService.Instance.Add(project);

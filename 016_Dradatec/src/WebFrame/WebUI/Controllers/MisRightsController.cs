@@ -25,7 +25,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
             {
                 CurrentMenu = menuID,
                 CurrentProject = projectID,
-                MenuList = commandBuilder.Select<MisRights>().Where(m => (m.Parent == menuID || m.ID == menuID) && m.ProjectID == projectID).OrderBy( m => m.DisOrder ).ToList()
+                MenuList = commandBuilder.Select<MisRights>().Where(m => (m.MenuID == menuID || m.ID == menuID) && m.ProjectID == projectID).OrderBy( m => m.Sort ).ToList()
             };
             return View(model);
         }
@@ -52,7 +52,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                     {
                         RoleID = role.ID,
                         MenuID = rights.ID,
-                        MenuParent = rights.Parent,
+                        MenuParent = rights.MenuID,
                         Type = rights.Type
                     });
                 }
@@ -88,16 +88,16 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 // 避免跨项目关联
                 throw new ApiRuntimeException("项目ID[" + id + "]无权访问");
             }
-            if (commandBuilder.Count<MisRights>(m => m.Parent == id) > 0)
+            if (commandBuilder.Count<MisRights>(m => m.MenuID == id) > 0)
             {
                 throw new ApiRuntimeException("请先删除子菜单");
             }
-            if (commandBuilder.Count<MisRightsPage>(m => m.Parent == id) > 0)
+            if (commandBuilder.Count<MisRightsPage>(m => m.RightsID == id) > 0)
             {
                 throw new ApiRuntimeException("请先删除菜单下的页面");
             }
             commandBuilder.Excute("Exec DeleteMisRights @Value0;", rights.ID);
-            return SucJson(rights.Parent);
+            return SucJson(rights.MenuID);
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                         {
                             RoleID = role.ID,
                             MenuID = right.ID,
-                            MenuParent = right.Parent,
+                            MenuParent = right.MenuID,
                             Type = right.Type
                         });
                     }
@@ -145,7 +145,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <summary>
         /// 绑定菜单和页面
         /// </summary>
-        private void BindMenu( MisMenu item, List<MisRights> rights, ref bool found )
+        private void BindMenu( MisRoleExtend item, List<MisRights> rights, ref bool found )
         {
             MisRights right = rights.Where(m => m.ID == item.MenuID).FirstOrDefault();
             if (right != null)
@@ -153,7 +153,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 found = true;
             }
             item.Name = right == null ? "无(菜单已删除)" : right.Name;
-            item.DisOrder = right == null ? 0 : right.DisOrder;
+            item.DisOrder = right == null ? 0 : right.Sort;
         }
 
         /// <summary>
@@ -184,8 +184,8 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 Role = commandBuilder.LoadByKey<MisRole>(roleID),
                 NewMenuID = menus.Count > 0 ? menus.Max(m => m.MenuID + 1) : 0,
                 NewPageID = pages.Count > 0 ? pages.Max(m => m.MenuID + 1) : 0,
-                MenuList = menus.OrderBy(m => m.InsertTime).ThenBy(m => m.DisOrder).ToList(),
-                PageList = pages.OrderBy(m => m.InsertTime).ThenBy(m => m.DisOrder).ToList()
+                MenuList = menus.OrderBy(m => m.DatCreate).ThenBy(m => m.DisOrder).ToList(),
+                PageList = pages.OrderBy(m => m.DatCreate).ThenBy(m => m.DisOrder).ToList()
             };
             ViewBag.ProjectID = projectID;
             ViewBag.MenuKey = menuKey;
@@ -232,8 +232,8 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public ActionResult Extend(int id)
         {
             ViewBag.ID = id;
-            List<MisRights> menus = commandBuilder.Select<MisRights>().Where(m => m.ID == id).OrderBy(m => m.Parent).ThenBy(m => m.DisOrder).ToList();
-            List<MisRights> pages = commandBuilder.Select<MisRights>().Where(m => m.Parent == id).OrderByDescending(m => m.Flag).ToList();
+            List<MisRights> menus = commandBuilder.Select<MisRights>().Where(m => m.ID == id).OrderBy(m => m.MenuID).ThenBy(m => m.Sort).ToList();
+            List<MisRights> pages = commandBuilder.Select<MisRights>().Where(m => m.MenuID == id).OrderByDescending(m => m.Flag).ToList();
             menus.AddRange(pages);
             return View(menus);
         }

@@ -21,6 +21,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns></returns>
         public ActionResult Index(MisUserDto userInfo)
         {
+            userInfo.MisUserList = UserService.Instance.GetList(userInfo.UserName);
             ViewData.Model = userInfo;
             return View();
         }
@@ -52,7 +53,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Add(MisUser user)
         {
-            user.CreateTime = DateTime.Now;
+            user.DatCreate = DateTime.Now;
             user.UpdateTime = DateTime.Now;
             user.SafeLevel = 1;
 
@@ -129,7 +130,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
             if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
             {
-                if (userCert.userId != id)
+                if (userCert.UserID != id)
                 {
                     return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
                 }

@@ -23,6 +23,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns></returns>
         public ActionResult Index(MisUserDto userInfo)
         {
+            userInfo.MisUserOnlineList = UserOnlineService.Instance.GetList(m => true);
             ViewData.Model = userInfo;
             return View();
         }
@@ -38,7 +39,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
             int id = Util.Session.GetInteger(Constant.UserCertificateID);
 
-            if (idArray.Contains(id))
+            if (UserOnlineService.Instance.GetList(m => idArray.Contains(m.ID)).Any(m => m.UserID == id))
             {
                 return Json(new { success = false, message = "不能删除自己" });
             }
@@ -50,7 +51,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Logout(string guidCode)
         {
-            List<MisUserOnline> list = UserOnlineService.Instance.GetList(m => m.GuidCode == guidCode).OrderByDescending(m => m.ID).ToList();
+            List<MisUserOnline> list = UserOnlineService.Instance.GetList(m => m.UserGuid == guidCode).OrderByDescending(m => m.ID).ToList();
 
             if (list.Count > 0)
             {

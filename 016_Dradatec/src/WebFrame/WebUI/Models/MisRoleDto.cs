@@ -61,6 +61,23 @@ namespace Dradatec.WebFrame.WebUI.Models
         /// IDRightsList is a raw string; nothing here parses or validates it.
         /// </summary>
         public string IDRightsList { get; set; }
+
+        /// <summary>
+        /// 角色
+        /// </summary>
+        public MisRole Role { get; set; }
+
+        /// <summary>
+        /// 新菜单、新页面的ID(已有最大值+1)
+        /// </summary>
+        public int NewMenuID { get; set; }
+        public int NewPageID { get; set; }
+
+        /// <summary>
+        /// 角色的菜单、页面权限
+        /// </summary>
+        public List<MisRoleExtend> MenuList { get; set; }
+        public List<MisRoleExtend> PageList { get; set; }
         #endregion
     }
 }

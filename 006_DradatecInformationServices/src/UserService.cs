@@ -1,0 +1,31 @@
+using Dradatec.Information.Modules;
+
+namespace Dradatec.Information.Services
+{
+    /// <summary>
+    /// 用户服务(mis_User)
+    /// </summary>
+    public partial class UserService
+    {
+        public static UserService Instance { get; } = new UserService();
+
+        /// <summary>
+        /// 按账号取用户,不存在为null
+        /// </summary>
+        public MisUser GetModelByAccount(string account)
+        {
+            return new MisUser().Find(new { UserName = account });
+        }
+        public MisUser Get(int id)
+        {
+            return new MisUser().Find(id);
+        }
+        /// <summary>
+        /// 保存用户的各列
+        /// </summary>
+        public void Modify(MisUser user)
+        {
+            new Dradatec.Data.Command.CommandBuilder().Update(user);
+        }
+    }
+}
