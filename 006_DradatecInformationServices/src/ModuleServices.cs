@@ -126,11 +126,6 @@ namespace Dradatec.Information.Services
     public class UserOnlineService : ModuleService<MisUserOnline>
     {
         public static UserOnlineService Instance { get; } = new UserOnlineService();
-
-        public int Count()
-        {
-            return command.Select<MisUserOnline>().Count();
-        }
     }
 
     public class CoreService

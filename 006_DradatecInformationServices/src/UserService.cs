@@ -25,7 +25,8 @@ namespace Dradatec.Information.Services
         /// </summary>
         public void Modify(MisUser user)
         {
-            new Dradatec.Data.Command.CommandBuilder().Update(user);
+            new MisUser().Execute("UPDATE mis_User SET UserName = @UserName, Password = @Password, NickName = @NickName, IsEnabled = @IsEnabled, UserType = @UserType, Email = @Email, PwdErrorCount = @PwdErrorCount, UpdateTime = @UpdateTime WHERE ID = @ID",
+                new { user.UserName, user.Password, user.NickName, user.IsEnabled, user.UserType, user.Email, user.PwdErrorCount, user.UpdateTime, user.ID });
         }
     }
 }

@@ -100,7 +100,7 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 权限(MisRights)ID
         /// </summary>
-        public int MenuID { get; set; }
+        public long MenuID { get; set; }
         /// <summary>
         /// 权限的父ID
         /// </summary>
@@ -138,7 +138,7 @@ namespace Dradatec.Information.Modules
             model.Oper = reader["Oper"].ToStringTrim();
             model.DatCreate = reader.ToValue<DateTime>( "DatCreate" );
             model.ID = reader.ToValue<long>( "ID" );
-            model.MenuID = reader.ToValue<int>( "MenuID" );
+            model.MenuID = reader.ToValue<long>( "MenuID" );
             model.MenuParent = reader.ToValue<int>( "MenuParent" );
             model.Type = reader.ToValue<int>( "Type" );
             model.Add = reader.ToValue<bool>( "Add" );

@@ -1,5 +1,5 @@
 /*
- * 页面层的 Util.Config / Session / Parse / Security / Cookie / Regex 帮助类。
+ * 页面层的 Util.Config / Session / Parse / Security / Cookie 帮助类。
  * 全局的 Util.Config 与 Util.Security 已是命名空间,同名类不能并存;这些类放在
  * Dradatec.WebFrame.WebUI.Util 中,WebUI 下的代码写 Util.Config.GetInt(...) 时先找到它们。
  */
@@ -83,17 +83,4 @@ namespace Dradatec.WebFrame.WebUI.Util
         }
     }
 
-    /// <summary>
-    /// 正则
-    /// </summary>
-    public static class Regex
-    {
-        /// <summary>
-        /// 是否匹配,输入为null时不匹配
-        /// </summary>
-        public static bool IsMatch( string input, string pattern )
-        {
-            return input != null && System.Text.RegularExpressions.Regex.IsMatch( input, pattern );
-        }
-    }
 }

@@ -214,16 +214,16 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 return Json(new { success = false, message = "非法操作，没有权限" });
             }
 
-            MisUser user = UserService.Instance.Get(userCert.userId);
+            MisUser user = UserService.Instance.Get(userCert.UserID);
 
             string tmpPass = Util.Security.GetMd5(Util.Security.GetMd5(Password));
 
-            if (tmpPass != user.PassWord)
+            if (tmpPass != user.Password)
             {
                 return Json(new { success = false, message = "原始密码错误" });
             }
 
-            user.PassWord = Util.Security.GetMd5(Util.Security.GetMd5(NewPassword));
+            user.Password = Util.Security.GetMd5(Util.Security.GetMd5(NewPassword));
             user.UpdateTime = DateTime.Now;
 
             UserService.Instance.Modify(user);

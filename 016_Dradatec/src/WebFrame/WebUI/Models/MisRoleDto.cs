@@ -70,8 +70,8 @@ namespace Dradatec.WebFrame.WebUI.Models
         /// <summary>
         /// 新菜单、新页面的ID(已有最大值+1)
         /// </summary>
-        public int NewMenuID { get; set; }
-        public int NewPageID { get; set; }
+        public long NewMenuID { get; set; }
+        public long NewPageID { get; set; }
 
         /// <summary>
         /// 角色的菜单、页面权限
