@@ -406,8 +406,8 @@ namespace Dradatec.Information.Refer
         /// <returns></returns>
         protected int GetProjectID()
         {
-            // Always 0, so HasRights is asked about project 0 on every request.
-            return 0;
+            // The current project, so HasRights reads the rights pages of this project.
+            return CurrentProject;
         }
     }
 }

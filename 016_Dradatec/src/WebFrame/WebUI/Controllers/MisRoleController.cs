@@ -223,6 +223,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 t.Insert<MisRoleExtend>(info.MenuList);
                 t.Insert<MisRoleExtend>(info.PageList);
             });
+            CacheHelper.ClearRights();
             return SucJson();
         }
 

@@ -29,6 +29,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 }
             }
             commandBuilder.Excute("Exec UpdateUserRole @Value0,@Value1;", new object[] { idList, id });
+            CacheHelper.RemoveRightsPages(id);
             return SucJson();
         }
 

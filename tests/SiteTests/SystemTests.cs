@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using MySqlConnector;
+using Xunit;
+
+namespace SiteTests
+{
+    /// <summary>The system management screens (B1–B9) under /initial/Manage/Views/, signed in as the seeded admin.</summary>
+    [Collection("SignIn")]
+    public class SystemTests : IDisposable
+    {
+        const string V = "/initial/Manage/Views/";
+        readonly HttpClient admin = Site.Client();
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public SystemTests() { SignInAs(admin, "admin", "admin123"); }
+        public void Dispose() { admin.Dispose(); }
+
+        static string SignInAs(HttpClient client, string user, string password)
+        {
+            var port = Environment.GetEnvironmentVariable("DB_PORT") ?? "3307";
+            using (var db = new MySqlConnection("Server=127.0.0.1;Port=" + port + ";Database=dradatec;User ID=root;SslMode=None"))
+            {
+                db.Open();
+                new MySqlCommand("UPDATE mis_config SET Value = 'false' WHERE ProjectID = 1 AND Name = 'IsUseLoginCaptcha'", db).ExecuteNonQuery();
+            }
+            return Post(client, V + "Home/Login", "UserName", user, "Password", password);
+        }
+
+        static string Post(HttpClient client, string url, params string[] nv)
+        {
+            var form = new List<KeyValuePair<string, string>>();
+            for (int i = 0; i < nv.Length; i += 2) form.Add(new KeyValuePair<string, string>(nv[i], nv[i + 1]));
+            return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        string Get(string url) { return admin.GetStringAsync(url).Result; }
+        string Post(string url, params string[] nv) { return Post(admin, url, nv); }
+
+        /// <summary>The ID in the first table row (&lt;tr&gt;&lt;td&gt;ID&lt;/td&gt;...) that holds the text.</summary>
+        static string IdOf(string page, string text)
+        {
+            var m = Regex.Match(page, "<tr><td>(\\d+)</td>(?:(?!</tr>).)*" + Regex.Escape(text), RegexOptions.Singleline);
+            Assert.True(m.Success, text + " not listed");
+            return m.Groups[1].Value;
+        }
+
+        const string Ok = "\"success\":true";
+
+        [Fact]
+        public void Users_AddUpdateDelete_AndRefuseDeletingOneself()
+        {
+            Assert.Contains(">admin<", Get(V + "MisUser/Index"));
+            Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "u" + tag, "Password", "p" + tag, "NickName", "N" + tag, "UserType", "3", "IsEnabled", "true"));
+            string id = IdOf(Get(V + "MisUser/Index?UserName=u" + tag), "u" + tag);
+            var form = Regex.Matches(Get(V + "MisUser/Update/" + id), "name=\"(\\w+)\" value=\"([^\"]*)\"");
+            var nv = new List<string>();
+            foreach (Match f in form) { nv.Add(f.Groups[1].Value); nv.Add(f.Groups[1].Value == "NickName" ? "M" + tag : f.Groups[2].Value); }
+            Assert.Contains(Ok, Post(V + "MisUser/Update", nv.ToArray()));
+            Assert.Contains("M" + tag, Get(V + "MisUser/Index?UserName=u" + tag));
+            Assert.Contains("无该类别", Get(V + "MisUser/UpdateProperty/" + id + "?type=nosuch"));
+            Assert.Contains("不能删除自己", Post(V + "MisUser/Delete", "idList", "1"));
+            Assert.Contains(Ok, Post(V + "MisUser/Delete", "idList", id));
+            Assert.DoesNotContain("u" + tag, Get(V + "MisUser/Index"));
+        }
+
+        [Fact]
+        public void Roles_AddUpdateDelete_FilterAndUniqueFlag()
+        {
+            Assert.Contains(">SysAdmin<", Get(V + "MisRole/Index"));
+            Assert.Contains(Ok, Post(V + "MisRole/Add", "Flag", "F" + tag, "Name", "R" + tag, "DataAuth", "0"));
+            Assert.Contains("已被占用", Post(V + "MisRole/Add", "Flag", "F" + tag, "Name", "X", "DataAuth", "0"));
+            string id = IdOf(Get(V + "MisRole/Index?Name=R" + tag), "R" + tag);
+            Assert.DoesNotContain(">SysAdmin<", Get(V + "MisRole/Index?Name=R" + tag));
+            Assert.Contains("已被占用", Post(V + "MisRole/Update", "ID", id, "Flag", "SysAdmin", "Name", "R" + tag, "DataAuth", "0"));
+            Assert.Contains(Ok, Post(V + "MisRole/Update", "ID", id, "Flag", "F" + tag, "Name", "S" + tag, "DataAuth", "1"));
+            Assert.Contains("S" + tag, Get(V + "MisRole/Update/" + id));
+            Assert.Contains("系统管理", Get(V + "MisRole/Rights?roleID=" + id));
+            Assert.Contains("无权访问", Post(V + "MisRole/Delete", "idList", "999999"));
+            Assert.Contains(Ok, Post(V + "MisRole/Delete", "idList", id));
+            Assert.DoesNotContain("S" + tag, Get(V + "MisRole/Index"));
+        }
+
+        [Fact]
+        public void RoleExtend_SetsTheFlagsOfARoleMenu_AndRefusesAMenuTheRoleLacks()
+        {
+            Assert.Contains("System", Get(V + "MisRole/Extend/1"));
+            Assert.Contains(Ok, Post(V + "MisRole/Extend", "json", "{\"RoleID\":1,\"MisRoleExtendList\":[{\"MenuID\":1,\"Add\":true,\"View\":true}]}"));
+            Assert.Contains("菜单未找到999999", Post(V + "MisRole/Extend", "json", "{\"RoleID\":1,\"MisRoleExtendList\":[{\"MenuID\":999999}]}"));
+        }
+
+        [Fact]
+        public void Rights_AddUpdateDelete_WithPages_AndTheirRefusals()
+        {
+            Assert.Contains(">System<", Get(V + "MisRights/Index"));
+            Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "F" + tag, "Name", "R" + tag, "MenuID", "0", "Type", "0", "Sort", "9"));
+            Assert.Contains("已被占用", Post(V + "MisRights/Add", "Flag", "F" + tag, "Name", "X", "MenuID", "0", "Type", "0"));
+            string id = IdOf(Get(V + "MisRights/Index"), "F" + tag);
+            Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "C" + tag, "Name", "C" + tag, "MenuID", id, "Type", "0", "IsChild", "true"));
+            string child = IdOf(Get(V + "MisRights/Index?menuID=" + id), "C" + tag);
+            Assert.Contains("请先删除子菜单", Post(V + "MisRights/Delete", "id", id));
+            Assert.Contains(Ok, Post(V + "MisRights/Update", "ID", child, "ProjectID", "1", "Flag", "C" + tag, "Name", "D" + tag, "MenuID", id, "Type", "0"));
+            Assert.Contains("D" + tag, Get(V + "MisRights/Index?menuID=" + id));
+            Assert.Contains(Ok, Post(V + "MisRights/Delete", "id", child));
+            Assert.Contains(Ok, Post(V + "MisRights/AddPage", "RightsID", id, "Flag", "P" + tag, "Name", "P", "ControllerName", "MisRole", "ActionName", "Index", "HttpMethod", "get"));
+            Assert.Contains("已被占用", Post(V + "MisRights/AddPage", "RightsID", id, "Flag", "P" + tag, "Name", "P", "ControllerName", "MisRole", "ActionName", "Index"));
+            Assert.Contains("请先删除菜单下的页面", Post(V + "MisRights/Delete", "id", id));
+            string page = Query("SELECT ID FROM mis_rights_page WHERE Flag = 'P" + tag + "'");
+            Assert.Contains(Ok, Post(V + "MisRights/UpdatePage", "ID", page, "Flag", "Q" + tag, "Name", "Q"));
+            Assert.Equal("Q", Query("SELECT Name FROM mis_rights_page WHERE ID = " + page));
+            Assert.Contains(Ok, Post(V + "MisRights/DeletePage", "pageID", page));
+            Assert.Contains("无权访问", Post(V + "MisRights/DeletePage", "pageID", page));
+            Assert.Contains(Ok, Post(V + "MisRights/Delete", "id", id));
+            Assert.DoesNotContain("F" + tag, Get(V + "MisRights/Index"));
+        }
+
+        static string Query(string sql)
+        {
+            var port = Environment.GetEnvironmentVariable("DB_PORT") ?? "3307";
+            using (var db = new MySqlConnection("Server=127.0.0.1;Port=" + port + ";Database=dradatec;User ID=root;SslMode=None"))
+            {
+                db.Open();
+                return Convert.ToString(new MySqlCommand(sql, db).ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void Menus_AddUpdate_AndSoftDeleteWithChildren()
+        {
+            Assert.Contains("用户管理", Get(V + "MisMenu/Index"));
+            Assert.Contains(Ok, Post(V + "MisMenu/Add", "ProjectID", "1", "Name", "M" + tag, "ParentID", "0", "IsEnabled", "true", "IsNavigation", "true", "IsExternal", "false"));
+            string id = IdOf(Get(V + "MisMenu/Index"), "M" + tag);
+            Assert.Contains(Ok, Post(V + "MisMenu/Add", "ProjectID", "1", "Name", "C" + tag, "ParentID", id, "IsEnabled", "true", "IsNavigation", "true", "IsExternal", "false"));
+            Assert.Contains(Ok, Post(V + "MisMenu/Update", "ID", id, "ProjectID", "1", "Name", "N" + tag, "ParentID", "0", "Sort", "5", "IsEnabled", "true", "IsNavigation", "true", "IsExternal", "false"));
+            Assert.Contains("N" + tag, Get(V + "MisMenu/Update/" + id));
+            Assert.Contains(Ok, Post(V + "MisMenu/Delete", "id", id));
+            string list = Get(V + "MisMenu/Index");
+            Assert.DoesNotContain("N" + tag, list);
+            Assert.DoesNotContain("C" + tag, list);
+            Assert.Equal("N" + tag, Query("SELECT Name FROM mis_menu WHERE ID = " + id));
+        }
+
+        [Theory]
+        [InlineData("MisMenuShortcut", "MenuUrl", "/initial/Manage/Views/MisUser/Index")]
+        [InlineData("MisProject", "Version", "2.7.0.0")]
+        public void ShortcutsAndProjects_AddUpdateDelete(string screen, string field, string seeded)
+        {
+            Assert.Contains(seeded, Get(V + screen + "/Index"));
+            Assert.Contains(Ok, Post(V + screen + "/Add", "Name", "A" + tag, field, "v1", "IsEnabled", "true", "IsExternal", "false"));
+            string id = IdOf(Get(V + screen + "/Index"), "A" + tag);
+            Assert.Contains(Ok, Post(V + screen + "/Update", "ID", id, "ProjectID", "1", "DatCreate", "2026-01-01", "Name", "B" + tag, field, "v2", "IsEnabled", "true", "IsExternal", "false"));
+            Assert.Contains("B" + tag, Get(V + screen + "/Update/" + id));
+            Assert.Contains(Ok, Post(V + screen + "/Delete", "id", id));
+            Assert.DoesNotContain("B" + tag, Get(V + screen + "/Index"));
+        }
+
+        [Fact]
+        public void OnlineUsers_ListKickAndLogout_ButNotOneself()
+        {
+            using (var other = Site.Client())
+            {
+                SignInAs(other, "admin", "admin123");
+                string page = Get(V + "MisUserOnline/Index");
+                var rows = Regex.Matches(page, "<tr><td>(\\d+)</td><td>1</td><td>(\\w+)</td>");
+                Assert.True(rows.Count >= 2);
+                Assert.Contains("不能删除自己", Post(V + "MisUserOnline/Delete", "idList", rows[0].Groups[1].Value));
+                Assert.Contains("退出", Post(V + "MisUserOnline/Logout", "guidCode", rows[0].Groups[2].Value));
+                Assert.DoesNotContain(rows[0].Groups[2].Value, Get(V + "MisUserOnline/Index"));
+            }
+        }
+
+        [Fact]
+        public void RoleRights_GrantedToASecondUsersRole_OpenThePage_AndRevokedRefuseIt()
+        {
+            Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "g" + tag, "Password", "p" + tag, "UserType", "3", "IsEnabled", "true"));
+            string user = IdOf(Get(V + "MisUser/Index?UserName=g" + tag), "g" + tag);
+            Assert.Contains(Ok, Post(V + "MisRole/Add", "Flag", "G" + tag, "Name", "G" + tag, "DataAuth", "0"));
+            string role = IdOf(Get(V + "MisRole/Index?Name=G" + tag), "G" + tag);
+            Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "W" + tag, "Name", "W" + tag, "MenuID", "0", "Type", "0"));
+            string right = IdOf(Get(V + "MisRights/Index"), "W" + tag);
+            Assert.Contains(Ok, Post(V + "MisRights/AddPage", "RightsID", right, "Flag", "W" + tag, "Name", "W", "AreaName", "basic", "ControllerName", "MisProject", "ActionName", "Index", "HttpMethod", "get"));
+            Assert.Contains("无权访问", Post(V + "MisUserRole/Update", "id", user, "idList", role + ",999999"));
+            Assert.Contains(Ok, Post(V + "MisUserRole/Update", "id", user, "idList", role));
+            Assert.Contains(Ok, Post(V + "MisRole/Rights", "Role.ID", role, "MenuList[0].MenuID", right, "MenuList[0].Type", "0"));
+            using (var second = Site.Client())
+            {
+                Assert.Contains(Ok, SignInAs(second, "g" + tag, "p" + tag));
+                Assert.Contains("主系统", second.GetStringAsync(V + "MisProject/Index").Result);
+                Assert.Contains(Ok, Post(V + "MisRole/Rights", "Role.ID", role));
+                var request = new HttpRequestMessage(HttpMethod.Get, V + "MisProject/Index");
+                request.Headers.Add("X-Requested-With", "XMLHttpRequest");
+                Assert.Contains("当前用户无以下权限:basic/MisProject/Index", second.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
+            }
+        }
+    }
+}
