@@ -15,29 +15,11 @@ namespace SiteTests
         readonly HttpClient admin = Site.Client();
         readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        public SystemTests() { SignInAs(admin, "admin", "admin123"); }
+        public SystemTests() { SignIn.As(admin, "admin", "admin123"); }
         public void Dispose() { admin.Dispose(); }
 
-        static string SignInAs(HttpClient client, string user, string password)
-        {
-            var port = Environment.GetEnvironmentVariable("DB_PORT") ?? "3307";
-            using (var db = new MySqlConnection("Server=127.0.0.1;Port=" + port + ";Database=dradatec;User ID=root;SslMode=None"))
-            {
-                db.Open();
-                new MySqlCommand("UPDATE mis_config SET Value = 'false' WHERE ProjectID = 1 AND Name = 'IsUseLoginCaptcha'", db).ExecuteNonQuery();
-            }
-            return Post(client, V + "Home/Login", "UserName", user, "Password", password);
-        }
-
-        static string Post(HttpClient client, string url, params string[] nv)
-        {
-            var form = new List<KeyValuePair<string, string>>();
-            for (int i = 0; i < nv.Length; i += 2) form.Add(new KeyValuePair<string, string>(nv[i], nv[i + 1]));
-            return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
-        }
-
         string Get(string url) { return admin.GetStringAsync(url).Result; }
-        string Post(string url, params string[] nv) { return Post(admin, url, nv); }
+        string Post(string url, params string[] nv) { return SignIn.Post(admin, url, nv); }
 
         /// <summary>The ID in the first table row (&lt;tr&gt;&lt;td&gt;ID&lt;/td&gt;...) that holds the text.</summary>
         static string IdOf(string page, string text)
@@ -161,7 +143,7 @@ namespace SiteTests
         {
             using (var other = Site.Client())
             {
-                SignInAs(other, "admin", "admin123");
+                SignIn.As(other, "admin", "admin123");
                 string page = Get(V + "MisUserOnline/Index");
                 var rows = Regex.Matches(page, "<tr><td>(\\d+)</td><td>1</td><td>(\\w+)</td>");
                 Assert.True(rows.Count >= 2);
@@ -186,7 +168,7 @@ namespace SiteTests
             Assert.Contains(Ok, Post(V + "MisRole/Rights", "Role.ID", role, "MenuList[0].MenuID", right, "MenuList[0].Type", "0"));
             using (var second = Site.Client())
             {
-                Assert.Contains(Ok, SignInAs(second, "g" + tag, "p" + tag));
+                Assert.Contains(Ok, SignIn.As(second, "g" + tag, "p" + tag));
                 Assert.Contains("主系统", second.GetStringAsync(V + "MisProject/Index").Result);
                 Assert.Contains(Ok, Post(V + "MisRole/Rights", "Role.ID", role));
                 var request = new HttpRequestMessage(HttpMethod.Get, V + "MisProject/Index");
