@@ -94,6 +94,11 @@ namespace Dradatec.Information.Modules
         public DateTime? UpdateTime { get; set; }
 
         /// <summary>
+        /// 安全级别
+        /// </summary>
+        public int SafeLevel { get; set; }
+
+        /// <summary>
         /// When referenced any table, indicates all fields that must be included.
         /// <para>引用任意表时，需包含的所有字段，用于左联表时查询。</para>
         /// </summary>
@@ -120,6 +125,7 @@ namespace Dradatec.Information.Modules
             entity.Email = reader.GetOrdinal( "Email" ) == -1 ? default(string) : reader.GetValue<string>( "Email" );
             entity.PwdErrorCount = reader.GetOrdinal( "PwdErrorCount" ) == -1 ? default(int) : reader.GetValue<int>( "PwdErrorCount" );
             entity.UpdateTime = reader.GetOrdinal( "UpdateTime" ) == -1 ? default(DateTime?) : reader.GetValue<DateTime?>( "UpdateTime" );
+            entity.SafeLevel = reader.ToValue<int>( "SafeLevel" );
             return entity;
         }
 
@@ -140,6 +146,7 @@ namespace Dradatec.Information.Modules
             builder.Add( "Email", model.Email );
             builder.Add( "PwdErrorCount", model.PwdErrorCount );
             builder.Add( "UpdateTime", model.UpdateTime );
+            builder.Add( "SafeLevel", model.SafeLevel );
             return builder.Fields;
         }
 
