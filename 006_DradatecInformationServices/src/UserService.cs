@@ -21,10 +21,13 @@ namespace Dradatec.Information.Services
             return new MisUser().Find(id);
         }
         /// <summary>
-        /// 保存用户的各列
+        /// 保存用户的各列;密码与库中的不同时为新密码,按 SaltPassword 加盐保存
         /// </summary>
         public void Modify(MisUser user)
         {
+            var stored = Get(user.ID);
+            if (stored != null && user.Password != stored.Password)
+                user.Password = user.SaltPassword(user.Password);
             new MisUser().Execute("UPDATE mis_User SET UserName = @UserName, Password = @Password, NickName = @NickName, IsEnabled = @IsEnabled, UserType = @UserType, Email = @Email, PwdErrorCount = @PwdErrorCount, UpdateTime = @UpdateTime WHERE ID = @ID",
                 new { user.UserName, user.Password, user.NickName, user.IsEnabled, user.UserType, user.Email, user.PwdErrorCount, user.UpdateTime, user.ID });
         }

@@ -32,6 +32,22 @@ namespace SiteTests
         const string Ok = "\"success\":true";
 
         [Fact]
+        public void ChangePassword_ChecksOldAndRepeated_AndTheNewPasswordSignsIn()
+        {
+            Assert.Contains("原始密码错误", Post(V + "MisUser/ChangePassword", "Password", "wrong", "NewPassword", "n" + tag, "ReNewPassword", "n" + tag));
+            Assert.Contains("新密码确认错误", Post(V + "MisUser/ChangePassword", "Password", "admin123", "NewPassword", "n" + tag, "ReNewPassword", "x" + tag));
+            try
+            {
+                Assert.Contains(Ok, Post(V + "MisUser/ChangePassword", "Password", "admin123", "NewPassword", "n" + tag, "ReNewPassword", "n" + tag));
+                using (var other = Site.Client()) Assert.Contains(Ok, SignIn.As(other, "admin", "n" + tag));
+            }
+            finally
+            {
+                Post(V + "MisUser/ChangePassword", "Password", "n" + tag, "NewPassword", "admin123", "ReNewPassword", "admin123");
+            }
+        }
+
+        [Fact]
         public void Users_AddUpdateDelete_AndRefuseDeletingOneself()
         {
             Assert.Contains(">admin<", Get(V + "MisUser/Index"));

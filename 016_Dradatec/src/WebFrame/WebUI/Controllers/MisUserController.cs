@@ -216,14 +216,14 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
             MisUser user = UserService.Instance.Get(userCert.UserID);
 
-            string tmpPass = Util.Security.GetMd5(Util.Security.GetMd5(Password));
+            string tmpPass = user.SaltPassword(Password);
 
             if (tmpPass != user.Password)
             {
                 return Json(new { success = false, message = "原始密码错误" });
             }
 
-            user.Password = Util.Security.GetMd5(Util.Security.GetMd5(NewPassword));
+            user.Password = NewPassword; // UserService.Modify 保存新密码时按 SaltPassword 加盐
             user.UpdateTime = DateTime.Now;
 
             UserService.Instance.Modify(user);
