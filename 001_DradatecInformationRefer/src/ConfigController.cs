@@ -10,6 +10,8 @@ using System.Web.Mvc;
 using Dradatec.Information.Common;
 using Dradatec.Information.Config;
 using Dradatec.Information.Modules;
+using MisConfig = Dradatec.Information.Modules.MisConfig;
+using Dradatec.Information.Repository;
 
 namespace Dradatec.Information.Refer
 {

@@ -30,5 +30,18 @@ namespace Dradatec.Information.Refer
         /// Misconfig字典
         /// </summary>
         public Dictionary<String, MisConfig> MisConfigDictionary { get; set; }
+        /// <summary>
+        /// 设置行
+        /// </summary>
+        public MisConfig Config { get; set; }
+        /// <summary>
+        /// 数据格式、是否的值与名称列表
+        /// </summary>
+        public List<Dictionary<string, object>> DataFormats { get; set; }
+        public List<Dictionary<string, object>> YesNo { get; set; }
+        /// <summary>
+        /// 设置类的属性列表
+        /// </summary>
+        public IEnumerable<ConfigPropertyInfo> AssemblyProperties { get; set; }
     }
 }

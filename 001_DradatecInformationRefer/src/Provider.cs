@@ -9,7 +9,7 @@ namespace Dradatec.Information.Repository
     /// <summary>
     /// 数据与缓存的提供者
     /// </summary>
-    public static class provider
+    public static partial class provider
     {
         /// <summary>
         /// 实体的仓储(实体自身即数据映射)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Dradatec.Data.Command;
+using Dradatec.Information.Entitys;
 using Dradatec.Information.Modules;
 using Util.Mapping;
 using Util.Service.Entities;
@@ -141,6 +142,14 @@ namespace Dradatec.Information.Services
         }
 
         /// <summary>
+        /// 当前项目的全部设置,按 Sort 排列,以 Name 为键
+        /// </summary>
+        public Dictionary<string, MisConfig> GetConfigDictionary()
+        {
+            return command.Select<MisConfig>().Where( m => m.ProjectID == ProjectContext.CurrentID ).OrderBy( m => m.Sort ).ToDictionary( m => m.Name );
+        }
+
+        /// <summary>
         /// 当前项目名为 key 的设置值,逗号分隔为列表
         /// </summary>
         public object GetListByKey( string key )
@@ -175,6 +184,51 @@ namespace Dradatec.Information.Services
         public List<MisUserRole> GetUserRoleByUserID( int userID )
         {
             return new CommandBuilder().Select<MisUserRole>().Where( m => m.UserID == userID ).ToList();
+        }
+    }
+
+    /// <summary>
+    /// 日志服务:按日期范围与操作人员列出 mis_log 的记录
+    /// </summary>
+    public class MisLogService
+    {
+        public Dtos.MisLogService.FindPageListOutput FindPageList( Dtos.MisLogService.FindPageListInput input )
+        {
+            var condition = new SqlCondition();
+            DateTime date;
+            if ( DateTime.TryParse( input.DatBegin, out date ) )
+                condition.Append( SqlCompareType.GreaterEqual, "DatCreate", date.Date );
+            if ( DateTime.TryParse( input.DatEnd, out date ) )
+                condition.Append( SqlCompareType.Less, "DatCreate", date.Date.AddDays( 1 ) );
+            if ( !string.IsNullOrWhiteSpace( input.Oper ) )
+                condition.Append( "Oper", input.Oper );
+            var query = new MisLog().Query( condition ).SortDesc( "DatCreate" );
+            var output = new Dtos.MisLogService.FindPageListOutput { RecordCount = query.ToCount() };
+            output.LogList = query.ToList( input.PageSize, input.CurrPage, output.RecordCount )
+                .Select( m => new MisLogEntity { ID = m.ID, MenuUrl = m.MenuUrl, LogType = m.LogType, LogInfo = m.LogInfo, DatCreate = m.DatCreate, Oper = m.Oper } ).ToList();
+            return output;
+        }
+    }
+
+    /// <summary>
+    /// 平台设置服务:mis_setting 的设置行
+    /// </summary>
+    public class MisSettingService
+    {
+        /// <summary>
+        /// 按项目、类名、设置名修改设置值
+        /// </summary>
+        public object Modify( MisSettingEntity cfg )
+        {
+            new MisConfig().Execute( "UPDATE mis_setting SET Value = @Value WHERE ProjectID = @ProjectID AND ClsName = @ClsName AND Name = @Name", new { cfg.Value, cfg.ProjectID, cfg.ClsName, cfg.Name } );
+            return new { success = true, message = "操作成功" };
+        }
+
+        /// <summary>
+        /// 执行自定义任务:本平台没有自定义任务(BaseConfig.IsCustomProcess 为 false),故无事可做
+        /// </summary>
+        public void CustomConfigInfo( int operatorID )
+        {
         }
     }
 }

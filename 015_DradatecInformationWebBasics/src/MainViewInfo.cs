@@ -127,6 +127,16 @@ namespace Dradatec.Information.WebBasics
 
         /// <summary> 参数字典（参数实体对象）。</summary>
         public Dictionary<string, MisSettingEntity> MisSettingDictionary { get; set; }
+
+        /// <summary> 扩展文件名前缀、后缀、后置、中缀、中间缀,路径字段1-3。</summary>
+        public string ExtendFileNamePrefix { get; set; }
+        public string ExtendFileNameSuffix { get; set; }
+        public string ExtendFileNamePostfix { get; set; }
+        public string ExtendFileNameInfix { get; set; }
+        public string ExtendFileNameMiddlefix { get; set; }
+        public string PathField1 { get; set; }
+        public string PathField2 { get; set; }
+        public string PathField3 { get; set; }
     }
     #endregion
 

@@ -154,6 +154,24 @@ namespace SiteTests
         }
 
         [Fact]
+        public void Settings_ListTheRows_ModifySavesAValueThePageThenShows()
+        {
+            Assert.Contains("value=\"SysName\"", Get(V + "MisConfig/Index"));
+            Assert.Contains(Ok, Post(V + "MisConfig/Modify", "Name", "SysName", "Value", "S" + tag));
+            Assert.Contains("value=\"S" + tag + "\"", Get(V + "MisConfig/Index"));
+            Assert.Equal("1", Query("SELECT COUNT(*) FROM mis_config WHERE Value = 'S" + tag + "'"));
+        }
+
+        [Fact]
+        public void SecondLogScreen_ListsSignInRowsByOperatorAndDate()
+        {
+            string page = Get("/MisLog/Index?Oper=admin&DatBegin=" + DateTime.Today.ToString("yyyy-MM-dd"));
+            Assert.Matches("<td class=\"oper\">admin</td><td>登录</td><td>登录成功</td>", page);
+            Assert.Contains("共 0 条", Get("/MisLog/Index?Oper=nosuch" + tag));
+            Assert.Contains("共 0 条", Get("/MisLog/Index?Oper=admin&DatBegin=" + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")));
+        }
+
+        [Fact]
         public void RoleRights_GrantedToASecondUsersRole_OpenThePage_AndRevokedRefuseIt()
         {
             Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "g" + tag, "Password", "p" + tag, "UserType", "3", "IsEnabled", "true"));

@@ -76,6 +76,11 @@ namespace Dradatec.Information.Common
             [MethodImpl(MethodImplOptions.NoInlining)]
             set;
         }
+    
+        /// <summary>列名、分组框号、设置对象类型</summary>
+        public string Colname { get; set; }
+        public int Border { get; set; }
+        public System.Type ConfigModelType { get; set; }
     }
 
     /// <summary>
@@ -277,6 +282,23 @@ namespace Dradatec.Information.Common
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return true; }
         }
+
+        /// <summary>设置ID</summary>
+        public int ID { get; set; }
+        /// <summary>扩展文件名前缀、后缀、后置、中缀、中间缀</summary>
+        public string ExtendFileNamePrefix { get; set; }
+        public string ExtendFileNameSuffix { get; set; }
+        public string ExtendFileNamePostfix { get; set; }
+        public string ExtendFileNameInfix { get; set; }
+        public string ExtendFileNameMiddlefix { get; set; }
+        /// <summary>路径字段1-3</summary>
+        public string PathField1 { get; set; }
+        public string PathField2 { get; set; }
+        public string PathField3 { get; set; }
+        /// <summary>扩展配置说明</summary>
+        public string ExtendConfigDescription { get; set; }
+        /// <summary>是否执行自定义任务</summary>
+        public bool IsCustomProcess { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T TryGetObjectByJsonString<T>(string json) where T : class

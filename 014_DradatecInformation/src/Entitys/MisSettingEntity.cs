@@ -10,6 +10,11 @@ public class MisSettingEntity
     public string Value { get; set; }
     public string Remarks { get; set; }
     public int Sort { get; set; }
+    public int ID { get; set; }
+    /// <summary>0 为全局设置</summary>
+    public int ParentID { get; set; }
+    public System.DateTime OperationTime { get; set; }
+    public int OperatorID { get; set; }
     public MisSettingEntity()
     {
     }

@@ -120,6 +120,31 @@ namespace Dradatec.Information.Modules
             return list;
         }
         #endregion
+        #region 宽表设置列
+        // 平台设置表单(Refer.ConfigController.Modify)按列修改的设置;mis_config 行不含这些列。
+        public string BackupDir { get; set; }
+        public string UploadDir { get; set; }
+        public string TempDir { get; set; }
+        public string ImportDir { get; set; }
+        public string ExportDir { get; set; }
+        public string CustomSetting { get; set; }
+        public string DateFormat { get; set; }
+        public string UploadTypes { get; set; }
+        public string DefaultSortField { get; set; }
+        public string DefaultSortDirection { get; set; }
+        public int DefaultPageSize { get; set; }
+        public int UploadMaxSpace { get; set; }
+        public string AdminPassword { get; set; }
+        public bool AdminPasswordEnable { get; set; }
+        public bool IsHtmlCache { get; set; }
+        public bool IsOAuth { get; set; }
+        public int LimitAccounts { get; set; }
+        public int LimitLoginMinutes { get; set; }
+        public int LimitLoginTimes { get; set; }
+        public string DbSettingJson { get; set; }
+        public string OAuthSettingJson { get; set; }
+        public string SmtpSettingJson { get; set; }
+        #endregion
         #region 对象方法
         /// <summary>
         /// 获取配置信息

@@ -9,11 +9,12 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 {
     public class MisLogController : BaseController
     {
-        private MisLogService logto;
+        private MisLogService logto = new MisLogService();
         [HttpGet]
         public ViewResult Index(FindPageListInput input)
         {
-            return View();
+            FindPageListOutput output = logto.FindPageList(input);
+            return View("~/Views/ManageUI/MisLog/Index.cshtml", new MisLogViewModel { DatBegin = input.DatBegin, DatEnd = input.DatEnd, Oper = input.Oper, RecordCount = output.RecordCount, LogList = output.LogList });
         }     
     }
 }

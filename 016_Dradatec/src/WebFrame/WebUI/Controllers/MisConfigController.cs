@@ -21,6 +21,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         {
             SysInformation info = new SysInformation(HttpContext);
             ViewBag.SysInformation = info;
+            cfgInfo.MisConfigDictionary = CoreService.Instance.GetConfigDictionary();
             return View(cfgInfo);
         }
         #endregion
