@@ -203,7 +203,7 @@ namespace Dradatec.Information.Refer
             url += "&param=" + JsonConvert.SerializeObject( bodyParams );
             url = HttpUtility.UrlEncode( url );
 
-            return new JsonResult() { Data = new { RegImageUrl = url } };
+            return new JsonResult() { Data = new { RegImageUrl = url }, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
         /// <summary>
         /// 获取安全随机数(包含最小值，不包含最大值)

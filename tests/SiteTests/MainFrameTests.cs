@@ -35,7 +35,7 @@ namespace SiteTests
         {
             using (var client = Site.Client())
             {
-                var reply = SignIn.Post(client, SignIn.Home + "GetRegCode?x=1");
+                var reply = client.GetStringAsync(SignIn.Home + "GetRegCode?x=1").Result;
                 Assert.Contains("\"RegImageUrl\":\"%3fx%3d1%26param%3d", reply);
                 Assert.Contains("symbol", reply);
             }
