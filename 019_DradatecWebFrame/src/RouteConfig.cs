@@ -14,7 +14,7 @@ namespace Dradatec.WebFrame
        url: "{controller}/{action}/{id}",
        defaults: new { controller = "Home", action = "Index", id = UrlParameter.Optional },
        namespaces: NamespaceHelper.Namespaces.ToArray()
-   );
+   ).DataTokens["UseNamespaceFallback"] = false;
 
         }
     }
