@@ -338,3 +338,34 @@ INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
 
 INSERT IGNORE INTO mis_setting (ProjectID, Name, ClsName, Value, Remarks, Sort)
 SELECT ProjectID, Name, 'MisConfig', Value, Remarks, Sort FROM mis_config WHERE ProjectID = 1;
+
+-- ===== 内容管理(C jobs: 002 Cms* 模块,表名见 Contents.Modules.TabHelper,一律小写) =====
+CREATE TABLE IF NOT EXISTS cms_channel (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(100) NOT NULL DEFAULT '', Title VARCHAR(200), Keywords VARCHAR(200),
+    Description VARCHAR(500), Content TEXT, ParentID INT NOT NULL DEFAULT 0, ParentIDBranchPath VARCHAR(500), Sort INT NOT NULL DEFAULT 0,
+    DatCreate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, Oper VARCHAR(50), UpdateFlag VARCHAR(10), TargetUrl VARCHAR(500), FieldIDList VARCHAR(1000)
+);
+CREATE TABLE IF NOT EXISTS cms_contentfield (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(100) NOT NULL DEFAULT '', Description VARCHAR(200), Type VARCHAR(50),
+    DefaultValue VARCHAR(500), Sort INT NOT NULL DEFAULT 0, GroupValue VARCHAR(1000), HtmlControl VARCHAR(50), UpdateFlag VARCHAR(10),
+    ChannelID INT NOT NULL DEFAULT 0, Status INT NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS cms_filegroup (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ParentID INT NOT NULL DEFAULT 0, ParentIDBranchPath VARCHAR(500), Name VARCHAR(100) NOT NULL DEFAULT '',
+    Sort INT NOT NULL DEFAULT 0, UpdateFlag VARCHAR(10)
+);
+CREATE TABLE IF NOT EXISTS cms_file (
+    ID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY, GroupID INT NOT NULL DEFAULT 0, Title VARCHAR(200), FileName VARCHAR(200), FileFlag VARCHAR(50),
+    FilePath VARCHAR(500), FileType VARCHAR(50), DatCreate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, Oper VARCHAR(50), Sort INT NOT NULL DEFAULT 0,
+    IsNeedPassword TINYINT UNSIGNED NOT NULL DEFAULT 0, Scope INT NOT NULL DEFAULT 0, ContentID BIGINT NOT NULL DEFAULT 0,
+    AddUserID INT NOT NULL DEFAULT 0, UpdateUserID INT NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS cms_label (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(100) NOT NULL DEFAULT '', Remark VARCHAR(500), Code TEXT, UpdateFlag VARCHAR(10),
+    Scope INT NOT NULL DEFAULT 0
+);
+INSERT IGNORE INTO cms_channel (ID, Name, Title, ParentID, ParentIDBranchPath, Sort, UpdateFlag) VALUES (1, '新闻', '新闻', 0, '|0|', 1, '11');
+INSERT IGNORE INTO cms_contentfield (ID, Name, Description, Type, Sort, ChannelID, Status) VALUES (1, 'Author', '作者', 'string', 1, 1, 1);
+INSERT IGNORE INTO cms_filegroup (ID, ParentID, ParentIDBranchPath, Name, Sort) VALUES (1, 0, 'x', '图片', 1), (2, 1, 'x1x', '封面', 1);
+INSERT IGNORE INTO cms_file (ID, GroupID, Title, FileName, FileFlag, FilePath, FileType, Sort) VALUES (1, 1, '站点标志', 'logo.png', 'logo', '/upload/logo.png', 'png', 1);
+INSERT IGNORE INTO cms_label (ID, Name, Remark, Code) VALUES (1, 'footer', '页脚', '<p>版权所有</p>');

@@ -31,7 +31,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string TableName
         {
-            get { return null; }
+            get { return TabHelper.CmsChannel; }
         }
 
         private int _id;
@@ -202,7 +202,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string AllFields
         {
-            get { return null; }
+            get { return "ID,Name,Title,Keywords,Description,Content,ParentID,ParentIDBranchPath,Sort,DatCreate,Oper,UpdateFlag,TargetUrl"; }
         }
 
         /// <summary>
@@ -211,7 +211,11 @@ namespace Dradatec.Contents.Modules
         /// <param name="reader">数据读取器</param>
         protected override CmsChannel ConvertEntity( IDataReader reader )
         {
-            return null;
+            return new CmsChannel { ID = ConvertHelper.GetInteger( reader["ID"] ), Name = reader["Name"].ToString(), Title = reader["Title"].ToString(),
+                Keywords = reader["Keywords"].ToString(), Description = reader["Description"].ToString(), Content = reader["Content"].ToString(),
+                ParentID = ConvertHelper.GetInteger( reader["ParentID"] ), ParentIDBranchPath = reader["ParentIDBranchPath"].ToString(),
+                Sort = ConvertHelper.GetInteger( reader["Sort"] ), DatCreate = ConvertHelper.GetDateTime( reader["DatCreate"] ), Oper = reader["Oper"].ToString(),
+                UpdateFlag = reader["UpdateFlag"].ToString(), TargetUrl = reader["TargetUrl"].ToString() };
         }
 
         /// <summary>
@@ -220,7 +224,9 @@ namespace Dradatec.Contents.Modules
         /// <param name="model">实体</param>
         protected override List<DbFieldInfo> ConvertFields( CmsChannel model )
         {
-            return null;
+            return new DbFieldBuilder().Add( "Name", model.Name ).Add( "Title", model.Title ).Add( "Keywords", model.Keywords ).Add( "Description", model.Description )
+                .Add( "Content", model.Content ).Add( "ParentID", model.ParentID ).Add( "ParentIDBranchPath", model.ParentIDBranchPath ).Add( "Sort", model.Sort )
+                .Add( "DatCreate", model.DatCreate ).Add( "Oper", model.Oper ).Add( "UpdateFlag", model.UpdateFlag ).Add( "TargetUrl", model.TargetUrl ).Fields;
         }
 
         /// <summary>

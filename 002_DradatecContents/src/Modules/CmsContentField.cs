@@ -14,7 +14,6 @@ using System.Data.SqlClient;
 using Util;
 using Util.Database;
 using Util.Mapping;
-using Util.Data;
 using Util.Web;
 
 namespace Dradatec.Contents.Modules
@@ -40,7 +39,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -48,7 +47,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
         #endregion
 
@@ -148,6 +147,14 @@ namespace Dradatec.Contents.Modules
             get { return _UpdateFlag; }
             set { _UpdateFlag = value; }
         }
+        /// <summary>
+        /// 所属栏目编号
+        /// </summary>
+        public int ChannelID { get; set; }
+        /// <summary>
+        /// 状态(1为启用)
+        /// </summary>
+        public int Status { get; set; }
         #endregion
 
         #region 全字段
@@ -159,7 +166,7 @@ namespace Dradatec.Contents.Modules
             get
             {
                 // Each alias equals a key read in ConvertEntity, so both must change together.
-                return ".ID ID,.Name Name,.Description Description,.Type Type,.DefaultValue DefaultValue,.Sort Sort,.GroupValue GroupValue,.HtmlControl HtmlControl,.UpdateFlag UpdateFlag";
+                return ".ID ID,.Name Name,.Description Description,.Type Type,.DefaultValue DefaultValue,.Sort Sort,.GroupValue GroupValue,.HtmlControl HtmlControl,.UpdateFlag UpdateFlag,.ChannelID ChannelID,.Status Status";
             }
         }
         #endregion
@@ -184,6 +191,8 @@ namespace Dradatec.Contents.Modules
             m.GroupValue = reader["GroupValue"].ToString();
             m.HtmlControl = reader["HtmlControl"].ToString();
             m.UpdateFlag = reader["UpdateFlag"].ToString();
+            m.ChannelID = (int)reader["ChannelID"];
+            m.Status = (int)reader["Status"];
 
             return m;
         }
@@ -207,6 +216,8 @@ namespace Dradatec.Contents.Modules
             fields.Add(new DbFieldInfo() { Name = "GroupValue", Value = model.GroupValue });
             fields.Add(new DbFieldInfo() { Name = "HtmlControl", Value = model.HtmlControl });
             fields.Add(new DbFieldInfo() { Name = "UpdateFlag", Value = model.UpdateFlag });
+            fields.Add(new DbFieldInfo() { Name = "ChannelID", Value = model.ChannelID });
+            fields.Add(new DbFieldInfo() { Name = "Status", Value = model.Status });
 
             return fields;
         }

@@ -36,7 +36,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
         #endregion
 
@@ -170,6 +170,22 @@ namespace Dradatec.Contents.Modules
             get { return _IsNeedPassword; }
             set { _IsNeedPassword = value; }
         }
+        /// <summary>
+        /// 使用范围
+        /// </summary>
+        public int Scope { get; set; }
+        /// <summary>
+        /// 所属内容编号
+        /// </summary>
+        public long ContentID { get; set; }
+        /// <summary>
+        /// 添加人编号
+        /// </summary>
+        public int AddUserID { get; set; }
+        /// <summary>
+        /// 修改人编号
+        /// </summary>
+        public int UpdateUserID { get; set; }
         #endregion
 
         #region 全字段
@@ -182,7 +198,7 @@ namespace Dradatec.Contents.Modules
             {
                 // Each entry pairs a column with an alias equal to the key ConvertEntity reads. A
                 // column added here must be added there under the same name.
-                return ".ID ID,.GroupID GroupID,.Title Title,.FileName FileName,.FileFlag FileFlag,.FilePath FilePath,.FileType FileType,.DatCreate DatCreate,.Oper Oper,.Sort Sort,.IsNeedPassword IsNeedPassword";
+                return ".ID ID,.GroupID GroupID,.Title Title,.FileName FileName,.FileFlag FileFlag,.FilePath FilePath,.FileType FileType,.DatCreate DatCreate,.Oper Oper,.Sort Sort,.IsNeedPassword IsNeedPassword,.Scope Scope,.ContentID ContentID,.AddUserID AddUserID,.UpdateUserID UpdateUserID";
             }
         }
         #endregion
@@ -210,6 +226,10 @@ namespace Dradatec.Contents.Modules
             m.Oper = reader["Oper"].ToString();
             m.Sort = (int)reader["Sort"];
             m.IsNeedPassword = (byte)reader["IsNeedPassword"];
+            m.Scope = (int)reader["Scope"];
+            m.ContentID = (long)reader["ContentID"];
+            m.AddUserID = (int)reader["AddUserID"];
+            m.UpdateUserID = (int)reader["UpdateUserID"];
 
             return m;
         }
@@ -237,6 +257,10 @@ namespace Dradatec.Contents.Modules
             fields.Add(new DbFieldInfo() { Name = "Oper", Value = model.Oper });
             fields.Add(new DbFieldInfo() { Name = "Sort", Value = model.Sort });
             fields.Add(new DbFieldInfo() { Name = "IsNeedPassword", Value = model.IsNeedPassword });
+            fields.Add(new DbFieldInfo() { Name = "Scope", Value = model.Scope });
+            fields.Add(new DbFieldInfo() { Name = "ContentID", Value = model.ContentID });
+            fields.Add(new DbFieldInfo() { Name = "AddUserID", Value = model.AddUserID });
+            fields.Add(new DbFieldInfo() { Name = "UpdateUserID", Value = model.UpdateUserID });
 
             return fields;
         }

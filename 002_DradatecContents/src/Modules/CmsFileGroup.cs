@@ -15,7 +15,6 @@ using System.Data.SqlClient;
 using Util;
 using Util.Database;
 using Util.Mapping;
-using Util.Data;
 using Util.Web;
 
 namespace Dradatec.Contents.Modules
@@ -41,7 +40,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -49,7 +48,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
         #endregion
 
@@ -204,6 +203,16 @@ namespace Dradatec.Contents.Modules
             // without child linking.
             get;
             set;
+        }
+        #endregion
+
+        #region 树
+        /// <summary>
+        /// 全部组,顶级组下挂子组
+        /// </summary>
+        public List<CmsFileGroup> FindTree()
+        {
+            return GetEntitysAll(true);
         }
         #endregion
 

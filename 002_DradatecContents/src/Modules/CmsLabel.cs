@@ -26,7 +26,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string TableName
         {
-            get { return null; }
+            get { return TabHelper.CmsLabel; }
         }
 
         private int _id;
@@ -90,6 +90,11 @@ namespace Dradatec.Contents.Modules
         }
 
         /// <summary>
+        /// 使用范围
+        /// </summary>
+        public int Scope { get; set; }
+
+        /// <summary>
         /// Uses the same two-digit flag scheme as the channel's UpdateFlag, one digit per
         /// generation step, where 0 means skip and 1 means generate.
         /// </summary>
@@ -113,7 +118,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string AllFields
         {
-            get { return null; }
+            get { return "ID,Name,Remark,Code,UpdateFlag,Scope"; }
         }
 
         /// <summary>
@@ -122,7 +127,8 @@ namespace Dradatec.Contents.Modules
         /// <param name="reader">数据读取器</param>
         protected override CmsLabel ConvertEntity( IDataReader reader )
         {
-            return null;
+            return new CmsLabel { ID = reader.ToValue<int>( "ID" ), Name = reader["Name"].ToString(), Remark = reader["Remark"].ToString(),
+                Code = reader["Code"].ToString(), UpdateFlag = reader["UpdateFlag"].ToString(), Scope = reader.ToValue<int>( "Scope" ) };
         }
 
         /// <summary>
@@ -131,7 +137,8 @@ namespace Dradatec.Contents.Modules
         /// <param name="model">实体</param>
         protected override List<DbFieldInfo> ConvertFields( CmsLabel model )
         {
-            return null;
+            return new DbFieldBuilder().Add( "Name", model.Name ).Add( "Remark", model.Remark ).Add( "Code", model.Code )
+                .Add( "UpdateFlag", model.UpdateFlag ).Add( "Scope", model.Scope ).Fields;
         }
 
         /// <summary>

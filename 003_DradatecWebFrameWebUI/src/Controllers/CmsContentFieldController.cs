@@ -30,7 +30,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns>动作结果</returns>
         public ActionResult Index(CmsContentFieldDto model)
         {
-            model.CmsContentFieldList = new CmsContentField().Set(model.IsLike, !model.Key.IsEmpty(), s => s.Title.Contains(model.Key) || s.FieldName.Contains(model.Key)).FindPaging(model.Sort, model.Order, model.PageSize, model.PageIndex);
+            model.CmsContentFieldList = new CmsContentField().Set(model.IsLike, !model.Key.IsEmpty(), s => s.Description.Contains(model.Key) || s.Name.Contains(model.Key)).FindPaging(model.SortName, model.SortType, model.PageSize, model.CurrPage);
             return View(model);
         }
 
@@ -46,7 +46,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 return View();
             }
             List<CmsContentField> list = new CmsContentField().Set(s => s.ChannelID == channelID && s.Status == 1).FindList();
-            var json = list.Select(s => new { id = s.ID, text = s.Title });
+            var json = list.Select(s => new { id = s.ID, text = s.Description });
             return Content(json.ToJson());
         }
 

@@ -19,7 +19,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns>动作结果</returns>
         public ActionResult Index(CmsFileDto model)
         {
-            model.CmsFileList = new CmsFile().Set(model.IsLike, !model.Key.IsEmpty(), s => s.Scope == model.Scope && s.ContentID == model.ContentID && (s.Title.Contains(model.Key) || s.Key.Contains(model.Key))).FindPaging(model.Sort, model.Order, model.PageSize, model.PageIndex);
+            model.CmsFileList = new CmsFile().Set(model.IsLike, !model.Key.IsEmpty(), s => s.Scope == model.Scope && s.ContentID == model.ContentID && (s.Title.Contains(model.Key) || s.FileName.Contains(model.Key))).FindPaging(model.SortName, model.SortType, model.PageSize, model.CurrPage);
             return View(model);
         }
 

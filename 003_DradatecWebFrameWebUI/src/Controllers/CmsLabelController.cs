@@ -27,7 +27,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <returns>动作结果</returns>
         public ActionResult Index(CmsLabelDto model)
         {
-            model.CmsLabelList = new CmsLabel().Set(model.IsLike, !model.Key.IsEmpty(), s => s.Scope == model.Scope && (s.Title.Contains(model.Key) || s.Key.Contains(model.Key))).FindPaging(model.Sort, model.Order, model.PageSize, model.PageIndex);
+            model.CmsLabelList = new CmsLabel().Set(model.IsLike, !model.Key.IsEmpty(), s => s.Scope == model.Scope && (s.Remark.Contains(model.Key) || s.Name.Contains(model.Key))).FindPaging(model.SortName, model.SortType, model.PageSize, model.CurrPage);
             return View(model);
         }
 

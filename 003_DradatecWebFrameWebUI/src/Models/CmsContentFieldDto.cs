@@ -10,6 +10,16 @@ namespace Dradatec.WebFrame.WebUI.Models
     public class CmsContentFieldDto : PagingDto
     {
         /// <summary>
+        /// 关键字
+        /// </summary>
+        public string Key { get; set; }
+
+        /// <summary>
+        /// 是否模糊查询
+        /// </summary>
+        public bool IsLike { get; set; } = true;
+
+        /// <summary>
         /// 字段名称
         /// </summary>
         public string Name { get; set; }

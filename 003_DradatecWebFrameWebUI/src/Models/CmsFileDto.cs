@@ -10,6 +10,26 @@ namespace Dradatec.WebFrame.WebUI.Models
     public class CmsFileDto : PagingDto
     {
         /// <summary>
+        /// 关键字
+        /// </summary>
+        public string Key { get; set; }
+
+        /// <summary>
+        /// 是否模糊查询
+        /// </summary>
+        public bool IsLike { get; set; } = true;
+
+        /// <summary>
+        /// 使用范围
+        /// </summary>
+        public int Scope { get; set; }
+
+        /// <summary>
+        /// 所属内容编号
+        /// </summary>
+        public long ContentID { get; set; }
+
+        /// <summary>
         /// 分组编号
         /// </summary>
         public int GroupID { get; set; }

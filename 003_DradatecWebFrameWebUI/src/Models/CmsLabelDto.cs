@@ -10,6 +10,21 @@ namespace Dradatec.WebFrame.WebUI.Models
     public class CmsLabelDto : PagingDto
     {
         /// <summary>
+        /// 关键字
+        /// </summary>
+        public string Key { get; set; }
+
+        /// <summary>
+        /// 是否模糊查询
+        /// </summary>
+        public bool IsLike { get; set; } = true;
+
+        /// <summary>
+        /// 使用范围
+        /// </summary>
+        public int Scope { get; set; }
+
+        /// <summary>
         /// 标签名称
         /// </summary>
         public string Name { get; set; }

@@ -9,6 +9,7 @@
  *   EXEC[UTE] proc @a, @b         -> CALL proc(@a, @b)
  *   mis_Xxx / v_RoleRights[Page]  -> 小写表名(代码中同一张表有多种大小写,库中表名一律小写)
  *   FROM/INTO/UPDATE/JOIN MisXxx  -> mis_xxx(模块类名写作表名,同 Information.Entitys.TableNames)
+ *   CmsXxxs / tb_Xxx / cms_Xxx    -> cms_xxx(内容管理表的几种写法,同 Contents.Modules.TabHelper)
  * 参数一律以 @name(或 ?name)传入;列表参数的 IN @list 展开由执行层(Dapper)完成。
  */
 using System.Collections.Generic;
@@ -28,6 +29,7 @@ namespace Util.Database
         static readonly Regex GetDate = new Regex( @"\bGETDATE\s*\(\s*\)", Opt );
         static readonly Regex TableCase = new Regex( @"\b(?:mis_\w+|v_RoleRights\w*)", Opt );
         static readonly Regex ClassTable = new Regex( @"\b((?i:FROM|INTO|UPDATE|JOIN))(\s+)Mis([A-Z]\w*)", RegexOptions.CultureInvariant | RegexOptions.Compiled );
+        static readonly Regex CmsTable = new Regex( @"\b(?:Cms([A-Z]\w*?)s|tb_(\w+)|cms_(\w+))\b", RegexOptions.CultureInvariant | RegexOptions.Compiled );
         static readonly Regex DeleteNoFrom = new Regex( @"\bDELETE\s+(?!FROM\b)([`\w\.]+)\s+WHERE\b", Opt );
         static readonly Regex Top = new Regex( @"^(\s*SELECT\s+)TOP\s*\(?\s*(\d+)\s*\)?\s+(.*?)\s*$", Opt | RegexOptions.Singleline );
         static readonly Regex Exec = new Regex( @"^\s*EXEC(?:UTE)?\s+([`\w\.]+)\s*(.*?)\s*$", Opt | RegexOptions.Singleline );
@@ -45,6 +47,7 @@ namespace Util.Database
             s = IsNull.Replace( s, "IFNULL(" );
             s = GetDate.Replace( s, "NOW()" );
             s = ClassTable.Replace( s, m => m.Groups[1].Value + m.Groups[2].Value + "mis_" + m.Groups[3].Value.ToLowerInvariant() );
+            s = CmsTable.Replace( s, m => "cms_" + ( m.Groups[1].Value + m.Groups[2].Value + m.Groups[3].Value ).ToLowerInvariant() );
             s = TableCase.Replace( s, m => m.Value.ToLowerInvariant() );
             s = DeleteNoFrom.Replace( s, "DELETE FROM $1 WHERE" );
             var statements = s.Split( ';' );

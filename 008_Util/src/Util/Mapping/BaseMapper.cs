@@ -13,7 +13,7 @@ namespace Util.Mapping
     /// 单表映射基类:派生类给出连接配置、表名、字段及行与实体的转换
     /// </summary>
     /// <typeparam name="T">派生的实体类型</typeparam>
-    public abstract class BaseMapper<T> where T : BaseMapper<T>, new()
+    public abstract partial class BaseMapper<T> where T : BaseMapper<T>, new()
     {
         Dictionary<string, object> _values;
 
@@ -174,7 +174,12 @@ namespace Util.Mapping
 
         internal string SelectSql
         {
-            get { return "SELECT " + AllFields + " FROM " + TableName; }
+            get
+            {
+                // 字段写作 "o.ID" 或 ".ID ID" 时以 o 为表别名
+                string fields = System.Text.RegularExpressions.Regex.Replace( AllFields, @"(^|,)\s*\.", "$1o." );
+                return "SELECT " + fields + " FROM " + TableName + ( System.Text.RegularExpressions.Regex.IsMatch( fields, @"(^|,)o\." ) ? " o" : "" );
+            }
         }
 
         internal List<T> ReadList( string sql, DynamicParameters pms )
