@@ -6,6 +6,7 @@ command -v mono >/dev/null || need="$need mono-complete"
 command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
 command -v nginx >/dev/null || need="$need nginx-light"
 command -v mariadbd >/dev/null || need="$need mariadb-server"
+command -v python3 >/dev/null || need="$need python3"
 if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null

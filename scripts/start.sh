@@ -54,6 +54,11 @@ CONF
 nginx -c "$run/nginx.conf" >"$run/nginx.log" 2>&1 &
 echo $! >"$run/nginx.proc"
 
+# The stand-in WeChat server (stubs/WeixinServer), on the port of the Weixin.ApiUrl setting in Web.config.
+wx_port=$(sed -n 's|.*key="Weixin.ApiUrl" value="http://127.0.0.1:\([0-9]*\).*|\1|p' "$site/Web.config")
+python3 "$root/stubs/WeixinServer/server.py" "$wx_port" >"$run/weixin.log" 2>&1 &
+echo $! >"$run/weixin.proc"
+
 # The first request compiles the views: wait until the home page answers.
 for i in $(seq 120); do
   code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$SITE_PORT/" || true)

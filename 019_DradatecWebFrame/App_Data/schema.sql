@@ -338,3 +338,34 @@ INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
 
 INSERT IGNORE INTO mis_setting (ProjectID, Name, ClsName, Value, Remarks, Sort)
 SELECT ProjectID, Name, 'MisConfig', Value, Remarks, Sort FROM mis_config WHERE ProjectID = 1;
+
+-- ===== 公众平台(021 WxsObjectController):公众号、供应商用户及其角色、本地菜单 =====
+CREATE TABLE IF NOT EXISTS wxsobject (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(100) NULL,
+    Ts VARCHAR(100) NULL,
+    TsUserCode VARCHAR(50) NULL,
+    AppId VARCHAR(64) NULL,
+    AppSecret VARCHAR(128) NULL,
+    TimeDeleted DATETIME NULL
+);
+CREATE TABLE IF NOT EXISTS p_user (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    Code VARCHAR(50) NULL,
+    Name VARCHAR(100) NULL,
+    Password VARCHAR(100) NULL,
+    UserType VARCHAR(10) NULL
+);
+CREATE TABLE IF NOT EXISTS p_userrole (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    UserId INT NOT NULL,
+    RoleId INT NOT NULL
+);
+CREATE TABLE IF NOT EXISTS menu (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    data TEXT NULL
+);
+-- 管理员本人的用户及公众号(Id 1,不可删除);凭据为 stubs/WeixinServer 所认的公众号
+INSERT IGNORE INTO p_user (Id, Code, Name, Password, UserType) VALUES (1, 'admin', '系统管理员', '', '01');
+INSERT IGNORE INTO wxsobject (Id, Name, Ts, TsUserCode, AppId, AppSecret)
+VALUES (1, '平台公众号', '系统管理员', 'admin', 'wx5f1e2d3c4b5a6978', 'standin-secret-0001');

@@ -16,7 +16,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
     /// <summary>
     /// 公众平台管理
     /// </summary>
-    public class WxsObjectController : Dradatec.Information.WebBasics.BaseController
+    public partial class WxsObjectController : Dradatec.Information.WebBasics.BaseController
     {
         #region 公众平台管理-Index：首页  ---注册左侧菜单
         /// <summary>
@@ -132,7 +132,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             WxsObject tmp = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == info.Id.CastTo(0));
             if (tmp == null)
             {
-                flag = "fasle_notExist";//数据库中不存在该id表示的记录
+                flag = "false_notExist";//数据库中不存在该id表示的记录
             }
             else
             {
@@ -148,7 +148,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                 user.Password = "123456";
                 user.Name = info.Ts;
 
-                user = _userServive.Update(user);
+                user = user.Id > 0 ? _userServive.Update(user) : _userServive.Add(user);
 
                 if (user.Id > 0) {
                     var tmpUserRole = _userServive.GetModelOrderBy<P_UserRole>(t => t.RoleId == 3 && t.UserId == user.Id);
@@ -189,7 +189,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 
             List<int> tmpList = _wxs.GetDelKeyOfstring(idList);
             int id = tmpList[0];
-            var user = _userServive.GetModelByComparable<P_User>(p =>p.Code != _loginUser.Code);
+            var user = _userServive.GetModelByComparable<P_User>(p =>p.Code == _loginUser.Code);
             //删除管理员不让删除
             if (tmpList.Contains(1)  ||id==user.Id)
             {
@@ -363,7 +363,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 
           
             m_MenuServices.SetMenu(info.Gzh);
-           var data= m_MenuServices.SendRequest().NullToDef();
+           var data= (JsonObject)((JsonObject)m_MenuServices.GetMenu().Resultdata.toJsonObject<WxJsonResult>().Resultdata).data;
 
             string menu_entityStrData = JsonConvert.SerializeObject(data["button"]);
 
