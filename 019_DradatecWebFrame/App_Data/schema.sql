@@ -369,3 +369,33 @@ INSERT IGNORE INTO cms_contentfield (ID, Name, Description, Type, Sort, ChannelI
 INSERT IGNORE INTO cms_filegroup (ID, ParentID, ParentIDBranchPath, Name, Sort) VALUES (1, 0, 'x', '图片', 1), (2, 1, 'x1x', '封面', 1);
 INSERT IGNORE INTO cms_file (ID, GroupID, Title, FileName, FileFlag, FilePath, FileType, Sort) VALUES (1, 1, '站点标志', 'logo.png', 'logo', '/upload/logo.png', 'png', 1);
 INSERT IGNORE INTO cms_label (ID, Name, Remark, Code) VALUES (1, 'footer', '页脚', '<p>版权所有</p>');
+-- ===== 公众平台(021 WxsObjectController):公众号、供应商用户及其角色、本地菜单 =====
+CREATE TABLE IF NOT EXISTS wxsobject (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(100) NULL,
+    Ts VARCHAR(100) NULL,
+    TsUserCode VARCHAR(50) NULL,
+    AppId VARCHAR(64) NULL,
+    AppSecret VARCHAR(128) NULL,
+    TimeDeleted DATETIME NULL
+);
+CREATE TABLE IF NOT EXISTS p_user (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    Code VARCHAR(50) NULL,
+    Name VARCHAR(100) NULL,
+    Password VARCHAR(100) NULL,
+    UserType VARCHAR(10) NULL
+);
+CREATE TABLE IF NOT EXISTS p_userrole (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    UserId INT NOT NULL,
+    RoleId INT NOT NULL
+);
+CREATE TABLE IF NOT EXISTS menu (
+    Id INT AUTO_INCREMENT PRIMARY KEY,
+    data TEXT NULL
+);
+-- 管理员本人的用户及公众号(Id 1,不可删除);凭据为 stubs/WeixinServer 所认的公众号
+INSERT IGNORE INTO p_user (Id, Code, Name, Password, UserType) VALUES (1, 'admin', '系统管理员', '', '01');
+INSERT IGNORE INTO wxsobject (Id, Name, Ts, TsUserCode, AppId, AppSecret)
+VALUES (1, '平台公众号', '系统管理员', 'admin', 'wx5f1e2d3c4b5a6978', 'standin-secret-0001');
