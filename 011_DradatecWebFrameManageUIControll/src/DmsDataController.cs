@@ -71,7 +71,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             var result = new JsonResult();
             try
             {
-                this.Validate(dto);
+                this.error = this.Validate(dto);
 
                 if (!string.IsNullOrEmpty(this.error))
                 {
@@ -186,7 +186,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                     file.Value.Split(',').ForEach(q => attachmentIDList.Add(q));
                 });
 
-                this.Validate(dto);
+                this.error = this.Validate(dto);
 
                 if (!string.IsNullOrEmpty(this.error))
                 {
@@ -388,9 +388,30 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         [HttpPost]
         public JsonResult Import(int moduleID)
         {
+            if (!PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.DataEdit, moduleID))
+                return new JsonResult { Data = new { status = false, message = "当前模块存在访问权限" } };
+            var module = this.Modules.Find(m => m.ID == moduleID).Module;
+            if (!module.IsCanImport)
+                return new JsonResult { Data = new { status = false, message = "当前模块不允许导入数据" } };
+            if (Request.Files.Count == 0 || Request.Files[0].ContentLength == 0)
+                return new JsonResult { Data = new { status = false, message = "请选择导入的文件" } };
+            // 首行为列名,只导入数据表中的非自增列
+            var rows = DmsDataModel.ParseText(new StreamReader(Request.Files[0].InputStream).ReadToEnd());
+            var fields = DataHelper.GetCacheSystemFieldList(module.TabName).Where(f => !f.IsIdentity).ToList();
+            int count = 0;
+            foreach (var row in rows.Skip(1).Where(r => r.Count == rows[0].Count))
+            {
+                var values = new Dictionary<string, object>();
+                for (int i = 0; i < row.Count; i++)
+                {
+                    var field = fields.Find(f => f.Name.Equals(rows[0][i], StringComparison.OrdinalIgnoreCase));
+                    if (field != null) values[field.Name] = DataHelper.ConvertToObjectBySqlType(field.Type, row[i]);
+                }
+                if (values.Count > 0 && DataHelper.Insert(module, values)) count++;
+            }
             return new System.Web.Mvc.JsonResult
             {
-                Data = new { status = false, message = "" }
+                Data = new { status = count > 0, message = count > 0 ? "成功导入" + count + "条数据" : "没有可导入的数据" }
             };
         }
 

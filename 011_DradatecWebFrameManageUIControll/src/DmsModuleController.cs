@@ -1,31 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Util.Database;
 
 using System.Web.Mvc;
 
 
-using Util12;
-using Util.Web;
-using Util.Data.Entity;
-using Util.EntityMapping;
-using Util.Common;
 
-using Dradatec.Application.AppManage;
-using Dradatec.Application.Common;
 
 
 using Dradatec.Information.WebBasics;
-using Dradatec.SystemInformation.Model;
-using Dradatec.SystemInformation.BLL;
-using Dradatec.Document.WebUI;
 using Dradatec.Datasource;
-using Dradatec.Datasource.DataTable;
-using Dradatec.Datasource.Connection;
 using Dradatec.Datasource.Modules;
 using Dradatec.Datasource.Common;
-using Dradatec.Datasource.Formula;
 using Dradatec.WebFrame.ManageUI.ViewModels;
-using Dradatec.Datasource.Relations;
 using System.Web.UI;
 using Newtonsoft.Json;
 
@@ -47,7 +35,8 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <returns></returns>
         public ActionResult Index(DmsModuleModel model)
         {
-            return View();
+            model.List = new DmsModule().Query(null).SortAsc("Sort").SortAsc("ID").ToList();
+            return View(model);
         }
         #endregion
 
@@ -68,7 +57,14 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         [HttpPost, ValidateInput(false)]
         public JsonResult Add(DmsModule info)
         {
-            return null;
+            string error = Check(info);
+            if (error != null)
+                return Json(new { status = false, message = error });
+            info.ID = 0;
+            info.DatCreate = DateTime.Now;
+            info.Insert();
+            DataHelper.ClearCacheSystemFieldList(info.TabName);
+            return Json(new { status = true, message = "成功添加模型" });
         }
         #endregion
 
@@ -78,8 +74,10 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// </summary>
         public ActionResult Update(int id)
         {
-
-            return View();
+            var info = new DmsModule().GetModelByID(id);
+            if (info == null)
+                return Json(new { status = false, message = "模型不存在" });
+            return View(info);
         }
         /// <summary>
         /// As with Add, request validation is off here, so posted fields containing markup are
@@ -89,7 +87,14 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         [HttpPost]
         public JsonResult Update(DmsModule info)
         {
-            return null;
+            var old = new DmsModule().GetModelByID(info.ID);
+            string error = old == null ? "模型不存在" : Check(info);
+            if (error != null)
+                return Json(new { status = false, message = error });
+            info.DatCreate = old.DatCreate;
+            info.Update();
+            DataHelper.ClearCacheSystemFieldList(info.TabName);
+            return Json(new { status = true, message = "成功修改模型" });
         }
         #endregion
 
@@ -102,6 +107,21 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <returns></returns>
         public JsonResult Delete(string idList)
         {
+            var ids = (idList ?? "").Split(',').Where(m => m.Trim().Length > 0).Select(m => int.Parse(m)).ToArray();
+            if (ids.Length == 0)
+                return Json(new { status = false, message = "请选择要删除的模型" });
+            int count = new DmsModule().Delete(new SqlBuilder().Append("WHERE ID IN @ids", new { ids }));
+            return Json(new { status = count > 0, message = count > 0 ? "成功删除" + count + "个模型" : "模型不存在" });
+        }
+
+        /// <summary>
+        /// 模型的必填项与表名
+        /// </summary>
+        string Check(DmsModule info)
+        {
+            if (string.IsNullOrWhiteSpace(info.Title)) return "请输入模型名称";
+            if (string.IsNullOrWhiteSpace(info.TabName) || !DataHelper.IsValidTable(info.TabName)) return "表名不符合命名规范";
+            if (string.IsNullOrWhiteSpace(info.PrimaryKey)) return "请输入主键列";
             return null;
         }
         #endregion

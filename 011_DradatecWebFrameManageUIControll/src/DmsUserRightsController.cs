@@ -50,16 +50,16 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                     dto.pageData.Clear();
                     return View(dto);
                 }
-                dto.pageData.Join = "RightsLevel DESC,O.ID";
-                dto.pageData.SelectClause = "u.ID,u.RealName,o.ID RightsLevel,o.ScopeLevel,o.CatalogIDList";
+                dto.pageData.Join = "o INNER JOIN (select ID,UserName RealName from mis_user) u ON o.UserID = u.ID";
+                dto.pageData.SelectClause = "u.ID,u.RealName,o.ID RightsID,o.RightsLevel,o.ScopeLevel,o.CatalogIDList";
                 dto.pageData.OrderBy = "o.RightsLevel DESC";
                 dto.pageData.PageSize = user.Count;
                 dto.pageData.SearchJson(user.OrderByDescending(m => m.Model.Level).Select(m => m.ID).ToList());
             }
             else
             {
-                dto.pageData.Join = "u INNER JOIN (select ID,RealName from MisUser) u ON o.StaffID = u.ID"; 
-                dto.pageData.SelectClause = "u.ID,u.RealName,o.ID RightsLevel,o.ScopeLevel,o.CatalogIDList";
+                dto.pageData.Join = "o INNER JOIN (select ID,UserName RealName from mis_user) u ON o.UserID = u.ID";
+                dto.pageData.SelectClause = "u.ID,u.RealName,o.ID RightsID,o.RightsLevel,o.ScopeLevel,o.CatalogIDList";
                 dto.pageData.OrderBy = "o.RightsLevel DESC";
             }
 
@@ -77,7 +77,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
            
             var moduleList = new DmsModuleBll().Search(m => m.IsDynamicModule == true).Select(m=>Convert.ToInt32(m.ID)).ToList();
             moduleList.RemoveAll(m => !this.JurisdictionRoles.Select(p => p.ModuleID).Contains(m));
-            var rightsList= new DmsUserRightsBLL().Search(m => m.StaffID == this.CurrentUser.UserID).ToList();
+            var rightsList= new DmsUserRightsBLL().Search(m => m.UserID == this.CurrentUser.UserID).ToList();
             foreach (var right in rightsList)
             {
                 if (right.RightsLevel == RightsLevelEnum.None)
@@ -103,7 +103,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             var result = new JsonResult();
             try
             {
-                new DmsUserRightsBLL().Delete(new WhereSqlClauseBuilder().AddItem("StaffID", userID));
+                new DmsUserRightsBLL().Delete(new WhereSqlClauseBuilder().AddItem("UserID", userID));
                 var list = JsonConvert.DeserializeObject<List<DmsUserRights>>(json);
                 foreach (var right in list)
                 {

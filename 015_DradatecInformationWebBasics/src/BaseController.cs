@@ -11,7 +11,7 @@ namespace Dradatec.Information.WebBasics
     /// <summary>
     /// 管理系统的基类
     /// </summary>
-    public abstract class BaseController : Controller
+    public abstract partial class BaseController : Controller
     {
         int _ProjectID;
         /// <summary>

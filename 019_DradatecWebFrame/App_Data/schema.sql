@@ -338,3 +338,90 @@ INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
 
 INSERT IGNORE INTO mis_setting (ProjectID, Name, ClsName, Value, Remarks, Sort)
 SELECT ProjectID, Name, 'MisConfig', Value, Remarks, Sort FROM mis_config WHERE ProjectID = 1;
+
+-- ============================================================
+-- 数据管理(D1-D4: 010 Datasource / 011 Dms 控制器):dms_* 表与示例模块
+-- ============================================================
+CREATE TABLE IF NOT EXISTS dms_Module (
+    ID              INT           NOT NULL AUTO_INCREMENT,
+    TabName         VARCHAR(100)  NOT NULL,
+    Title           VARCHAR(100)  NOT NULL,
+    Description     VARCHAR(500)  NULL,
+    Status          INT           NOT NULL DEFAULT 1,
+    DatCreate       DATETIME      NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    IsCanImport     TINYINT(1)    NOT NULL DEFAULT 0,
+    IsCanExport     TINYINT(1)    NOT NULL DEFAULT 0,
+    IsCanPaging     TINYINT(1)    NOT NULL DEFAULT 0,
+    PrimaryKey      VARCHAR(100)  NOT NULL DEFAULT 'ID',
+    ListFields      TEXT          NULL,
+    SearchFields    TEXT          NULL,
+    InsertFields    TEXT          NULL,
+    UpdateFields    TEXT          NULL,
+    SearchHtml      TEXT          NULL,
+    InsertHtml      TEXT          NULL,
+    UpdateHtml      TEXT          NULL,
+    Sort            INT           NOT NULL DEFAULT 0,
+    IsCanDelete     TINYINT(1)    NOT NULL DEFAULT 0,
+    IsCanUpdate     TINYINT(1)    NOT NULL DEFAULT 0,
+    IsCanInsert     TINYINT(1)    NOT NULL DEFAULT 0,
+    InsertRelations TEXT          NULL,
+    UpdateRelations TEXT          NULL,
+    DeleteRelations TEXT          NULL,
+    EditFrameSize   VARCHAR(50)   NULL,
+    OrderBy         VARCHAR(200)  NULL,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS dms_Relation (
+    ID                 INT           NOT NULL AUTO_INCREMENT,
+    ModuleID           INT           NOT NULL,
+    TabName            VARCHAR(100)  NULL,
+    Title              VARCHAR(100)  NULL,
+    Description        VARCHAR(500)  NULL,
+    DatCreate          DATETIME      NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    JoinType           VARCHAR(20)   NULL,
+    ListFields         TEXT          NULL,
+    SearchFields       TEXT          NULL,
+    RelationUpdate     TEXT          NULL,
+    RelationConditions TEXT          NULL,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS dms_UserRights (
+    ID             BIGINT        NOT NULL AUTO_INCREMENT,
+    UserID         INT           NOT NULL,
+    ModuleID       INT           NOT NULL,
+    IsInsertRights TINYINT UNSIGNED NOT NULL DEFAULT 0,
+    IsUpdateRights TINYINT UNSIGNED NOT NULL DEFAULT 0,
+    IsDeleteRights TINYINT UNSIGNED NOT NULL DEFAULT 0,
+    IsSelectRights TINYINT UNSIGNED NOT NULL DEFAULT 0,
+    IsImportRights TINYINT UNSIGNED NOT NULL DEFAULT 0,
+    IsExportRights TINYINT UNSIGNED NOT NULL DEFAULT 0,
+    RightsLevel    INT           NOT NULL DEFAULT 0 COMMENT '0无,1查看,2管理',
+    ScopeLevel     INT           NOT NULL DEFAULT 0 COMMENT '0无,1本组织,2组织网络,3指定目录',
+    CatalogIDList  VARCHAR(500)  NULL,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS dms_File (
+    id      INT           NOT NULL AUTO_INCREMENT,
+    status  INT           NOT NULL DEFAULT 0,
+    FieldID INT           NOT NULL DEFAULT 0,
+    DataID  VARCHAR(50)   NULL,
+    PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- 示例模块:通讯录(dms_contact),管理员有管理权限(本组织)
+CREATE TABLE IF NOT EXISTS dms_contact (
+    ID     INT           NOT NULL AUTO_INCREMENT,
+    Name   VARCHAR(50)   NOT NULL,
+    Phone  VARCHAR(50)   NULL,
+    Remark VARCHAR(500)  NULL,
+    PRIMARY KEY (ID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+INSERT IGNORE INTO dms_Module (ID, TabName, Title, Description, Status, IsCanImport, IsCanExport, PrimaryKey, Sort, IsCanDelete, IsCanUpdate, IsCanInsert)
+VALUES (1, 'dms_contact', '通讯录', '示例模块', 1, 1, 1, 'ID', 1, 1, 1, 1);
+INSERT IGNORE INTO dms_contact (ID, Name, Phone) VALUES (1, '张三', '13800000000');
+INSERT IGNORE INTO dms_UserRights (ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights, RightsLevel, ScopeLevel)
+VALUES (1, 1, 1, 1, 1, 1, 1, 1, 1, 2, 1);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using System.Data;
+using Dradatec.Datasource.Modules;
 
 namespace Dradatec.Datasource.Common
 {
@@ -83,6 +84,32 @@ namespace Dradatec.Datasource.Common
         /// 主表的键值
         /// </summary>
         public string PrimaryField { get; set; }
+
+        /// <summary>
+        /// 比较类型、父表字段、子表字段(格式: 父表字段:=子表字段)
+        /// </summary>
+        public string CompareType { get; set; }
+        public string ParentField { get; set; }
+        public string ChildField { get; set; }
+
+        /// <summary>
+        /// 从模块的键值、比较与连接方式、两方的值
+        /// </summary>
+        public string ForeignField { get; set; }
+        public CompareOptionEnum DataOption { get; set; }
+        public LogicOptionEnum KeyOption { get; set; }
+        public string PrimaryValue { get; set; }
+        public string ForeignValue { get; set; }
+
+        /// <summary>
+        /// 排序号、两方的关联更新及交换用字段
+        /// </summary>
+        public int CompareOption { get; set; }
+        public ActionOptionEnum ActionOptionOne { get; set; }
+        public ActionOptionEnum ActionOptionTwo { get; set; }
+        public string UpdateFieldOne { get; set; }
+        public string UpdateFieldTwo { get; set; }
+        public string AttachField { get; set; }
     }
 
     /// <summary>
@@ -94,6 +121,14 @@ namespace Dradatec.Datasource.Common
         /// 修改关键文本字段。
         /// </summary>
         public string RelevanceTextField { get; set; }
+
+        /// <summary>
+        /// 两方的更新字段与动作
+        /// </summary>
+        public string updateFieldOne { get; set; }
+        public string updateFieldTwo { get; set; }
+        public ActionOptionEnum updateOptionOne { get; set; }
+        public ActionOptionEnum updateOptionTwo { get; set; }
     }
 
     /// <summary>

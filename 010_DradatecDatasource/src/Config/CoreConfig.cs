@@ -45,8 +45,7 @@ namespace Dradatec.Datasource.Config
         /// <param name="keyWrite">写连接串关键字</param>
         public void Initialize(string keyRead, string keyWrite = null)
         {
-            // 读写分离
-            if (keyWrite == null) return;
+            // 读写分离(写连接名为空时读写同一连接)
             DbConnectionStringConfig.Instance.Initialize(keyRead, keyWrite);
         }
         private static DbReadWrite dbReadWrite = null;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using Util;
 using Util.Database;
 using Util.EntityMapping;
@@ -141,6 +142,33 @@ namespace Dradatec.Datasource.Modules
         }
 
         #region 属性字段
+
+        /// <summary>
+        /// 主模块(即 ModuleID)
+        /// </summary>
+        public int PrimaryModuleID { get { return ModuleID; } set { ModuleID = value; } }
+
+        /// <summary>
+        /// 从模块(其数据表即 TabName)
+        /// </summary>
+        public int ForeignModuleID { get; set; }
+
+        /// <summary>
+        /// 关联字段
+        /// </summary>
+        public List<RelationField> fields { get; set; }
+
+        /// <summary>
+        /// 保存:从模块的表名与关联字段写入本行,ID 为 0 时插入,否则更新
+        /// </summary>
+        public void Save()
+        {
+            var foreign = new DmsModule().GetModelByID(ForeignModuleID);
+            if (foreign != null) TabName = foreign.TabName;
+            if (fields != null) RelationConditions = JsonConvert.SerializeObject(fields);
+            if (DatCreate == default(DateTime)) DatCreate = DateTime.Now;
+            if (ID == 0) Insert(); else Update();
+        }
 
 
         /// <summary>

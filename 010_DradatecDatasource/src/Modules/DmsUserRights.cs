@@ -85,11 +85,26 @@ namespace Dradatec.Datasource.Modules
         public byte IsExportRights { get; set; }
 
         /// <summary>
+        /// 获取属性字段: 权限级别
+        /// </summary>
+        public RightsLevelEnum RightsLevel { get; set; }
+
+        /// <summary>
+        /// 获取属性字段: 管理范围
+        /// </summary>
+        public ScopeLevelEnum ScopeLevel { get; set; }
+
+        /// <summary>
+        /// 获取属性字段: 可管理的目录(逗号分隔)
+        /// </summary>
+        public string CatalogIDList { get; set; }
+
+        /// <summary>
         /// 获取全部字段
         /// </summary>
         public override string AllFields
         {
-            get { return "ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights"; }
+            get { return "ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights, RightsLevel, ScopeLevel, CatalogIDList"; }
         }
 
         /// <summary>
@@ -107,6 +122,9 @@ namespace Dradatec.Datasource.Modules
             info.IsSelectRights = reader.ToByte("IsSelectRights");
             info.IsImportRights = reader.ToByte("IsImportRights");
             info.IsExportRights = reader.ToByte("IsExportRights");
+            info.RightsLevel = (RightsLevelEnum)reader.ToInt("RightsLevel");
+            info.ScopeLevel = (ScopeLevelEnum)reader.ToInt("ScopeLevel");
+            info.CatalogIDList = reader.ToString("CatalogIDList");
             return info;
         }
 
@@ -125,6 +143,9 @@ namespace Dradatec.Datasource.Modules
             info.Add("IsSelectRights", model.IsSelectRights);
             info.Add("IsImportRights", model.IsImportRights);
             info.Add("IsExportRights", model.IsExportRights);
+            info.Add("RightsLevel", (int)model.RightsLevel);
+            info.Add("ScopeLevel", (int)model.ScopeLevel);
+            info.Add("CatalogIDList", model.CatalogIDList);
             return info;
         }
 
