@@ -66,7 +66,7 @@ namespace Util.Mapping
             if ( list == null )
             {
                 list = ReadList( SelectSql, new DynamicParameters() ).FindAll( match );
-                HttpRuntime.Cache.Insert( key, list, null, DateTime.Now.AddSeconds( cacheSeconds ), Cache.NoSlidingExpiration );
+                HttpRuntime.Cache.Insert( key, list, null, DateTime.Now.AddSeconds( cacheSeconds ), System.Web.Caching.Cache.NoSlidingExpiration );
             }
             return list;
         }
