@@ -190,7 +190,7 @@ namespace Dradatec.Information.Services
     /// <summary>
     /// 日志服务:按日期范围与操作人员列出 mis_log 的记录
     /// </summary>
-    public class MisLogService
+    public partial class MisLogService
     {
         public Dtos.MisLogService.FindPageListOutput FindPageList( Dtos.MisLogService.FindPageListInput input )
         {
@@ -213,7 +213,7 @@ namespace Dradatec.Information.Services
     /// <summary>
     /// 平台设置服务:mis_setting 的设置行
     /// </summary>
-    public class MisSettingService
+    public partial class MisSettingService
     {
         /// <summary>
         /// 按项目、类名、设置名修改设置值

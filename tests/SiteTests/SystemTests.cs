@@ -22,7 +22,7 @@ namespace SiteTests
         string Post(string url, params string[] nv) { return SignIn.Post(admin, url, nv); }
 
         /// <summary>The ID in the first table row (&lt;tr&gt;&lt;td&gt;ID&lt;/td&gt;...) that holds the text.</summary>
-        static string IdOf(string page, string text)
+        internal static string IdOf(string page, string text)
         {
             var m = Regex.Match(page, "<tr><td>(\\d+)</td>(?:(?!</tr>).)*" + Regex.Escape(text), RegexOptions.Singleline);
             Assert.True(m.Success, text + " not listed");

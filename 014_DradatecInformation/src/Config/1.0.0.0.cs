@@ -274,6 +274,15 @@ namespace Dradatec.Information.Common {
 			if (cert != null) { new MisUserOnline().DeleteByUserGuid(cert.GuidCode); }
 			FormsAuthentication.SignOut();
 		}
+		/// <summary>
+		/// 系统账号登录:以该账号的用户登录
+		/// </summary>
+		public System.Threading.Tasks.Task LoginAsync(string account, Dradatec.Information.Entitys.MisUserEntity model) {
+			var user = new Dradatec.Information.Modules.MisUser().Find(new { UserName = model.UserName });
+			string error;
+			if (user != null) { user.LoginIp = model.LoginIp; Login(user, out error); }
+			return System.Threading.Tasks.Task.FromResult(0);
+		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsSuperManager(string userName) {  return true;}
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -17,7 +17,8 @@ namespace Dradatec.WebFrame.Areas.Admin
             context.MapRoute(
                 AreaName,
                 this.AreaName + "/{controller}/{action}/{id}",
-                new { area = AreaName, controller = "Home", action = "Index", id = UrlParameter.Optional }
+                new { area = AreaName, controller = "Home", action = "Index", id = UrlParameter.Optional },
+                new[] { "Dradatec.Information.WebUI.Admin.Controllers" }
             );
         }
     }

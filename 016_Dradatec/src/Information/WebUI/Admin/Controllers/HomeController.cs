@@ -2,22 +2,16 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Text.Encodings.Web;
 using System.Threading.Tasks;
-using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Mvc;
+using System.Web;
+using System.Web.Mvc;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
-using Util.Domains;
-using Microsoft.AspNetCore.Authorization;
-using Dradatec.Application.Entitys;
+using Dradatec.Information.Common;
 using Dradatec.Application.WebBasics;
 using Dradatec.Application;
-using Util.Cacheings;
-using Util.Application;
 using Util;
 using Util.Common;
-using Util.Logging;
 using Dradatec.Information.WebUI.Common;
 
 namespace Dradatec.Information.WebUI.Admin.Controllers {
@@ -28,7 +22,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <summary>
         /// 首页应用服务
         /// </summary>
-        protected HomeMainService service;
+        protected HomeMainService service = new HomeMainService();
 
         /// <summary>
         /// 首页
@@ -38,7 +32,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         public ActionResult Index() {
             ViewBag.Title = SystemManager.Property.Title;
             ViewBag.Footer = SystemManager.Property.Footer;
-            ViewBag.Request = new { Host = Request.Host };
+            ViewBag.Request = new { Host = Request.Url.Authority };
             ViewBag.LogoDesc = SystemManager.Property.LogoDesc;
 
             return View();
@@ -70,12 +64,12 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
                 return Json(result.Error("请设置登录信息"));
             }
 
-            if (model.Ip.IsEmpty()) {
-                model.Ip = Request.UserHostAddress();
+            if (model.LoginIp.IsEmpty()) {
+                model.LoginIp = Request.UserHostAddress;
             }
 
             info = LoginInfo;
-            if (model.Account == info.SystemAccount && model.Password == info.SystemPassword) {
+            if (model.UserName == info.SystemAccount && model.Password == info.SystemPassword) {
                 info.IsSystem = true;
                 model.Password = info.Password;
                 await new UserManager().LoginAsync(Account, model);
@@ -86,12 +80,12 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
                 if (result2.Successed == false) {
                     return Json(result2);
                 }
-                await CreateOpenPcLogAsync(model.Account, "", "");
+                await CreateOpenPcLogAsync(model.UserName, "", "");
 
                 return Json(result.Success());
             }
 
-            string key = model.Account;
+            string key = model.UserName;
             var attempts = await GetLockCountAsync(key);
             if (attempts >= 5) {
                 return Json(result.Error(Resources.MaxLogin));
@@ -106,7 +100,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
                 return Json(result3);
             }
 
-            await CreateOpenPcLogAsync(model.Account, "", "");
+            await CreateOpenPcLogAsync(model.UserName, "", "");
 
             if (result.OK) {
                 return Json(result);
@@ -134,7 +128,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             }
 
             var account = UserContext.Identity().Account();
-            var token = Request.Cookies["RALLADOR_EVTENIX_LOGIN_TOKEN"];
+            var token = Request.Cookies["RALLADOR_EVTENIX_LOGIN_TOKEN"]?.Value;
             await UserContext.ClearOnlineUserAsync(token);
             //记录日志
             var result = await service.LogOffAsync();
@@ -187,7 +181,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [AllowAnonymous]
         public JsonResult GetRegCode() {
             return Json(service.GetRegCode(
-                UserContext.Identity().Account(), Request.UserHostAddress()));
+                UserContext.Identity().Account(), Request.UserHostAddress), JsonRequestBehavior.AllowGet);
         }
         #endregion
 
@@ -224,7 +218,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             return Json(new OperateResult() {
                 Successed = true,
                 Data = UserContext.OnlineUsers.Count
-            });
+            }, JsonRequestBehavior.AllowGet);
         }
         #endregion
 
@@ -312,7 +306,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             content.AppendLine("<script type=\"text/javascript\">");
             content.AppendLine("var flowId=50, customInfo = {}, originalUrl=\"/System/Default\", formAction=\"/organize/UC/SystemUserInfoForm\", functionId=\"ModifyPassword\",");
             content.Append("useFormWatermark=1, organizeId=-1, departmentId=0, groupId=0, patternId=0, token=\"");
-            content.Append(JavaScriptEncoder.Default.Encode(token ?? ""));
+            content.Append(HttpUtility.JavaScriptStringEncode(token ?? ""));
             content.AppendLine("\", itemParameter={}, multipleLayerName=\"LAY-User-Back-ModifyPassword\";");
             content.AppendLine("	require([\"root\", \"contextPath\"],function () {");
             content.AppendLine("		requirejs.config({ waitSeconds: 0, urlArgs: \"version=20230724002436\", paths: {");
@@ -348,8 +342,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
 
             return new ContentResult {
                 Content = content.ToString(),
-                ContentType = "text/html",
-                StatusCode=200
+                ContentType = "text/html"
             };
         }
         #endregion
@@ -409,7 +402,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             content.AppendLine("<script type=\"text/javascript\">");
             content.AppendLine("var flowId=50, customInfo = {}, originalUrl=\"/System/Default\", formAction=\"/maintainlogs/SystemLogsForm/Delete1\", functionId=\"DeleteLogs\",");
             content.Append("useFormWatermark=1, organizeId=-1, departmentId=0, groupId=0, patternId=0, token=\"");
-            content.Append(JavaScriptEncoder.Default.Encode(token ?? ""));
+            content.Append(HttpUtility.JavaScriptStringEncode(token ?? ""));
             content.AppendLine("\", itemParameter={}, multipleLayerName=\"DeleteLogs\";");
             content.AppendLine("	require([\"root\", \"contextPath\"],function () {");
             content.AppendLine("		requirejs.config({ waitSeconds: 0, urlArgs: \"version=20230724002436\", paths: {");
@@ -445,8 +438,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
 
             return new ContentResult {
                 Content = content.ToString(),
-                ContentType = "text/html",
-                StatusCode=200
+                ContentType = "text/html"
             };
         }
         #endregion
@@ -459,7 +451,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [AllowAnonymous]
         public ActionResult Download(string token, string file) {
             return new FileStreamResult(
-                new FileStream(Request.PhysicalApplicationPath() +
+                new FileStream(Request.PhysicalApplicationPath +
                                        $@"manuscript\{Path.GetFileName(file)}",
                                FileMode.Open), "application/octet-stream") {
                 FileDownloadName = file

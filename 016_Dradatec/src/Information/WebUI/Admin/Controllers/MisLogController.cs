@@ -1,17 +1,11 @@
 using System;
-using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
-using Util.Domains;
-using Microsoft.AspNetCore.Authorization;
-using Dradatec.Application.Entitys;
 using Dradatec.Application.WebBasics;
 using Dradatec.Application;
-using Util.Cacheings;
-using Util.Application;
 using Util;
-using Dradatec.Information.Services.Dtos.MisLogService;
+using FindListInput = Dradatec.Information.Services.Dtos.MisLogService.FindPageListInput;
 
 namespace Dradatec.Information.WebUI.Admin.Controllers {
     /// <summary>

@@ -1,15 +1,9 @@
 using System;
-using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
-using Util.Domains;
-using Microsoft.AspNetCore.Authorization;
-using Dradatec.Application.Entitys;
 using Dradatec.Application.WebBasics;
 using Dradatec.Application;
-using Util.Cacheings;
-using Util.Application;
 using Util;
 using Dradatec.Information.WebUI.Admin.ViewModels;
 

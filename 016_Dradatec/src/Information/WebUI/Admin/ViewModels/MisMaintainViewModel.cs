@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dradatec.Application.Entitys;
 using Dradatec.Information.Entitys;
 
 namespace Dradatec.Information.WebUI.Admin.ViewModels

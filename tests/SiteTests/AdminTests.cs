@@ -1,0 +1,69 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace SiteTests
+{
+    /// <summary>The Admin area (F1–F16) at /Admin/{controller}/{action}, signed in through its own Login as the seeded admin.</summary>
+    [Collection("SignIn")]
+    public class AdminTests : IDisposable
+    {
+        const string A = "/Admin/";
+        const string Ok = "\"Success\":true";
+        readonly HttpClient admin = Site.Client();
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public AdminTests() { Assert.Contains("\"OK\":true", Login(admin, "admin", "admin123")); }
+        public void Dispose() { admin.Dispose(); }
+
+        static string Login(HttpClient client, string user, string password) { return SignIn.Post(client, A + "Home/Login", "UserName", user, "Password", password); }
+        string Get(string url) { return admin.GetStringAsync(url).Result; }
+        string Post(string url, params string[] nv) { return SignIn.Post(admin, url, nv); }
+
+        static string IdOf(string page, string text) { return SystemTests.IdOf(page, text); }
+
+        [Fact]
+        public void Home_SignsIn_ShowsTheFrameAndTools_AndSignsOut()
+        {
+            Assert.Contains("<h1>主系统</h1>", Get(A + "Home/Index"));
+            Assert.Contains("登录", Get(A + "Home/Login"));
+            Assert.Contains("用户名或密码错误", Login(Site.Client(), "admin", "wrong"));
+            Assert.Contains("用户名或密码错误", Login(Site.Client(), "nosuch" + tag, "x"));
+            Assert.Contains("admin", Get(A + "Home/Master"));
+            Assert.Matches("\"Successed\":true,\"Data\":[1-9]", Get(A + "Home/LoginedCount"));
+            Assert.Contains("\"account\":\"admin\"", Get(A + "Home/GetRegCode"));
+            Assert.Equal("image/png", admin.GetAsync(A + "Home/GetValidateCode?key=k").Result.Content.Headers.ContentType.MediaType);
+            Assert.Contains("token=\"a\\\"b\"", Get(A + "Home/ModifyPassword?token=" + Uri.EscapeDataString("a\"b")));
+            Assert.Contains("删除系统的日志", Get(A + "Home/DeleteLogs?token=t"));
+            Assert.Contains("后台使用手册", Get(A + "Home/Download?token=t&file=manual.txt"));
+            Assert.Contains("原始密码错误", Post(A + "Home/ChangePassword", "password", "wrong", "newPassword", "n", "reNewPassword", "n"));
+            Assert.Contains("新密码确认错误", Post(A + "Home/ChangePassword", "password", "admin123", "newPassword", "n", "reNewPassword", "m"));
+            using (var noRedirect = Site.Client(false))
+            {
+                Login(noRedirect, "admin", "admin123");
+                var off = noRedirect.GetAsync(A + "Home/LogOff").Result;
+                Assert.Equal(HttpStatusCode.Redirect, off.StatusCode);
+                Assert.EndsWith("/Admin/Home/Login", off.Headers.Location.ToString());
+                Assert.Equal(HttpStatusCode.Redirect, noRedirect.GetAsync(A + "MisLog/Index").Result.StatusCode);
+            }
+        }
+
+        [Fact]
+        public void Home_LocksAnAccountAfterFiveWrongPasswords()
+        {
+            Assert.Contains("\"success\":true", SignIn.Post(admin, "/initial/Manage/Views/MisUser/Add", "UserName", "l" + tag, "Password", "p" + tag, "NickName", "L", "UserType", "0", "IsEnabled", "true"));
+            for (int i = 0; i < 5; i++) Assert.Contains("用户名或密码错误", Login(Site.Client(), "l" + tag, "wrong"));
+            Assert.Contains("密码错误次数过多", Login(Site.Client(), "l" + tag, "p" + tag));
+        }
+
+        [Fact]
+        public void Log_ListsTheSignInRows_AndMaintainEchoesItsModel()
+        {
+            Assert.Contains("登录成功", Get(A + "MisLog/Index?Oper=admin"));
+            Assert.DoesNotContain("登录成功", Get(A + "MisLog/Index?Oper=nosuch" + tag));
+            Assert.Contains("value=\"m" + tag + "\"", Get(A + "MisMaintain/Index?ModuleType=m" + tag));
+        }
+    }
+}
