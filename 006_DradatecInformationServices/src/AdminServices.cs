@@ -11,6 +11,7 @@ using Dradatec.Application;
 using Dradatec.Information.Common;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Modules;
+using Util.Service.Entities;
 
 namespace Dradatec.Information.Services
 {
@@ -117,5 +118,152 @@ namespace Dradatec.Information.Services
     /// </summary>
     public class MisMaintainService
     {
+    }
+
+    /// <summary>
+    /// 后台的增删改查服务:按主键读写,回复 AjaxResult;记录不存在时拒绝修改与删除
+    /// </summary>
+    public class AdminService<T> : ModuleService<T> where T : Util.Mapping.BaseMapper<T>, new()
+    {
+        protected static AjaxResult Done( bool success, string message ) { return new AjaxResult { Success = success, Message = message }; }
+
+        static int KeyOf( T model ) { return Convert.ToInt32( typeof( T ).GetProperty( "ID" ).GetValue( model, null ) ); }
+
+        public List<T> GetList() { return GetList( m => true ); }
+
+        public T GetByKey( int id ) { return Get( id ); }
+
+        public T First( System.Linq.Expressions.Expression<Func<T, bool>> where ) { return GetList( where ).FirstOrDefault(); }
+
+        public virtual new AjaxResult Add( T model ) { base.Add( model ); return Done( true, "添加成功" ); }
+
+        public virtual AjaxResult Update( T model )
+        {
+            if ( Get( KeyOf( model ) ) == null ) return Done( false, "记录不存在" );
+            Modify( model );
+            return Done( true, "修改成功" );
+        }
+
+        public virtual new AjaxResult Delete( int id )
+        {
+            if ( Get( id ) == null ) return Done( false, "记录不存在" );
+            base.Delete( id );
+            return Done( true, "删除成功" );
+        }
+
+        public AjaxResult Add( string userId, T model ) { return Add( model ); }
+
+        public AjaxResult Update( string userId, T model ) { return Update( model ); }
+
+        public AjaxResult Delete( string userId, int id ) { return Delete( id ); }
+    }
+
+    /// <summary>
+    /// 菜单快捷方式:属于当前项目,删除时连同其动作
+    /// </summary>
+    public class MisMenuShortcutService : AdminService<MisMenuShortcut>
+    {
+        public override AjaxResult Add( MisMenuShortcut model )
+        {
+            model.ProjectID = ProjectContext.CurrentID;
+            model.AddTime = model.UpdateTime = DateTime.Now;
+            return base.Add( model );
+        }
+
+        public override AjaxResult Update( MisMenuShortcut model )
+        {
+            model.UpdateTime = DateTime.Now;
+            return base.Update( model );
+        }
+
+        public override AjaxResult Delete( int id )
+        {
+            command.Excute( "DELETE FROM mis_MenuShortcutAction WHERE MenuId = @Value0", id );
+            return base.Delete( id );
+        }
+    }
+
+    /// <summary>
+    /// 项目
+    /// </summary>
+    public class MisProjectService : AdminService<MisProject>
+    {
+        public List<MisProject> GetAll() { return GetList(); }
+
+        public override AjaxResult Add( MisProject model )
+        {
+            model.DatCreate = DateTime.Now;
+            model.UpdateTime = DateTime.Now;
+            return base.Add( model );
+        }
+
+        public override AjaxResult Update( MisProject model )
+        {
+            model.UpdateTime = DateTime.Now;
+            return base.Update( model );
+        }
+
+        /// <summary>
+        /// 保存当前项目的一项设置
+        /// </summary>
+        public object SaveConfig( MisSettingEntity config )
+        {
+            config.ProjectID = ProjectContext.CurrentID;
+            return new MisSettingService().Modify( config );
+        }
+    }
+
+    /// <summary>
+    /// 菜单:当前项目未删除的菜单,删除为连同下级的软删除
+    /// </summary>
+    public class MisMenuService : AdminService<MisMenu>
+    {
+        public List<MisMenu> GetIndexMenuList()
+        {
+            return GetList( m => m.ProjectID == ProjectContext.CurrentID && m.IsDelete == 0 ).OrderBy( m => m.Sort ).ToList();
+        }
+
+        /// <summary>
+        /// 权限类菜单(地址以命名空间开始)与非权限类菜单(名称以给定文字开始)
+        /// </summary>
+        public List<MisMenu> GetRightNameMenuList( string startWithNamespace, string startWithName )
+        {
+            return GetIndexMenuList().Where( m => ( startWithNamespace == null || ( m.DefaultUrl ?? "" ).StartsWith( startWithNamespace ) )
+                && ( startWithName == null || ( m.Name ?? "" ).StartsWith( startWithName ) ) ).ToList();
+        }
+
+        public BaseResult GetResult( object viewModel )
+        {
+            return new BaseResult { Data = viewModel }.Success();
+        }
+
+        public override AjaxResult Add( MisMenu model )
+        {
+            if ( model.ParentID > 0 && Get( model.ParentID ) == null ) return Done( false, "上级菜单不存在" );
+            model.ProjectID = ProjectContext.CurrentID;
+            model.CreateTime = model.SysCreateTime = model.SysUpdateTime = DateTime.Now;
+            model.IsDelete = 0;
+            return base.Add( model );
+        }
+
+        public override AjaxResult Update( MisMenu model )
+        {
+            model.ProjectID = ProjectContext.CurrentID;
+            model.UpdateTime = model.SysUpdateTime = DateTime.Now;
+            return base.Update( model );
+        }
+
+        public override AjaxResult Delete( int id )
+        {
+            var menu = Get( id );
+            if ( menu == null ) return Done( false, "记录不存在" );
+            foreach ( var m in MenuService.Instance.GetChildren( id ).Concat( new[] { menu } ) )
+            {
+                m.IsDelete = 1;
+                m.SysUpdateTime = DateTime.Now;
+                Modify( m );
+            }
+            return Done( true, "删除成功" );
+        }
     }
 }

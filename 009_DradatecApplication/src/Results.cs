@@ -65,4 +65,20 @@ namespace Dradatec.Application
         public string Password { get; set; }
         public bool IsSystem { get; set; }
     }
+
+    /// <summary>
+    /// 自增标识:不大于 Min 的标识为无
+    /// </summary>
+    public static class IdentityConstant
+    {
+        public const int Min = 0;
+    }
+
+    /// <summary>
+    /// 业务异常:消息给用户看
+    /// </summary>
+    public class BusinessException : Exception
+    {
+        public BusinessException(string message) : base(message) { }
+    }
 }

@@ -65,5 +65,55 @@ namespace SiteTests
             Assert.DoesNotContain("登录成功", Get(A + "MisLog/Index?Oper=nosuch" + tag));
             Assert.Contains("value=\"m" + tag + "\"", Get(A + "MisMaintain/Index?ModuleType=m" + tag));
         }
+
+        /// <summary>Posts the Update page's form back with one field changed.</summary>
+        string PostUpdate(string controller, string id, string field, string value)
+        {
+            var nv = new System.Collections.Generic.List<string>();
+            foreach (Match f in Regex.Matches(Get(A + controller + "/Update/" + id), "name=\"(\\w+)\" value=\"([^\"]*)\""))
+            { nv.Add(f.Groups[1].Value); nv.Add(f.Groups[1].Value == field ? value : WebUtility.HtmlDecode(f.Groups[2].Value)); }
+            return Post(A + controller + "/Update", nv.ToArray());
+        }
+
+        /// <summary>Adds a row, changes one field through the Update form, deletes it; a second delete is refused.</summary>
+        void AddUpdateDelete(string controller, string name, string field, params string[] add)
+        {
+            Assert.Contains(Ok, Post(A + controller + "/Add", add));
+            string id = IdOf(Get(A + controller + "/Index"), name);
+            Assert.Contains(Ok, PostUpdate(controller, id, field, "v" + tag));
+            Assert.Contains("v" + tag, Get(A + controller + "/Index"));
+            Assert.Contains(Ok, Get(A + controller + "/Delete/" + id));
+            Assert.Contains("记录不存在", Post(A + controller + "/Delete", "id", id));
+            Assert.Contains("记录不存在", Post(A + controller + "/Update", "ID", id, "Name", "x"));
+        }
+
+        [Fact]
+        public void MenuShortcuts_AddUpdateDelete_AndRefuseAMissingOne()
+        {
+            AddUpdateDelete("MisMenuShortcut", "s" + tag, "Name", "Name", "s" + tag, "MenuUrl", "/x", "IsEnabled", "true");
+        }
+
+        [Fact]
+        public void Projects_AddUpdateDelete_AndTheCurrentProjectsConfig()
+        {
+            AddUpdateDelete("MisProject", "p" + tag, "Version", "Name", "p" + tag, "Version", "1.0", "IsEnabled", "true");
+            Assert.Contains("<p>1 主系统", Get(A + "MisProject/SelfConfig"));
+            Assert.Contains("\"success\":true", Post(A + "MisProject/SelfConfig", "json", "{\"ClsName\":\"Config.MisConfig\",\"Name\":\"UserLoginModel\",\"Value\":\"0\"}"));
+        }
+
+        [Fact]
+        public void Menus_AddUpdateSoftDelete_AndRefuseAMissingParent()
+        {
+            Assert.Contains("上级菜单不存在", Post(A + "MisMenu/Add", "Name", "x" + tag, "ParentID", "999999"));
+            Assert.Contains("上级菜单不存在", admin.GetAsync(A + "MisMenu/Add?id=999999").Result.Content.ReadAsStringAsync().Result);
+            Assert.Contains("上级:系统管理", Get(A + "MisMenu/Add?id=1"));
+            Assert.Contains(Ok, Post(A + "MisMenu/Add", "Name", "m" + tag, "ParentID", "1", "Sort", "9", "IsEnabled", "true"));
+            var id = Regex.Match(Get(A + "MisMenu/IndexAjax"), "ID\\W+(\\d+),[^}]*m" + tag).Groups[1].Value;
+            Assert.Contains(Ok, PostUpdate("MisMenu", id, "Name", "n" + tag));
+            Assert.Contains("n" + tag, Get(A + "MisMenu/Index"));
+            Assert.Contains("n" + tag, Get(A + "MisMenu/GetMenuRights?startWithName=n" + tag));
+            Assert.Contains(Ok, Post(A + "MisMenu/Delete", "id", id));
+            Assert.DoesNotContain("n" + tag, Get(A + "MisMenu/IndexAjax"));
+        }
     }
 }

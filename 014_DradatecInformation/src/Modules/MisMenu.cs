@@ -219,6 +219,11 @@ namespace Dradatec.Information.Modules
         public int Depth { get; set; }
 
         /// <summary>
+        /// 上级菜单名称(不存库)
+        /// </summary>
+        public string ParentName { get; set; }
+
+        /// <summary>
         /// 子项列表
         /// </summary>
         public List<MisMenu> ChildList { get; set; }

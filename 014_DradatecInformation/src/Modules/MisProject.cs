@@ -78,6 +78,11 @@ namespace Dradatec.Information.Modules
         public DateTime? UpdateTime { get; set; }
 
         /// <summary>
+        /// 是否为当前项目(appSettings "Project.ID")
+        /// </summary>
+        public bool IsCurrent { get { return ID == Util.Service.Entities.ProjectContext.CurrentID; } }
+
+        /// <summary>
         /// When referenced any table, indicates all fields that must be included.
         /// <para>引用任意表时，需包含的所有字段，用于左联表时查询。</para>
         /// </summary>

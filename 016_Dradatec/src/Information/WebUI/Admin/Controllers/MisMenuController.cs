@@ -1,16 +1,10 @@
 using Dradatec.Information.WebUI.Admin.ViewModels;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
+using MisMenuEntity = Dradatec.Information.Modules.MisMenu;
 using Util;
-using Util.Collections;
 using Util.Common;
-using Util.Logging;
-using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Authorization;
-using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
 using Dradatec.Application.WebBasics;
-using Microsoft.Extensions.Primitives;
-using Dradatec.Application.Entitys;
 using Dradatec.Application;
 using Dradatec.Information.WebUI.Common;
 
@@ -32,7 +26,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator(UserLevel = UserLevel.SystemAdmin)]
         public JsonResult GetMenuRights(string startWithNamespace = null, string startWithName = null) {
             var list = service.GetRightNameMenuList(startWithNamespace, startWithName);
-            return Json(list.ToJson());
+            return Json(list.ToJson(), JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>
@@ -47,7 +41,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// </summary>
         public JsonResult IndexAjax() {
             var list = service.GetIndexMenuList();
-            return Json(list.ToJson());
+            return Json(list.ToJson(), JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>
@@ -56,15 +50,15 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="id">上级菜单Id</param>
         private MisMenuViewModel GetAddMenuViewModel(int id) {
             var viewModel = new MisMenuViewModel();
-            viewModel.MisMenuEntity.OrderNumber = 1;
-            viewModel.MisMenuEntity.ParentId = id;
+            viewModel.CurrentInfo.Sort = 1;
+            viewModel.CurrentInfo.ParentID = id;
             if (id <= IdentityConstant.Min)
                 return viewModel;
             var parent = service.GetByKey(id);
             if (parent == null)
                 throw new BusinessException(Resources.ParentNotExists);
-            viewModel.MisMenuEntity.Level = parent.Level;
-            viewModel.MisMenuEntity.ParentName = parent.Name;
+            viewModel.CurrentInfo.Depth = parent.Depth;
+            viewModel.CurrentInfo.ParentName = parent.Name;
             return viewModel;
         }
 
@@ -82,7 +76,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="id">上级菜单Id</param>
         [HttpGet]
         public JsonResult AddAjax(int id = 0) {
-            return Json(GetAddMenuViewModel(id).ToJson());
+            return Json(GetAddMenuViewModel(id).ToJson(), JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>
@@ -94,12 +88,12 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             var menu = service.GetByKey(id);
             if (menu == null)
                 return viewModel;
-            viewModel.MisMenuEntity = menu;
-            var parent = service.GetByKey(menu.ParentId);
+            viewModel.CurrentInfo = menu;
+            var parent = service.GetByKey(menu.ParentID);
             if (parent == null)
                 return viewModel;
-            viewModel.MisMenuEntity.ParentId = parent.MisMenuId;
-            viewModel.MisMenuEntity.ParentName = parent.Name;
+            viewModel.CurrentInfo.ParentID = parent.ID;
+            viewModel.CurrentInfo.ParentName = parent.Name;
             return viewModel;
         }
 
@@ -117,7 +111,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="id">Id</param>
         [HttpGet]
         public JsonResult UpdateAjax(int id) {
-            return Json(service.GetResult(GetUpdateMenuViewModel(id)));
+            return Json(service.GetResult(GetUpdateMenuViewModel(id)), JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>

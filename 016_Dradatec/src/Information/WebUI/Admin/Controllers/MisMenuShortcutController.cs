@@ -1,9 +1,9 @@
 using Util.Common;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
+using MisMenuShortcutEntity = Dradatec.Information.Modules.MisMenuShortcut;
 using System.Linq;
 using Dradatec.Information.Services;
 using Dradatec.Application.WebBasics;
-using Dradatec.Application.Entitys;
 using Dradatec.Application;
 using Dradatec.Information.WebUI.Common;
 
@@ -21,7 +21,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// 首页
         /// </summary>
         public ActionResult Index() {
-            var list = service.GetList().OrderBy( m=>m.MenuShortcutId );
+            var list = service.GetList().OrderBy( m=>m.ID );
             return View(list.ToList());
         }
 
@@ -66,7 +66,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="id">Id</param>
         [LogicValidator(UserLevel = UserLevel.SystemAdmin)]
         public JsonResult Delete(int id) {
-            return Json(service.Delete(UserContext.Identity().UserId, id));
+            return Json(service.Delete(UserContext.Identity().UserId, id), JsonRequestBehavior.AllowGet);
         }
     }
 }

@@ -1,17 +1,14 @@
 using System;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
+using MisProjectEntity = Dradatec.Information.Modules.MisProject;
+using MisSettingEntity = Dradatec.Information.Entitys.MisSettingEntity;
 using System.Linq;
 using Util;
-using Util.Logging;
 using Util.Common;
 using Dradatec.Application;
-using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
 using Dradatec.Application.WebBasics;
-using Dradatec.Application.Entitys;
 using Dradatec.Information.WebUI.Common;
-using Util.Data;
-using Util.Validation;
 
 namespace Dradatec.Information.WebUI.Admin.Controllers {
     /// <summary>
@@ -53,7 +50,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// </summary>
         /// <param name="id">Id</param>
         public ActionResult Update(int id) {
-            var model = service.First(m => m.MisProjectId == id);
+            var model = service.First(m => m.ID == id);
             return View(model);
         }
 
@@ -73,7 +70,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="id">Id</param>
         [LogicValidator(UserLevel = UserLevel.SystemAdmin)]
         public JsonResult Delete(int id){
-            return Json(service.Delete(id));
+            return Json(service.Delete(id), JsonRequestBehavior.AllowGet);
         }
 
         #region 系统项目配置

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Dradatec.Application.Entitys;
+using MisMenuEntity = Dradatec.Information.Modules.MisMenu;
 
 namespace Dradatec.Information.WebUI.Admin.ViewModels
 {
@@ -13,7 +13,7 @@ namespace Dradatec.Information.WebUI.Admin.ViewModels
         /// <summary>
         /// 当前菜单
         /// </summary>
-        public MisMenuEntity CurrentInfo { get; set; }
+        public MisMenuEntity CurrentInfo { get; set; } = new MisMenuEntity();
 
         /// <summary>
         /// 菜单列表
