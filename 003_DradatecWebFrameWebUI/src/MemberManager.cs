@@ -35,8 +35,15 @@ namespace Dradatec.WebFrame.WebUI
         public static bool Register(Dradatec.Contents.Modules.CmsMember member, out string error)
         {
             error = null;
-
-            return true;
+            if (string.IsNullOrEmpty(member.UserName) || string.IsNullOrEmpty(member.Password))
+                error = "会员帐号和密码不能为空！";
+            else if (new Dradatec.Contents.Modules.CmsMember().Find(new { member.UserName }) != null)
+                error = "会员帐号已存在！";
+            if (error != null)
+                return false;
+            member.Password = global::Util.Security.Md5Helper.Encrypt(member.Password);
+            member.DatCreate = DateTime.Now;
+            return member.Insert() > 0;
         }
 
         /// <summary>

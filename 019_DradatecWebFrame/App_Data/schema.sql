@@ -369,3 +369,34 @@ INSERT IGNORE INTO cms_contentfield (ID, Name, Description, Type, Sort, ChannelI
 INSERT IGNORE INTO cms_filegroup (ID, ParentID, ParentIDBranchPath, Name, Sort) VALUES (1, 0, 'x', '图片', 1), (2, 1, 'x1x', '封面', 1);
 INSERT IGNORE INTO cms_file (ID, GroupID, Title, FileName, FileFlag, FilePath, FileType, Sort) VALUES (1, 1, '站点标志', 'logo.png', 'logo', '/upload/logo.png', 'png', 1);
 INSERT IGNORE INTO cms_label (ID, Name, Remark, Code) VALUES (1, 'footer', '页脚', '<p>版权所有</p>');
+
+-- ===== 内容管理其余部分(C1 栏目, C2 文章, C3 评论, C8 会员, C9 内容管理设置) =====
+ALTER TABLE cms_channel ADD COLUMN IF NOT EXISTS ModuleId INT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS ChannelType INT NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS Color VARCHAR(20), ADD COLUMN IF NOT EXISTS UrlType INT NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS IsStatus TINYINT(1) NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS IsContribute TINYINT(1) NOT NULL DEFAULT 1;
+CREATE TABLE IF NOT EXISTS cms_content (
+    ID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY, ChannelID INT NOT NULL DEFAULT 0, ChannelName VARCHAR(100) NOT NULL DEFAULT '', Title VARCHAR(200) NOT NULL DEFAULT '',
+    Keywords VARCHAR(200), Description VARCHAR(500), TargetUrl VARCHAR(500), Content TEXT, Sort INT NOT NULL DEFAULT 0,
+    DatCreate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, DatUpdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, Oper VARCHAR(50), Remark VARCHAR(500),
+    SumView INT NOT NULL DEFAULT 0, SumComment INT NOT NULL DEFAULT 0, IsAllowComment TINYINT(1) NOT NULL DEFAULT 1, IsCommend TINYINT(1) NOT NULL DEFAULT 0,
+    IsHot TINYINT(1) NOT NULL DEFAULT 0, IsDigg TINYINT(1) NOT NULL DEFAULT 0, Status TINYINT UNSIGNED NOT NULL DEFAULT 1, MemberID INT NOT NULL DEFAULT 0,
+    Extend TEXT, UpdateFlag VARCHAR(10)
+);
+CREATE TABLE IF NOT EXISTS cms_comment (
+    ID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY, ContentID BIGINT NOT NULL DEFAULT 0, Content TEXT, Reply TEXT, SecretData VARCHAR(200),
+    DatCreate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, SumAssist INT NOT NULL DEFAULT 0, Oper VARCHAR(50), MemberID INT NOT NULL DEFAULT 0,
+    Status TINYINT UNSIGNED NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS cms_member (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, UserName VARCHAR(50) NOT NULL, NickName VARCHAR(50), Password VARCHAR(100) NOT NULL, Mobile VARCHAR(20),
+    Email VARCHAR(100), UrlPicture VARCHAR(200), DatCreate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, SumIntegral INT NOT NULL DEFAULT 0, Remark VARCHAR(500),
+    Status TINYINT UNSIGNED NOT NULL DEFAULT 1, Grade TINYINT UNSIGNED NOT NULL DEFAULT 1, Gender TINYINT UNSIGNED NOT NULL DEFAULT 1, VerifyKey VARCHAR(100),
+    UpdateFlag VARCHAR(10), UNIQUE KEY (UserName)
+);
+CREATE TABLE IF NOT EXISTS cms_contentfieldrefer (ID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY, ChannelID INT NOT NULL, FieldID INT NOT NULL);
+INSERT IGNORE INTO cms_content (ID, ChannelID, ChannelName, Title, Content, Sort, Status) VALUES (1, 1, '新闻', '网站开通', '<p>欢迎</p>', 1, 1);
+INSERT IGNORE INTO cms_comment (ID, ContentID, Content, Oper, Status) VALUES (1, 1, '祝贺开通', 'admin', 2);
+INSERT IGNORE INTO cms_member (ID, UserName, NickName, Password, Email) VALUES (1, 'reader', '读者', 'e10adc3949ba59abbe56e057f20f883e', 'reader@example.com');
+INSERT IGNORE INTO cms_contentfieldrefer (ID, ChannelID, FieldID) VALUES (1, 1, 1);
+INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
+    (1, 'CorpName', '示例公司', '公司名称', 100), (1, 'SiteUrl', 'cms', '站点地址', 101), (1, 'SiteTitle', '示例站点', '站点标题', 102);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SiteTests
 {
-    /// <summary>The content management screens (C4–C7) under /initial/Manage/Views/, signed in as the seeded admin.</summary>
+    /// <summary>The content management screens (C1–C8) under /initial/Manage/Views/, signed in as the seeded admin.</summary>
     [Collection("SignIn")]
     public class ContentTests : IDisposable
     {
@@ -79,6 +79,74 @@ namespace SiteTests
             Assert.Contains("E" + tag, Get(V + "CmsContentField/Update/" + id));
             Assert.Contains(Ok, Post(V + "CmsContentField/Delete", "idList", id));
             Assert.Contains("指定标识的内容字段不存在", Get(V + "CmsContentField/Update/" + id));
+        }
+
+        [Fact]
+        public void Channels_AddNestMoveDelete_AndRefuseASiblingsName()
+        {
+            Assert.Contains(">新闻<", Get(V + "CmsChannel/Index"));
+            Assert.Contains(Ok, Post(V + "CmsChannel/Add", "ParentID", "1", "Name", "P" + tag, "Sort", "9"));
+            Assert.Contains("栏目名称已存在", Post(V + "CmsChannel/Add", "ParentID", "1", "Name", "P" + tag));
+            string id = SystemTests.IdOf(Get(V + "CmsChannel/Index"), "P" + tag);
+            Assert.Contains(Ok, Post(V + "CmsChannel/Add", "ParentID", id, "Name", "K" + tag));
+            Assert.Contains("----K" + tag, Get(V + "CmsChannel/Index"));
+            Assert.Contains(Ok, Post(V + "CmsChannel/Update", "ID", id, "ParentID", "0", "Name", "Q" + tag));
+            Assert.Contains("--K" + tag, Get(V + "CmsChannel/Index"));
+            Assert.Contains("顶级栏目", Get(V + "CmsChannel/Update/" + id));
+            Assert.Contains(Ok, Post(V + "CmsChannel/Delete", "id", id));
+            Assert.DoesNotContain("K" + tag, Get(V + "CmsChannel/Index"));
+            Assert.Contains("指定标识的栏目不存在", Post(V + "CmsChannel/Delete", "id", id));
+        }
+
+        [Fact]
+        public void Contents_AddWithExtendFilterUpdateDelete_AndRefuseAMissingChannel()
+        {
+            Assert.Contains("\"name\":\"Author\"", Get(V + "CmsContent/GetFieldList?channelID=1"));
+            Assert.Contains("指定标识的栏目不存在", Post(V + "CmsContent/Add", "ChannelID", "999999", "Title", "T" + tag));
+            Assert.Contains(Ok, Post(V + "CmsContent/Add", "ChannelID", "1", "Title", "T" + tag, "Status", "1", "extend_Author", "A" + tag));
+            string id = SystemTests.IdOf(Get(V + "CmsContent/Index?ChannelID=1&Status=1&Key=" + tag), "T" + tag);
+            Assert.DoesNotContain("T" + tag, Get(V + "CmsContent/Index?Status=2&Key=" + tag));
+            Assert.Contains("value=\"A" + tag + "\"", Get(V + "CmsContent/Update/" + id));
+            Assert.Contains(Ok, Post(V + "CmsContent/Update", "ID", id, "ChannelID", "1", "Title", "U" + tag, "Status", "1"));
+            Assert.Contains("U" + tag, Get(V + "CmsContent/Index?Key=U" + tag + "&IsLike=false"));
+            Assert.Contains(Ok, Post(V + "CmsContent/Delete", "idList", id));
+            Assert.Contains("指定标识的文章不存在", Get(V + "CmsContent/Update/" + id));
+        }
+
+        [Fact]
+        public void Comments_AddCountFilterUpdateDelete_AndRefuseAMissingArticle()
+        {
+            Assert.Contains(Ok, Post(V + "CmsContent/Add", "ChannelID", "1", "Title", "W" + tag));
+            string content = SystemTests.IdOf(Get(V + "CmsContent/Index?Key=W" + tag), "W" + tag);
+            Assert.Contains("指定标识的文章不存在", Post(V + "CmsComment/Add", "ContentID", "999999", "Content", "x"));
+            Assert.Contains(Ok, Post(V + "CmsComment/Add", "ContentID", content, "Content", "C" + tag, "Status", "1"));
+            Assert.Matches("<td>W" + tag + "</td><td>新闻</td><td>\\d+</td><td>1</td>", Get(V + "CmsContent/Index?Key=W" + tag));
+            string id = SystemTests.IdOf(Get(V + "CmsComment/Index?Title=W" + tag), "C" + tag);
+            Assert.DoesNotContain("C" + tag, Get(V + "CmsComment/Index?Title=none" + tag));
+            Assert.Contains(Ok, Post(V + "CmsComment/Update", "ID", id, "ContentID", content, "Content", "D" + tag, "Reply", "R" + tag, "Status", "9"));
+            Assert.Contains("R" + tag, Get(V + "CmsComment/Index?Title=W" + tag));
+            Assert.Contains(Ok, Post(V + "CmsComment/Delete", "idList", id));
+            Assert.Contains("指定标识的评论不存在", Get(V + "CmsComment/Update/" + id));
+            Post(V + "CmsContent/Delete", "idList", content);
+        }
+
+        [Fact]
+        public void Members_AddPageUpdateDelete_AndRefuseATakenName()
+        {
+            Assert.Contains(">reader<", Get(V + "CmsMember/Index"));
+            Assert.Contains(Ok, Post(V + "CmsMember/Add", "UserName", "a" + tag, "Password", "p", "NickName", "N" + tag));
+            Assert.Contains(Ok, Post(V + "CmsMember/Add", "UserName", "b" + tag, "Password", "p"));
+            Assert.Contains("会员帐号已存在", Post(V + "CmsMember/Add", "UserName", "a" + tag, "Password", "p"));
+            Assert.Contains("会员帐号和密码不能为空", Post(V + "CmsMember/Add", "UserName", "c" + tag, "Password", ""));
+            string page1 = Get(V + "CmsMember/Index?UserName=" + tag + "&SortName=UserName&SortType=1&PageSize=1&CurrPage=1");
+            string id = SystemTests.IdOf(page1, "a" + tag);
+            Assert.DoesNotContain("b" + tag, page1);
+            string idB = SystemTests.IdOf(Get(V + "CmsMember/Index?UserName=" + tag + "&SortName=UserName&SortType=1&PageSize=1&CurrPage=2"), "b" + tag);
+            Assert.Contains("会员帐号已存在", Post(V + "CmsMember/Update", "ID", id, "UserName", "b" + tag));
+            Assert.Contains(Ok, Post(V + "CmsMember/Update", "ID", id, "UserName", "a" + tag, "NickName", "M" + tag));
+            Assert.Contains("M" + tag, Get(V + "CmsMember/Update/" + id));
+            Assert.Contains(Ok, Post(V + "CmsMember/Delete", "idList", id + "," + idB));
+            Assert.Contains("指定标识的会员不存在", Get(V + "CmsMember/Update/" + id));
         }
     }
 }

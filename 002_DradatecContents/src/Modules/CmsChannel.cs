@@ -202,7 +202,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string AllFields
         {
-            get { return "ID,Name,Title,Keywords,Description,Content,ParentID,ParentIDBranchPath,Sort,DatCreate,Oper,UpdateFlag,TargetUrl"; }
+            get { return "ID,Name,Title,Keywords,Description,Content,ParentID,ParentIDBranchPath,Sort,DatCreate,Oper,UpdateFlag,TargetUrl,ModuleId,ChannelType,Color,UrlType,IsStatus,IsContribute"; }
         }
 
         /// <summary>
@@ -215,7 +215,9 @@ namespace Dradatec.Contents.Modules
                 Keywords = reader["Keywords"].ToString(), Description = reader["Description"].ToString(), Content = reader["Content"].ToString(),
                 ParentID = ConvertHelper.GetInteger( reader["ParentID"] ), ParentIDBranchPath = reader["ParentIDBranchPath"].ToString(),
                 Sort = ConvertHelper.GetInteger( reader["Sort"] ), DatCreate = ConvertHelper.GetDateTime( reader["DatCreate"] ), Oper = reader["Oper"].ToString(),
-                UpdateFlag = reader["UpdateFlag"].ToString(), TargetUrl = reader["TargetUrl"].ToString() };
+                UpdateFlag = reader["UpdateFlag"].ToString(), TargetUrl = reader["TargetUrl"].ToString(), ModuleId = ConvertHelper.GetInteger( reader["ModuleId"] ),
+                ChannelType = (ChannelType)ConvertHelper.GetInteger( reader["ChannelType"] ), Color = reader["Color"].ToString(), UrlType = (ChannelUrlType)ConvertHelper.GetInteger( reader["UrlType"] ),
+                IsStatus = ConvertHelper.GetBoolean( reader["IsStatus"] ), IsContribute = ConvertHelper.GetBoolean( reader["IsContribute"] ) };
         }
 
         /// <summary>
@@ -226,8 +228,45 @@ namespace Dradatec.Contents.Modules
         {
             return new DbFieldBuilder().Add( "Name", model.Name ).Add( "Title", model.Title ).Add( "Keywords", model.Keywords ).Add( "Description", model.Description )
                 .Add( "Content", model.Content ).Add( "ParentID", model.ParentID ).Add( "ParentIDBranchPath", model.ParentIDBranchPath ).Add( "Sort", model.Sort )
-                .Add( "DatCreate", model.DatCreate ).Add( "Oper", model.Oper ).Add( "UpdateFlag", model.UpdateFlag ).Add( "TargetUrl", model.TargetUrl ).Fields;
+                .Add( "DatCreate", model.DatCreate ).Add( "Oper", model.Oper ).Add( "UpdateFlag", model.UpdateFlag ).Add( "TargetUrl", model.TargetUrl )
+                .Add( "ModuleId", model.ModuleId ).Add( "ChannelType", (int)model.ChannelType ).Add( "Color", model.Color ).Add( "UrlType", (int)model.UrlType )
+                .Add( "IsStatus", model.IsStatus ).Add( "IsContribute", model.IsContribute ).Fields;
         }
+
+        /// <summary>
+        /// 模块编号
+        /// </summary>
+        public int ModuleId { get; set; }
+
+        /// <summary>
+        /// 栏目类型
+        /// </summary>
+        public ChannelType ChannelType { get; set; }
+
+        /// <summary>
+        /// 颜色
+        /// </summary>
+        public string Color { get; set; }
+
+        /// <summary>
+        /// 地址类型
+        /// </summary>
+        public ChannelUrlType UrlType { get; set; }
+
+        /// <summary>
+        /// 是否启用
+        /// </summary>
+        public bool IsStatus { get; set; }
+
+        /// <summary>
+        /// 是否允许投稿
+        /// </summary>
+        public bool IsContribute { get; set; }
+
+        /// <summary>
+        /// 父栏目名称(不存库)
+        /// </summary>
+        public string ParentName { get; set; }
 
         /// <summary>
         /// 深度
@@ -356,9 +395,36 @@ namespace Dradatec.Contents.Modules
             return l;
         }
 
+        /// <summary>
+        /// 全部栏目(不经缓存),按树序排列,Depth 为层级
+        /// </summary>
+        public List<CmsChannel> GetTree()
+        {
+            var list = GetEntitys( "", null, new OrderByField( "Sort" ) );
+            var tree = new List<CmsChannel>();
+            foreach ( var root in list.FindAll( m => m.ParentID == 0 ) )
+            {
+                LoadChildren( root, list );
+                Flatten( root, tree );
+            }
+            return tree;
+        }
+
+        private static void Flatten( CmsChannel node, List<CmsChannel> tree )
+        {
+            tree.Add( node );
+            node.ChildList.ForEach( m => Flatten( m, tree ) );
+        }
+
         // 加载子节点，递归方式
         private void LoadChildren( CmsChannel parent, List<CmsChannel> list )
         {
+            parent.ChildList = list.FindAll( m => m.ParentID == parent.ID );
+            foreach ( var m in parent.ChildList )
+            {
+                m.Depth = parent.Depth + 1;
+                LoadChildren( m, list );
+            }
         }
 
         /// <summary>
@@ -366,7 +432,16 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public bool DeleteAll( int id )
         {
-            return true;
+            var list = GetEntitys( "", null );
+            var ids = new List<int> { id };
+            for ( int i = 0; i < ids.Count; i++ )
+                ids.AddRange( list.FindAll( m => m.ParentID == ids[i] ).Select( m => m.ID ) );
+            int count = Execute( @"
+delete from tb_Comment where ContentID in (select ID from tb_Content where ChannelID in @ids);
+delete from tb_Content where ChannelID in @ids;
+delete from CmsChannels where ID in @ids", new { ids } );
+            HttpRuntime.Cache.Remove( TableName + "_GetEntitysAll_all" );
+            return count > 0;
         }
 
         /// <summary>
@@ -377,12 +452,26 @@ namespace Dradatec.Contents.Modules
         /// <param name="isParentIDTheSame">子类的父类编号与原父类编号是否相同</param>
         public bool UpdateAll( bool isParentIDTheSame = false )
         {
+            var fields = ConvertFields( this );
+            var pms = new DbParamCollection { { "ID", ID } };
+            fields.ForEach( f => pms.Add( f.Name, f.Value ) );
+            var parameters = new List<DbParamInfo> { new DbParamInfo( "UPDATE CmsChannels SET " + string.Join( ",", fields.Select( f => "[" + f.Name + "]=@" + f.Name ) ) + " WHERE ID=@ID", pms ) };
+            if ( !isParentIDTheSame )
+                UpdateChildren( this, GetEntitys( "", null ), parameters );
+            BatchExecute( parameters );
+            HttpRuntime.Cache.Remove( TableName + "_GetEntitysAll_all" );
             return true;
         }
 
         // 更新子节点，递归方式
         private void UpdateChildren( CmsChannel parent, List<CmsChannel> list, List<DbParamInfo> parameters )
         {
+            foreach ( var m in list.FindAll( n => n.ParentID == parent.ID ) )
+            {
+                m.ParentIDBranchPath = parent.ParentIDBranchPath + parent.ID + "|";
+                parameters.Add( new DbParamInfo( "UPDATE CmsChannels SET ParentIDBranchPath=@Path WHERE ID=@ID", new DbParamCollection { { "Path", m.ParentIDBranchPath }, { "ID", m.ID } } ) );
+                UpdateChildren( m, list, parameters );
+            }
         }
     }
 }

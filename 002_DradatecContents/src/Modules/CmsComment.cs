@@ -27,7 +27,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(ConstCms.Project).CmsConfig.DbContent; }
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string TableName
         {
-            get { return null; }
+            get { return "tb_Comment"; }
         }
 
         private long _id;
@@ -163,7 +163,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string AllFields
         {
-            get { return null; }
+            get { return "o.ID,o.ContentID,o.Content,o.Reply,o.SecretData,o.DatCreate,o.SumAssist,o.Oper,o.MemberID,o.Status"; }
         }
 
         /// <summary>
@@ -172,7 +172,18 @@ namespace Dradatec.Contents.Modules
         /// <param name="reader">数据读取器</param>
         protected override CmsComment ConvertEntity( IDataReader reader )
         {
-            return null;
+            CmsComment m = BuildChildren();
+            m.ID = reader.ToValue<long>( "ID" );
+            m.ContentID = reader.ToValue<long>( "ContentID" );
+            m.Content = ConvertHelper.GetString( reader["Content"] );
+            m.Reply = ConvertHelper.GetString( reader["Reply"] );
+            m.SecretData = ConvertHelper.GetString( reader["SecretData"] );
+            m.DatCreate = ConvertHelper.GetDateTime( reader["DatCreate"] );
+            m.SumAssist = ConvertHelper.GetInteger( reader["SumAssist"] );
+            m.Oper = ConvertHelper.GetString( reader["Oper"] );
+            m.MemberID = ConvertHelper.GetInteger( reader["MemberID"] );
+            m.Status = ConvertHelper.GetByte( reader["Status"] );
+            return m;
         }
 
         /// <summary>
@@ -181,7 +192,8 @@ namespace Dradatec.Contents.Modules
         /// <param name="model">实体</param>
         protected override List<DbFieldInfo> ConvertFields( CmsComment model )
         {
-            return null;
+            return new DbFieldBuilder().Add( "ContentID", model.ContentID ).Add( "Content", model.Content ).Add( "Reply", model.Reply ).Add( "SecretData", model.SecretData )
+                .Add( "DatCreate", model.DatCreate ).Add( "SumAssist", model.SumAssist ).Add( "Oper", model.Oper ).Add( "MemberID", model.MemberID ).Add( "Status", model.Status ).Fields;
         }
 
         /// <summary>

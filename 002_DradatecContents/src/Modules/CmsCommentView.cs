@@ -1,10 +1,10 @@
 /*
  * Extends the comment entity with the article title and channel number for comment queries,
  * overriding the table name and the child-building and reader-conversion hooks, and adds a lookup
- * that maps article ids to strings. Each member shown returns null or 0, and the Title and
- * ChannelID setters keep nothing.
+ * that maps article ids to article titles. Rows come from the comments joined with their articles.
  */
 using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 
 namespace Dradatec.Contents.Modules
@@ -23,8 +23,8 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public string Title
         {
-            get { return null; }
-            set { }
+            get { return _title; }
+            set { _title = value; }
         }
 
         /// <summary>
@@ -36,8 +36,8 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public int ChannelID
         {
-            get { return 0; }
-            set { }
+            get { return _channelID; }
+            set { _channelID = value; }
         }
 
         /// <summary>
@@ -45,7 +45,15 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string TableName
         {
-            get { return null; }
+            get { return "(SELECT m.*, c.Title, c.ChannelID FROM tb_Comment m LEFT JOIN tb_Content c ON c.ID = m.ContentID)"; }
+        }
+
+        /// <summary>
+        /// 全部字段(含文章标题、栏目编号)
+        /// </summary>
+        public override string AllFields
+        {
+            get { return base.AllFields + ",o.Title,o.ChannelID"; }
         }
 
         #region 转换实体方法
@@ -54,14 +62,17 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override CmsComment BuildChildren()
         {
-            return null;
+            return new CmsCommentView();
         }
         /// <summary>
         /// 转换实体
         /// </summary>
         protected override CmsComment ConvertEntity(System.Data.IDataReader reader)
         {
-            return null;
+            var m = (CmsCommentView)base.ConvertEntity(reader);
+            m.Title = Util.Common.ConvertHelper.GetString(reader["Title"]);
+            m.ChannelID = Util.Common.ConvertHelper.GetInteger(reader["ChannelID"]);
+            return m;
         }
         #endregion
 
@@ -71,8 +82,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public Dictionary<long, string> GetDictionaryForContent(List<long> idList)
         {
-            // Returns null whatever idList holds, including an empty or null list.
-            return null;
+            return new CmsContent().Set(m => idList.Contains(m.ID)).FindList().ToDictionary(m => m.ID, m => m.Title);
         }
         #endregion
     }

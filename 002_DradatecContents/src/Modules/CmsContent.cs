@@ -13,9 +13,7 @@ using System.Data;
 using System.Text;
 using Util.Mapping;
 using Util.Database;
-using Util.Common.Validator;
 using Util.Common;
-using Util.Cache;
 using Newtonsoft.Json.Linq;
 using System.Web;
 

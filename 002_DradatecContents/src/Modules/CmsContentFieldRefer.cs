@@ -1,9 +1,8 @@
 /*
  * Describes one row linking a channel to a content-model field, as a BaseMapper subclass that
  * supplies the read and write database configs, the table name, the field list and the two
- * conversions between an IDataReader row or model and DbFieldInfo entries. As written, every
- * override returns null and every property getter returns 0 with a setter that keeps nothing, so
- * no state passes between these members.
+ * conversions between an IDataReader row or model and DbFieldInfo entries. Rows are read joined
+ * with the referenced field, whose Name and Sort they carry.
  */
 using System.Collections.Generic;
 using System.Data;
@@ -24,14 +23,14 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override DbConfig DbReadConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(Dradatec.Contents.ConstCms.Project).CmsConfig.DbContent; }
         }
         /// <summary>
         /// 数据库写配置
         /// </summary>
         protected override DbConfig DbWriteConfig
         {
-            get { return null; }
+            get { return Util.Common.ConfigSection.GetConfig(Dradatec.Contents.ConstCms.Project).CmsConfig.DbContent; }
         }
 
         #endregion
@@ -42,7 +41,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string TableName
         {
-            get { return null; }
+            get { return "(SELECT r.ID, r.ChannelID, r.FieldID, f.Name, f.Sort FROM cms_ContentFieldRefer r JOIN CmsContentFields f ON f.ID = r.FieldID)"; }
         }
 
         #region ID 编号
@@ -55,10 +54,8 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public long ID
         {
-            // The getter always returns 0 and the setter discards its value, so _id is never read
-            // or set through ID; ChannelID and FieldID below behave the same way.
-            get { return 0; }
-            set { }
+            get { return _id; }
+            set { _id = value; }
         }
         #endregion
 
@@ -72,8 +69,8 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public int ChannelID
         {
-            get { return 0; }
-            set { }
+            get { return _channelID; }
+            set { _channelID = value; }
         }
         #endregion
 
@@ -87,9 +84,19 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public int FieldID
         {
-            get { return 0; }
-            set { }
+            get { return _fieldID; }
+            set { _fieldID = value; }
         }
+
+        /// <summary>
+        /// 字段名称
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// 字段排序
+        /// </summary>
+        public int Sort { get; set; }
         #endregion
 
         /// <summary>
@@ -97,7 +104,7 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         public override string AllFields
         {
-            get { return null; }
+            get { return "o.ID,o.ChannelID,o.FieldID,o.Name,o.Sort"; }
         }
         #endregion
 
@@ -107,16 +114,15 @@ namespace Dradatec.Contents.Modules
         /// </summary>
         protected override CmsContentFieldRefer ConvertEntity(IDataReader reader)
         {
-            // Returns null for any reader, so no entity is built from the row; ConvertFields below
-            // likewise returns null for any model.
-            return null;
+            return new CmsContentFieldRefer { ID = reader.ToValue<long>("ID"), ChannelID = reader.ToValue<int>("ChannelID"), FieldID = reader.ToValue<int>("FieldID"),
+                Name = reader["Name"].ToStringTrim(), Sort = reader.ToValue<int>("Sort") };
         }
         /// <summary>
         /// 转换字段
         /// </summary>
         protected override List<DbFieldInfo> ConvertFields(CmsContentFieldRefer model)
         {
-            return null;
+            return new DbFieldBuilder().Add("ChannelID", model.ChannelID).Add("FieldID", model.FieldID).Fields;
         }
         #endregion
     }

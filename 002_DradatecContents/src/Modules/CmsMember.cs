@@ -12,7 +12,6 @@ using System.Data;
 using System.Text;
 using Util.Mapping;
 using Util.Database;
-using Util.Common.Validator;
 using Util.Common;
 
 namespace Dradatec.Contents.Modules

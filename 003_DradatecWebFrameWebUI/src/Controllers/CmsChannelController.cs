@@ -10,7 +10,6 @@ using System.Web;
 using System.Web.Mvc;
 using Util;
 using Util.Data;
-using Util.Helpers;
 using Dradatec.Contents;
 using Dradatec.Contents.Modules;
 using Dradatec.Information.Refer;
@@ -54,9 +53,9 @@ namespace Dradatec.WebFrame.WebUI.Controllers
             // defaults are sort 99, list type, black colour, rule-id URLs, enabled and open to
             // contributions.
             return View( new CmsChannel() { 
-                Id = ChannelFacade.GetCurrentId(),
+                ID = ChannelFacade.GetCurrentId(),
                 ModuleId = 0,
-                ParentId = id,
+                ParentID = id,
                 Sort = 99,
                 ChannelType = ChannelType.List,
                 Color = "#000000",
@@ -91,10 +90,10 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
             // A ParentId of 0 marks a top-level channel and gets a fixed label; otherwise the
             // parent is loaded only to show its name.
-            if ( model.ParentId == 0 )
+            if ( model.ParentID == 0 )
                 model.ParentName = "顶级栏目";
             else
-                model.ParentName = new CmsChannelContext().FindByChannel( model.ParentId ).Name;
+                model.ParentName = new CmsChannelContext().FindByChannel( model.ParentID ).Name;
             // The edit page reuses the Add view with the loaded channel and its parent name filled
             // in.
             return View("Add", model );

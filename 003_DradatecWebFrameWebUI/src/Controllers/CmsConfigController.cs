@@ -8,7 +8,6 @@ using System.Linq;
 using System.Web;
 using Util;
 using Util.Data;
-using Util.Helpers;
 using Dradatec.Information.Refer;
 using Dradatec.Information.Service;
 using Dradatec.Information.Modules;

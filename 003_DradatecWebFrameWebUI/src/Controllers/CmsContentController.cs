@@ -10,7 +10,6 @@ using System.Web;
 using System.Web.Mvc;
 using Util;
 using Util.Data;
-using Util.Helpers;
 using Dradatec.Contents;
 using Dradatec.Contents.Modules;
 using Dradatec.WebFrame.WebUI.Models;
@@ -55,7 +54,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
             // Loads the field definitions whose ChannelId equals the argument, orders them by Sort
             // ascending and keeps only id and name as lowercase keys. For example, fields with
             // Sort 5 and 2 come back with the Sort 2 field first.
-            var list = Repository.Create<CmsContentFieldRefer>().FindList( m => m.ChannelId == channelID ).OrderBy( m => m.Sort ).Select( m => new { id = m.Id, name = m.Name } ).ToList();
+            var list = Repository.Create<CmsContentFieldRefer>().FindList( m => m.ChannelID == channelID ).OrderBy( m => m.Sort ).Select( m => new { id = m.ID, name = m.Name } ).ToList();
             // AllowGet is needed because this is a GET action; MVC refuses to write JSON for a GET
             // request without it.
             return Json( list, JsonRequestBehavior.AllowGet );

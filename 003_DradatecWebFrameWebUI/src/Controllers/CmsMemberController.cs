@@ -9,7 +9,6 @@ using System.Web;
 using System.Web.Mvc;
 using Util;
 using Util.Data;
-using Util.Helpers;
 using Dradatec.Contents;
 using Dradatec.Contents.Modules;
 using Dradatec.WebFrame.WebUI.Models;

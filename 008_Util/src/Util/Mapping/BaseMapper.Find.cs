@@ -71,6 +71,14 @@ namespace Util.Mapping
             return list;
         }
 
+        /// <summary>
+        /// 构建 ConvertEntity 所填的实体(派生的查询实体返回自身类型)
+        /// </summary>
+        protected virtual T BuildChildren()
+        {
+            return new T();
+        }
+
         class ContainsToEquals : ExpressionVisitor
         {
             protected override Expression VisitMethodCall( MethodCallExpression node )
