@@ -399,7 +399,7 @@ CREATE TABLE IF NOT EXISTS menu (
 INSERT IGNORE INTO p_user (Id, Code, Name, Password, UserType) VALUES (1, 'admin', '系统管理员', '', '01');
 INSERT IGNORE INTO wxsobject (Id, Name, Ts, TsUserCode, AppId, AppSecret)
 VALUES (1, '平台公众号', '系统管理员', 'admin', 'wx5f1e2d3c4b5a6978', 'standin-secret-0001');
--- =====================================================-- 数据管理(D1-D4: 010 Datasource / 011 Dms 控制器):dms_* 表与示例模块
+-- 数据管理(D1-D4: 010 Datasource / 011 Dms 控制器):dms_* 表与示例模块
 -- ============================================================
 CREATE TABLE IF NOT EXISTS dms_Module (
     ID              INT           NOT NULL AUTO_INCREMENT,
@@ -484,7 +484,6 @@ VALUES (1, 'dms_contact', '通讯录', '示例模块', 1, 1, 1, 'ID', 1, 1, 1, 1
 INSERT IGNORE INTO dms_contact (ID, Name, Phone) VALUES (1, '张三', '13800000000');
 INSERT IGNORE INTO dms_UserRights (ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights, RightsLevel, ScopeLevel)
 VALUES (1, 1, 1, 1, 1, 1, 1, 1, 1, 2, 1);
-=======
 
 -- ===== 内容管理其余部分(C1 栏目, C2 文章, C3 评论, C8 会员, C9 内容管理设置) =====
 ALTER TABLE cms_channel ADD COLUMN IF NOT EXISTS ModuleId INT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS ChannelType INT NOT NULL DEFAULT 0,
