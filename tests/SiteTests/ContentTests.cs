@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SiteTests
 {
-    /// <summary>The content management screens (C1–C8) under /initial/Manage/Views/, signed in as the seeded admin.</summary>
+    /// <summary>The content management screens (C1–C9) under /initial/Manage/Views/, signed in as the seeded admin.</summary>
     [Collection("SignIn")]
     public class ContentTests : IDisposable
     {
@@ -147,6 +147,16 @@ namespace SiteTests
             Assert.Contains("M" + tag, Get(V + "CmsMember/Update/" + id));
             Assert.Contains(Ok, Post(V + "CmsMember/Delete", "idList", id + "," + idB));
             Assert.Contains("指定标识的会员不存在", Get(V + "CmsMember/Update/" + id));
+        }
+
+        [Fact]
+        public void CmsSettings_ShowThePlatformRow_ModifySavesItsColumns_NoRowNoForm()
+        {
+            string id = Regex.Match(Get(V + "CmsConfig/Index"), "name=\"ID\" value=\"(\\d+)\"").Groups[1].Value;
+            Assert.NotEqual("", id);
+            Assert.Contains("修改成功", Post(V + "CmsConfig/Modify", "ID", id, "BackupDir", "/bak/" + tag, "DefaultPageSize", "30"));
+            Assert.Contains("/bak/" + tag, Get(V + "CmsConfig/Index"));
+            Assert.DoesNotContain("name=\"ID\"", Get(V + "CmsConfig/Index?Name=nosuch" + tag));
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Dradatec.Information.Modules
         /// <summary>
         /// 获取全部字段构造的SQL脚本
         /// </summary>
-        public override string AllFields { get { return "ProjectID,Name,Value,Remarks,Sort"; } }
+        public override string AllFields { get { return "ProjectID,Name,Value,Remarks,Sort,ID," + string.Join( ",", WideColumns ); } }
         #endregion
         #region 字段映射
         /// <summary>
@@ -104,6 +104,12 @@ namespace Dradatec.Information.Modules
             model.Value = reader["Value"].ToStringTrim();
             model.Remarks = reader["Remarks"].ToStringTrim();
             model.Sort = reader.ToValue<int>( "Sort" );
+            model.ID = reader.ToValue<int>( "ID" );
+            foreach ( var name in WideColumns ) {
+                var property = typeof( MisConfig ).GetProperty( name );
+                if ( reader[name] != null && reader[name] != DBNull.Value )
+                    property.SetValue( model, Convert.ChangeType( reader[name], property.PropertyType ), null );
+            }
             return model;
         }
         /// <summary>
@@ -121,7 +127,11 @@ namespace Dradatec.Information.Modules
         }
         #endregion
         #region 宽表设置列
-        // 平台设置表单(Refer.ConfigController.Modify)按列修改的设置;mis_config 行不含这些列。
+        // 平台设置表单(Refer.ConfigController.Modify)按 ID 按列修改的设置,存于 mis_config 的同名列。
+        static readonly string[] WideColumns = { "BackupDir", "UploadDir", "TempDir", "ImportDir", "ExportDir", "CustomSetting", "DateFormat",
+            "UploadTypes", "DefaultSortField", "DefaultSortDirection", "DefaultPageSize", "UploadMaxSpace", "AdminPassword", "AdminPasswordEnable",
+            "IsHtmlCache", "IsOAuth", "LimitAccounts", "LimitLoginMinutes", "LimitLoginTimes", "DbSettingJson", "OAuthSettingJson", "SmtpSettingJson" };
+        public int ID { get; set; }
         public string BackupDir { get; set; }
         public string UploadDir { get; set; }
         public string TempDir { get; set; }
