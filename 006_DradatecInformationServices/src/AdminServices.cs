@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using Dradatec.Application;
+using Dradatec.Core.Exceptions;
 using Dradatec.Information.Common;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Modules;
@@ -264,6 +265,149 @@ namespace Dradatec.Information.Services
                 Modify( m );
             }
             return Done( true, "删除成功" );
+        }
+    }
+
+    /// <summary>
+    /// 功能与功能页面:标识在当前项目内唯一,只改删当前项目的记录;菜单类功能自动登记到 SysAdmin 角色
+    /// </summary>
+    public class MisRightsService : AdminService<MisRights>
+    {
+        static T OfProject<T>( long id ) where T : Util.Mapping.BaseMapper<T>, new()
+        {
+            T model = command.LoadByKey<T>( id );
+            if ( model == null || (int)typeof( T ).GetProperty( "ProjectID" ).GetValue( model, null ) != ProjectContext.CurrentID )
+                throw new ApiRuntimeException( "项目ID[" + id + "]无权访问" );
+            return model;
+        }
+
+        public override AjaxResult Add( MisRights rights )
+        {
+            int projectID = rights.ProjectID = ProjectContext.CurrentID;
+            if ( command.Count<MisRights>( m => m.ProjectID == projectID && m.Flag == rights.Flag ) > 0 )
+                throw new ApiRuntimeException( "标识[" + rights.Flag + "]已被占用" );
+            command.Insert( rights );
+            if ( rights.Type == (int)MisMenuType.Menu && !rights.IsChild )
+                command.Insert( new MisRoleExtend { RoleID = command.Load<MisRole>( projectID, "SysAdmin" ).ID, MenuID = rights.ID, MenuParent = rights.MenuID, Type = rights.Type } );
+            return Done( true, "添加成功" );
+        }
+
+        public override AjaxResult Update( MisRights rights )
+        {
+            OfProject<MisRights>( rights.ID );
+            return base.Update( rights );
+        }
+
+        public void Delete( long id )
+        {
+            OfProject<MisRights>( id );
+            if ( command.Count<MisRights>( m => m.MenuID == id ) > 0 )
+                throw new ApiRuntimeException( "请先删除子菜单" );
+            if ( command.Count<MisRightsPage>( m => m.RightsID == id ) > 0 )
+                throw new ApiRuntimeException( "请先删除菜单下的页面" );
+            command.Excute( "Exec DeleteMisRights @Value0;", id );
+        }
+
+        public AjaxResult AddPage( MisRightsPage page )
+        {
+            int projectID = page.ProjectID = ProjectContext.CurrentID;
+            if ( command.Count<MisRightsPage>( m => m.ProjectID == projectID && m.Flag == page.Flag ) > 0 )
+                throw new ApiRuntimeException( "标识[" + page.Flag + "]已被占用" );
+            command.Insert( page );
+            return Done( true, "添加成功" );
+        }
+
+        public AjaxResult UpdatePage( MisRightsPage page )
+        {
+            MisRightsPage model = OfProject<MisRightsPage>( page.ID );
+            model.Flag = page.Flag;
+            model.Name = page.Name;
+            command.Update( model );
+            return Done( true, "修改成功" );
+        }
+
+        public AjaxResult DeletePage( long pageID )
+        {
+            OfProject<MisRightsPage>( pageID );
+            command.Excute( "Exec DeleteMisRightsPage @Value0;", pageID );
+            return Done( true, "删除成功" );
+        }
+    }
+
+    /// <summary>
+    /// 角色:标识在当前项目内唯一;新角色登记当前项目的菜单类功能;删除连同其用户、功能与扩展
+    /// </summary>
+    public class MisRoleService : AdminService<MisRole>
+    {
+        public List<MisRole> GetList( string name )
+        {
+            int projectID = ProjectContext.CurrentID;
+            return GetList( m => m.ProjectID == projectID && ( string.IsNullOrWhiteSpace( name ) || m.Name.Contains( name ) ) ).OrderBy( m => m.ID ).ToList();
+        }
+
+        public override AjaxResult Add( MisRole role )
+        {
+            int projectID = role.ProjectID = ProjectContext.CurrentID;
+            if ( command.Count<MisRole>( m => m.ProjectID == projectID && m.Flag == role.Flag ) > 0 )
+                throw new ApiRuntimeException( "标识[" + role.Flag + "]已被占用" );
+            command.Insert( role );
+            foreach ( MisRights right in command.Select<MisRights>().Where( m => m.ProjectID == projectID && m.Type == (int)MisMenuType.Menu ).ToList() )
+                command.Insert( new MisRoleExtend { RoleID = role.ID, MenuID = right.ID, MenuParent = right.MenuID, Type = right.Type } );
+            return Done( true, "添加成功" );
+        }
+
+        public override AjaxResult Update( MisRole role )
+        {
+            int projectID = ProjectContext.CurrentID;
+            MisRole model = Get( role.ID );
+            if ( model == null || model.ProjectID != projectID )
+                throw new ApiRuntimeException( "项目ID[" + role.ID + "]无权访问" );
+            if ( command.Count<MisRole>( m => m.ProjectID == projectID && m.Flag == role.Flag && m.ID != role.ID ) > 0 )
+                throw new ApiRuntimeException( "标识[" + role.Flag + "]已被占用" );
+            model.Flag = role.Flag;
+            model.Name = role.Name;
+            model.DataAuth = role.DataAuth;
+            model.IsEnabled = role.IsEnabled;
+            model.Remark = role.Remark;
+            Modify( model );
+            return Done( true, "修改成功" );
+        }
+
+        /// <summary>
+        /// 删除逗号分隔的角色(须属当前项目)
+        /// </summary>
+        public bool Delete( string idList )
+        {
+            foreach ( string value in ( idList ?? string.Empty ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ) )
+            {
+                int roleID;
+                MisRole role = int.TryParse( value.Trim(), out roleID ) ? Get( roleID ) : null;
+                if ( role == null || role.ProjectID != ProjectContext.CurrentID )
+                    throw new ApiRuntimeException( "项目ID[" + value + "]无权访问" );
+            }
+            command.Excute( "Exec DeleteMisRole @Value0;", idList );
+            return true;
+        }
+
+        /// <summary>
+        /// 角色的菜单权限项(MisRoleExtend)的操作标志
+        /// </summary>
+        public void UpdateExtend( int roleID, List<MisRoleExtend> list )
+        {
+            MisRole role = Get( roleID );
+            if ( role == null || role.ProjectID != ProjectContext.CurrentID )
+                throw new ApiRuntimeException( "项目ID[" + roleID + "]无权访问" );
+            List<MisRoleExtend> items = command.Select<MisRoleExtend>().Where( m => m.RoleID == roleID ).ToList();
+            foreach ( MisRoleExtend item in list ?? new List<MisRoleExtend>() )
+            {
+                MisRoleExtend model = items.FirstOrDefault( m => m.MenuID == item.MenuID );
+                if ( model == null )
+                    throw new ApiRuntimeException( "菜单未找到" + item.MenuID );
+                model.Add = item.Add; model.Del = item.Del; model.Update = item.Update;
+                model.Query = item.Query; model.Menu = item.Menu; model.View = item.View;
+                command.Update( model );
+            }
+            Dradatec.Information.Refer.CacheHelper.ClearRights();
         }
     }
 }

@@ -485,3 +485,15 @@ VALUES (1, 'dms_contact', '通讯录', '示例模块', 1, 1, 1, 'ID', 1, 1, 1, 1
 INSERT IGNORE INTO dms_contact (ID, Name, Phone) VALUES (1, '张三', '13800000000');
 INSERT IGNORE INTO dms_UserRights (ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights, RightsLevel, ScopeLevel)
 VALUES (1, 1, 1, 1, 1, 1, 1, 1, 1, 2, 1);
+
+-- ================================================================ Admin 区域其余部分(F2、F7、F9–F16)
+-- 角色的数据权限(MisRole/Rights 按租户×项目×环境写入)
+CREATE TABLE IF NOT EXISTS mis_datarights (
+    ID        BIGINT NOT NULL AUTO_INCREMENT,
+    RoleID    INT    NOT NULL,
+    TenantID  INT    NOT NULL DEFAULT 0,
+    ProjectID INT    NOT NULL DEFAULT 0,
+    ExampleID BIGINT NOT NULL DEFAULT 0,
+    PRIMARY KEY (ID),
+    KEY IX_mis_datarights_RoleID (RoleID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -115,5 +115,60 @@ namespace SiteTests
             Assert.Contains(Ok, Post(A + "MisMenu/Delete", "id", id));
             Assert.DoesNotContain("n" + tag, Get(A + "MisMenu/IndexAjax"));
         }
+
+        static string Query(string sql) { return SystemTests.Query(sql); }
+
+        [Fact]
+        public void Rights_AddUpdateDelete_WithPages_AndTheirRefusals()
+        {
+            const string R = A + "MisRights/";
+            Assert.Contains(Ok, Post(R + "Add", "Name", "r" + tag, "Flag", "r" + tag, "MenuID", "0", "Type", "0"));
+            Assert.Contains("已被占用", Post(R + "Add", "Name", "x", "Flag", "r" + tag, "MenuID", "0"));
+            string id = IdOf(Get(R + "Index?menuId=0"), "r" + tag);
+            Assert.Equal("1", Query("SELECT COUNT(*) FROM mis_roleextend WHERE RoleID = 1 AND MenuID = " + id));
+            Assert.Contains(Ok, Post(R + "Add", "Name", "c" + tag, "Flag", "c" + tag, "MenuID", id, "Type", "1"));
+            Assert.Contains("请先删除子菜单", Post(R + "Delete", "id", id));
+            string child = IdOf(Get(R + "Index?menuId=" + id), "c" + tag);
+            Assert.Contains(Ok, Post(R + "Update", "ID", child, "ProjectID", "1", "MenuID", id, "Name", "v" + tag, "Flag", "c" + tag, "Type", "1"));
+            Assert.Contains("v" + tag, Get(R + "Index?menuId=" + id));
+            Assert.Contains(Ok, Post(R + "AddPage", "RightsID", child, "ControllerName", "C", "ActionName", "A", "HttpMethod", "GET", "Flag", "p" + tag, "Name", "P"));
+            Assert.Contains("已被占用", Post(R + "AddPage", "RightsID", child, "ControllerName", "C", "ActionName", "A", "Flag", "p" + tag));
+            string page = Query("SELECT ID FROM mis_rights_page WHERE Flag = 'p" + tag + "'");
+            Assert.Contains(Ok, Post(R + "UpdatePage", "ID", page, "Flag", "p" + tag, "Name", "Q"));
+            Assert.Equal("Q", Query("SELECT Name FROM mis_rights_page WHERE ID = " + page));
+            Assert.Contains("请先删除菜单下的页面", Post(R + "Delete", "id", child));
+            Assert.Contains(Ok, Post(R + "DeletePage", "pageID", page));
+            Assert.Contains("无权访问", Post(R + "DeletePage", "pageID", page));
+            Assert.Contains("删除功能成功", Post(R + "Delete", "id", child));
+            Assert.Contains("删除功能成功", Post(R + "Delete", "id", id));
+            Assert.Contains("无权访问", Post(R + "Delete", "id", id));
+            Assert.Contains("无权访问", Post(R + "Update", "ID", id, "Name", "x"));
+        }
+
+        [Fact]
+        public void Roles_AddUpdateDelete_RightsReplaceGrants_AndExtendSetsFlags()
+        {
+            const string R = A + "MisRole/";
+            Assert.Contains(Ok, Post(R + "Add", "Name", "o" + tag, "Flag", "o" + tag, "IsEnabled", "true"));
+            Assert.Contains("已被占用", Post(R + "Add", "Name", "x", "Flag", "o" + tag));
+            string id = IdOf(Get(R + "Index?Name=o" + tag), "o" + tag);
+            Assert.DoesNotContain("o" + tag, Get(R + "Index?Name=nosuch" + tag));
+            Assert.Contains("SystemAdmin", Get(R + "Update/" + id));
+            Assert.Contains(Ok, PostUpdate("MisRole", id, "Name", "v" + tag));
+            Assert.Contains("v" + tag, Get(R + "Index"));
+            Assert.Contains("已被占用", Post(R + "Update", "ID", id, "Flag", "SysAdmin"));
+            Assert.Contains("系统管理", Get(R + "Rights?roleId=" + id));
+            Assert.Contains("角色授权成功", Post(R + "Rights", "ID", id, "RightsID", "1", "TenantID", "1", "TenantID", "2", "ProjectID", "1", "ExampleID", "1", "ExampleID", "2"));
+            Assert.Contains("checked", Get(R + "Rights?roleId=" + id));
+            Assert.Equal("4", Query("SELECT COUNT(*) FROM mis_datarights WHERE RoleID = " + id));
+            Assert.Contains(Ok, Post(R + "Rights", "ID", id, "TenantID", "1"));
+            Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_datarights WHERE RoleID = " + id));
+            Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_rolerights WHERE RoleID = " + id));
+            Assert.Contains(Ok, Post(R + "Extend", "json", "{\"RoleID\":" + id + ",\"MisRoleExtendList\":[{\"MenuID\":1,\"Add\":true,\"View\":true}]}"));
+            Assert.Contains("<td>1</td><td>True</td><td>False</td><td>False</td><td>False</td><td>False</td><td>True</td>", Get(R + "Extend/" + id));
+            Assert.Contains("菜单未找到999999", Post(R + "Extend", "json", "{\"RoleID\":" + id + ",\"MisRoleExtendList\":[{\"MenuID\":999999}]}"));
+            Assert.Contains(Ok, Post(R + "Delete", "idList", id));
+            Assert.Contains("无权访问", Post(R + "Delete", "idList", id));
+        }
     }
 }

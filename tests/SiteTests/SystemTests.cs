@@ -114,7 +114,7 @@ namespace SiteTests
             Assert.DoesNotContain("F" + tag, Get(V + "MisRights/Index"));
         }
 
-        static string Query(string sql)
+        internal static string Query(string sql)
         {
             var port = Environment.GetEnvironmentVariable("DB_PORT") ?? "3307";
             using (var db = new MySqlConnection("Server=127.0.0.1;Port=" + port + ";Database=dradatec;User ID=root;SslMode=None"))

@@ -41,6 +41,16 @@ namespace Util.Mapping
         }
 
         /// <summary>
+        /// 删除满足条件的记录,返回删除行数。条件写法同 ExistsByWhere
+        /// </summary>
+        public int Delete( Expression<Func<T, bool>> where )
+        {
+            var pms = new DynamicParameters();
+            int n = 0;
+            return WriteSql( "DELETE FROM " + TableName + " WHERE " + ToSql( where.Body, pms, ref n ), pms );
+        }
+
+        /// <summary>
         /// 按当前实体的ID删除,返回删除行数
         /// </summary>
         public int Delete()

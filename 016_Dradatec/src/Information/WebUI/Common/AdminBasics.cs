@@ -54,6 +54,14 @@ namespace Dradatec.Application.WebBasics
             var user = UserService.Instance.GetModelByAccount(key);
             return Task.FromResult(user == null ? 0 : user.PwdErrorCount);
         }
+
+        /// <summary>
+        /// 角色类型的选择项(用户级别)
+        /// </summary>
+        protected List<SelectListItem> RoleTypeSelectComponent()
+        {
+            return Enum.GetValues(typeof(UserLevel)).Cast<UserLevel>().Select(m => new SelectListItem { Text = m.ToString(), Value = ((int)m).ToString() }).ToList();
+        }
     }
 
     /// <summary>

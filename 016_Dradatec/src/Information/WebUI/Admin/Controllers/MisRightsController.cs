@@ -1,9 +1,8 @@
 using System;
-using Microsoft.AspNetCore.Mvc;
-using Util.Validation;
+using System.Web.Mvc;
+using MisRightsEntity = Dradatec.Information.Modules.MisRights;
+using MisRightsPageEntity = Dradatec.Information.Modules.MisRightsPage;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
-using Dradatec.Application.Enumerations;
 using Dradatec.Application.WebBasics;
 using Dradatec.Information.Services;
 using Dradatec.Information.WebUI.Common;
@@ -18,7 +17,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <summary>
         /// 后台功能
         /// </summary>
-        private MisRightsService RightsService { get; }
+        private MisRightsService RightsService { get; } = new MisRightsService();
 
         #endregion
 
@@ -44,7 +43,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         [LogicValidator( UserLevel = UserLevel.Admin )]
         public JsonResult Add( MisRightsEntity rights ) {
-            return Json( new AjaxResult() );
+            return Json( RightsService.Add( rights ) );
         }
 
         #endregion
@@ -58,7 +57,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator( UserLevel = UserLevel.Admin )]
         [HttpPost]
         public JsonResult Update( MisRightsEntity rights ) {
-            return Json( new AjaxResult() );
+            return Json( RightsService.Update( rights ) );
         }
 
         #endregion
@@ -89,7 +88,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         [LogicValidator( UserLevel = UserLevel.Admin )]
         public JsonResult AddPage( MisRightsPageEntity page ) {
-            return Json( new AjaxResult() );
+            return Json( RightsService.AddPage( page ) );
         }
 
         #endregion
@@ -103,7 +102,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator( UserLevel = UserLevel.Admin )]
         [HttpPost]
         public JsonResult UpdatePage( MisRightsPageEntity page ) {
-            return Json( new AjaxResult() );
+            return Json( RightsService.UpdatePage( page ) );
         }
 
         #endregion
@@ -117,7 +116,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator( UserLevel = UserLevel.Admin )]
         [HttpPost]
         public JsonResult DeletePage( long pageID ) {
-            return Json( new AjaxResult() );
+            return Json( RightsService.DeletePage( pageID ) );
         }
 
         #endregion

@@ -1,12 +1,12 @@
 using System;
-using Microsoft.AspNetCore.Mvc;
+using System.Linq;
+using System.Web.Mvc;
+using MisRoleEntity = Dradatec.Information.Modules.MisRole;
+using MisRoleRightsEntity = Dradatec.Information.Modules.MisRoleRights;
+using MisDataRightsEntity = Dradatec.Information.Modules.MisDataRights;
 using Util;
-using Util.Common.Json;
-using Util.Validation;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
 using Dradatec.Application.WebBasics;
-using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
 using Dradatec.Information.WebUI.Admin.ViewModels;
 using Dradatec.Information.WebUI.Common;
@@ -23,7 +23,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// <summary>
 		///     系统信息 - 角色
 		/// </summary>
-		private MisRoleService RoleService { get; }
+		private MisRoleService RoleService { get; } = new MisRoleService();
 
 		#endregion
 
@@ -34,7 +34,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// </summary>
 		public ActionResult Index(string Name)
 		{
-			return View();
+			return View(RoleService.GetList(Name));
 		}
 
 		#endregion
@@ -57,7 +57,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		[LogicValidator(UserLevel = UserLevel.Admin)]
 		public JsonResult Add(MisRoleEntity role)
 		{
-			return Json(new AjaxResult());
+			return Json(RoleService.Add(role));
 		}
 
 		#endregion
@@ -87,7 +87,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		[LogicValidator( UserLevel = UserLevel.Admin )]
 		[HttpPost]
 		public JsonResult Update( MisRoleEntity role ) {
-			return Json( new AjaxResult() );
+			return Json( RoleService.Update( role ) );
 		}
 
 		#endregion
@@ -102,7 +102,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		public JsonResult Delete( string idList ) {
 			// The id list is handed to the service as one string. Success comes from the service,
 			// while the message is fixed.
-			return Json( new AjaxResult { Success = RoleService.Delete( idList ), Message = "删除角色成功！" } );
+			return Json( new AjaxResult { Success = RoleService.Delete( idList ), Message = "删除角色成功！" }, JsonRequestBehavior.AllowGet );
 		}
 
 		#endregion
@@ -114,7 +114,12 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// </summary>
 		/// <param name="roleId">角色标识</param>
 		public ActionResult Rights( int roleId ) {
-			return View();
+			return View( new MisRoleViewModel {
+				ID = roleId,
+				CurrentInfo = RoleService.Get( roleId ),
+				MisRightsList = Dradatec.Information.SqlAop.DbContext.MisRightsRepository.FindList( m => m.ProjectID == CurrentProject ),
+				RoleRightsSet = new System.Collections.Generic.HashSet<long>( Dradatec.Information.SqlAop.DbContext.MisRoleRightsRepository.FindList( m => m.RoleID == roleId ).Select( m => m.RightsID ) )
+			} );
 		}
 
 		/// <summary>
@@ -165,7 +170,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// </summary>
 		/// <param name="id">角色标识</param>
 		public ActionResult Extend( int id ) {
-			return View();
+			return View( new MisRoleExtendViewModel { RoleID = id, MisRoleExtendList = commandBuilder.Select<Dradatec.Information.Modules.MisRoleExtend>().Where( m => m.RoleID == id ).ToList() } );
 		}
 
 		/// <summary>
@@ -175,7 +180,9 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		[LogicValidator( UserLevel = UserLevel.Admin )]
 		[HttpPost]
 		public JsonResult Extend( string json ) {
-			return Json( new AjaxResult() );
+			var role = json.Deserialize<MisRoleExtendViewModel>();
+			RoleService.UpdateExtend( role.RoleID, role.MisRoleExtendList );
+			return Json( new AjaxResult { Success = true, Message = "角色扩展成功！" } );
 		}
 		#endregion
 

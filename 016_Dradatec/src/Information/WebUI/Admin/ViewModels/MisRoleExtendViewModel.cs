@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Dradatec.Application.Entitys;
+using MisRoleExtendEntity = Dradatec.Information.Modules.MisRoleExtend;
 
 namespace Dradatec.Information.WebUI.Admin.ViewModels {
     /// <summary>

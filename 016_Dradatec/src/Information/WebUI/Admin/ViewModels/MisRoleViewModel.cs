@@ -1,5 +1,8 @@
 using System.Collections.Generic;
-using Dradatec.Application.Entitys;
+using MisRoleEntity = Dradatec.Information.Modules.MisRole;
+using MisMenuEntity = Dradatec.Information.Modules.MisMenu;
+using MisRightsEntity = Dradatec.Information.Modules.MisRights;
+using MisRoleExtendEntity = Dradatec.Information.Modules.MisRoleExtend;
 
 namespace Dradatec.Information.WebUI.Admin.ViewModels {
     /// <summary>
@@ -13,23 +16,23 @@ namespace Dradatec.Information.WebUI.Admin.ViewModels {
         /// <summary>
         /// Мм ҪЗЙ«
         /// </summary>
-        public Dradatec.Application.Entitys.MisRoleEntity CurrentInfo { get; set; }
+        public MisRoleEntity CurrentInfo { get; set; }
         /// <summary>
         /// ҪЗЙ«Нј¶п
         /// </summary>
-        public List<Dradatec.Application.Entitys.MisRoleEntity> MisRoleList { get; set; }
+        public List<MisRoleEntity> MisRoleList { get; set; }
         /// <summary>
         /// ДЈ¶рНј¶п
         /// </summary>
-        public List<Dradatec.Application.Entitys.MisMenuEntity> MisMenuList { get; set; }
+        public List<MisMenuEntity> MisMenuList { get; set; }
         /// <summary>
         /// ФДөдИЁПЮ Нј¶п
         /// </summary>
-        public List<Dradatec.Application.Entitys.MisRightsEntity> MisRightsList { get; set; }
+        public List<MisRightsEntity> MisRightsList { get; set; }
         /// <summary>
         /// »л·ҪИЁПЮНј¶п
         /// </summary>
-        public List<Dradatec.Application.Entitys.MisRightsEntity> UserRightsList { get; set; }
+        public List<MisRightsEntity> UserRightsList { get; set; }
         /// <summary>
         /// ҪЗЙ«ИЁПЮЦө ID Јә ОГұН | ID ЅшРРЙХВј
         /// </summary>
@@ -37,7 +40,7 @@ namespace Dradatec.Information.WebUI.Admin.ViewModels {
         /// <summary>
         /// ҪЗЙ«ёйХ№КэҫЭ
         /// </summary>
-        public List<Dradatec.Application.Entitys.MisRoleExtendEntity> MisRoleExtendList { get; set; }
+        public List<MisRoleExtendEntity> MisRoleExtendList { get; set; }
         /// <summary>
         /// СЎЦРөД КэҫЭСұн ОДұҫРҰСХ
         /// </summary>
@@ -50,5 +53,15 @@ namespace Dradatec.Information.WebUI.Admin.ViewModels {
         /// ЙБіэҪЗЙ«Нј¶пЦРөД IDStringMisRightsList
         /// </summary>
         public string IDRightsList { get; set; }
+        /// <summary>
+        /// 授予的功能ID
+        /// </summary>
+        public List<long> RightsID { get; set; } = new List<long>();
+        /// <summary>
+        /// 数据权限的租户ID、项目ID、环境ID
+        /// </summary>
+        public List<int> TenantID { get; set; } = new List<int>();
+        public List<int> ProjectID { get; set; } = new List<int>();
+        public List<long> ExampleID { get; set; } = new List<long>();
     }
 }
