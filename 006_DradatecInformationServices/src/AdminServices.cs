@@ -106,6 +106,66 @@ namespace Dradatec.Information.Services
         }
 
         /// <summary>
+        /// 用户列表:按用户ID、用户类型筛选,按ID排列,PageSize 大于0时分页
+        /// </summary>
+        public List<MisUser> FindList( Dtos.MisUserService.FindPageListInput input )
+        {
+            var list = UserService.Instance.GetList( m => ( input.UserID == null || m.ID == input.UserID ) && ( input.UserType == null || m.UserType == (byte)input.UserType ) ).OrderBy( m => m.ID );
+            return ( input.PageSize > 0 ? list.Skip( ( Math.Max( input.CurrPage, 1 ) - 1 ) * input.PageSize ).Take( input.PageSize ) : list ).ToList();
+        }
+
+        public MisUser Get( int id ) { return UserService.Instance.Get( id ); }
+
+        /// <summary>
+        /// 新增用户:用户名不可重复,密码加盐
+        /// </summary>
+        public AjaxResult Add( MisUser user )
+        {
+            if ( string.IsNullOrWhiteSpace( user.UserName ) || UserService.Instance.GetModelByAccount( user.UserName.Trim() ) != null )
+                return new AjaxResult { Message = "用户名已存在" };
+            user.DatCreate = DateTime.Now;
+            user.UpdateTime = DateTime.Now;
+            user.SafeLevel = 1;
+            UserService.Instance.Add( user );
+            return new AjaxResult { Success = true, Message = "添加成功" };
+        }
+
+        /// <summary>
+        /// 修改用户:用户名不可与他人重复,密码为空时保留原密码
+        /// </summary>
+        public AjaxResult Update( Dtos.MisUserService.UserInput input )
+        {
+            MisUser user = Get( input.ID );
+            if ( user == null )
+                return new AjaxResult { Message = "记录不存在" };
+            var other = UserService.Instance.GetModelByAccount( ( input.UserName ?? "" ).Trim() );
+            if ( other != null && other.ID != input.ID )
+                return new AjaxResult { Message = "用户名已存在" };
+            user.UserName = input.UserName;
+            user.NickName = input.NickName;
+            user.Email = input.Email;
+            user.IsEnabled = input.IsEnabled;
+            user.UserType = input.UserType;
+            if ( !string.IsNullOrWhiteSpace( input.Password ) )
+                user.Password = input.Password;
+            user.UpdateTime = DateTime.Now;
+            UserService.Instance.Modify( user );
+            return new AjaxResult { Success = true, Message = "修改成功" };
+        }
+
+        /// <summary>
+        /// 删除逗号分隔的用户及其角色;不能删除自己
+        /// </summary>
+        public bool Delete( string idList )
+        {
+            var ids = ( idList ?? "" ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Select( s => Convert.ToInt32( s.Trim() ) ).ToArray();
+            if ( ids.Contains( Dradatec.Application.WebBasics.UserContext.Identity().User.ID ) )
+                throw new ApiRuntimeException( "不能删除自己" );
+            UserService.Instance.Delete( ids );
+            return ids.Length > 0;
+        }
+
+        /// <summary>
         /// 用户是否有头像文件(~/{SystemPaths.Root}/{SystemPaths.Platform.Default}/{userId}.png)
         /// </summary>
         public bool GetPortrait(string userId)
@@ -378,15 +438,23 @@ namespace Dradatec.Information.Services
         /// </summary>
         public bool Delete( string idList )
         {
+            CheckRoleList( idList );
+            command.Excute( "Exec DeleteMisRole @Value0;", idList );
+            return true;
+        }
+
+        /// <summary>
+        /// 校验逗号分隔的角色都属当前项目
+        /// </summary>
+        public static void CheckRoleList( string idList )
+        {
             foreach ( string value in ( idList ?? string.Empty ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ) )
             {
                 int roleID;
-                MisRole role = int.TryParse( value.Trim(), out roleID ) ? Get( roleID ) : null;
+                MisRole role = int.TryParse( value.Trim(), out roleID ) ? RoleService.Instance.Get( roleID ) : null;
                 if ( role == null || role.ProjectID != ProjectContext.CurrentID )
                     throw new ApiRuntimeException( "项目ID[" + value + "]无权访问" );
             }
-            command.Excute( "Exec DeleteMisRole @Value0;", idList );
-            return true;
         }
 
         /// <summary>
@@ -408,6 +476,20 @@ namespace Dradatec.Information.Services
                 command.Update( model );
             }
             Dradatec.Information.Refer.CacheHelper.ClearRights();
+        }
+    }
+
+    public partial class MisUserRoleService
+    {
+        /// <summary>
+        /// 用户的角色设为逗号分隔的角色(须属当前项目)
+        /// </summary>
+        public bool Set( int userID, string idList )
+        {
+            MisRoleService.CheckRoleList( idList );
+            new Dradatec.Data.Command.CommandBuilder().Excute( "Exec UpdateUserRole @Value0,@Value1;", idList, userID );
+            Dradatec.Information.Refer.CacheHelper.RemoveRightsPages( userID );
+            return true;
         }
     }
 }

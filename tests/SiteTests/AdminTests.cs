@@ -170,5 +170,29 @@ namespace SiteTests
             Assert.Contains(Ok, Post(R + "Delete", "idList", id));
             Assert.Contains("无权访问", Post(R + "Delete", "idList", id));
         }
+
+        [Fact]
+        public void Users_AddUpdateDelete_TheirRoles_AndTheRefusals()
+        {
+            const string U = A + "MisUser/";
+            Assert.Contains(Ok, Post(U + "Add", "UserName", "u" + tag, "Password", "p" + tag, "NickName", "N", "IsEnabled", "true"));
+            Assert.Contains("用户名已存在", Post(U + "Add", "UserName", "u" + tag, "Password", "x"));
+            string id = IdOf(Get(U + "Index"), "u" + tag);
+            Assert.Contains(Ok, PostUpdate("MisUser", id, "NickName", "v" + tag));
+            Assert.Contains("v" + tag, Get(U + "Index?UserID=" + id));
+            Assert.DoesNotContain("v" + tag, Get(U + "Index?UserID=1"));
+            Assert.Contains(Ok, Post(U + "Update", "ID", id, "UserName", "u" + tag, "Password", "", "NickName", "w" + tag, "IsEnabled", "true"));
+            Assert.Contains("\"OK\":true", Login(Site.Client(), "u" + tag, "p" + tag));
+            Assert.Contains("用户名已存在", Post(U + "Update", "ID", id, "UserName", "admin"));
+            Assert.Contains("记录不存在", Post(U + "Update", "ID", "999999", "UserName", "n" + tag));
+            Assert.Contains("设置用户角色成功", Post(A + "MisUserRole/Update", "id", id, "idList", "1"));
+            Assert.Contains("1 SysAdmin (已有)", Get(U + "UserRoles/" + id));
+            Assert.Contains("无权访问", Post(A + "MisUserRole/Update", "id", id, "idList", "999999"));
+            Assert.Contains(Ok, Post(A + "MisUserRole/Update", "id", id, "idList", ""));
+            Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_userrole WHERE UserID = " + id));
+            Assert.Contains("不能删除自己", Post(U + "Delete", "idList", "1," + id));
+            Assert.Contains("删除用户成功", Post(U + "Delete", "idList", id));
+            Assert.DoesNotContain("w" + tag, Get(U + "Index"));
+        }
     }
 }

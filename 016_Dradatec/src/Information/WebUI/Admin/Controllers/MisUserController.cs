@@ -1,11 +1,8 @@
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
+using MisUserEntity = Dradatec.Information.Modules.MisUser;
 using Util;
-using Util.Common.Json;
-using Util.Validation;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
 using Dradatec.Application.WebBasics;
-using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
 using Dradatec.Information.Services.Dtos.MisUserService;
 using Dradatec.Information.WebUI.Common;
@@ -22,7 +19,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// <summary>
 		///     系统信息 - 用户
 		/// </summary>
-		private MisUserService UserService { get; }
+		private MisUserService UserService { get; } = new MisUserService();
 
 		#endregion
 
@@ -32,7 +29,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		///     用户列表
 		/// </summary>
 		/// <param name="input">查询条件</param>
-		public ActionResult Index(FindListInput input)
+		public ActionResult Index(FindPageListInput input)
 		{
 			// The query input is forwarded unchanged. The filtering rules belong to
 			// UserService.FindList, and its result is the view model.
@@ -59,7 +56,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		[HttpPost]
 		public JsonResult Add(MisUserEntity user)
 		{
-			return Json(new AjaxResult());
+			return Json(UserService.Add(user));
 		}
 
 		#endregion
@@ -72,7 +69,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// <param name="id">用户标识</param>
 		public ActionResult Update(int id)
 		{
-			return View(new MisUserEntity());
+			return View(UserService.Get(id));
 		}
 
 		/// <summary>
@@ -85,7 +82,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		{
 			// The edit form binds to UserInput, not to the MisUserEntity that Add binds to, so
 			// posted field names must match UserInput.
-			return Json(new AjaxResult());
+			return Json(UserService.Update(user));
 		}
 
 		#endregion
@@ -98,7 +95,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// <param name="id">用户标识</param>
 		public ActionResult UserRoles(int id)
 		{
-			return View();
+			return View(new { user = UserService.Get(id), roles = RoleService.Instance.GetRoleList(), userRoles = MisUserRoleService.Instance.GetUserRoleByUserID(id) });
 		}
 
 		#endregion
@@ -128,6 +125,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		{
 			return Json(new AjaxResult
 			{
+				Success = UserService.Delete(idList),
 				Message = "删除用户成功！"
 			});
 		}
