@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Web;
 using Dradatec.Application;
 using Dradatec.Core.Exceptions;
+using Util.Database;
 using Dradatec.Information.Common;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Modules;
@@ -490,6 +491,33 @@ namespace Dradatec.Information.Services
             new Dradatec.Data.Command.CommandBuilder().Excute( "Exec UpdateUserRole @Value0,@Value1;", idList, userID );
             Dradatec.Information.Refer.CacheHelper.RemoveRightsPages( userID );
             return true;
+        }
+    }
+
+    public partial class MisSettingService
+    {
+        /// <summary>
+        /// 平台的默认设置
+        /// </summary>
+        public object GetConfig<T>() { return Dradatec.Information.CoreBizs.MisSettingService.GetConfigInfo(); }
+
+        /// <summary>
+        /// 当前项目的设置行,按 Sort 排列
+        /// </summary>
+        public List<MisSettingEntity> GetList()
+        {
+            return Util.Database.DbHelper.Instance.Reader( InformationDbConfig.Config, "SELECT ProjectID, Name, ClsName, Value, Remarks, Sort FROM mis_setting WHERE ProjectID = @ProjectID ORDER BY Sort",
+                p => p.CreateInParam( "ProjectID", ProjectContext.CurrentID ),
+                r => new MisSettingEntity { ProjectID = r.GetValue<int>( "ProjectID" ), Name = r.GetValue<string>( "Name" ), ClsName = r.GetValue<string>( "ClsName" ), Value = r.GetValue<string>( "Value" ), Remarks = r.GetValue<string>( "Remarks" ), Sort = r.GetValue<int>( "Sort" ) } );
+        }
+
+        /// <summary>
+        /// 修改当前项目的一项设置
+        /// </summary>
+        public object UpdateConfig( string account, MisSettingEntity cfg )
+        {
+            cfg.ProjectID = ProjectContext.CurrentID;
+            return Modify( cfg );
         }
     }
 }

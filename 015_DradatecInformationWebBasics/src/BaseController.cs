@@ -238,6 +238,11 @@ namespace Dradatec.Information.WebBasics
         /// 管理平台设置服务对象
         /// </summary>
         protected Dradatec.Information.Services.MisSettingService service;
+
+        /// <summary>
+        /// 当前登录的账号
+        /// </summary>
+        protected string Account { get { return Dradatec.Application.WebBasics.UserContext.IsLogin ? Dradatec.Application.WebBasics.UserContext.Identity().Account() : null; } }
         #endregion
 
         #region 方法

@@ -194,5 +194,13 @@ namespace SiteTests
             Assert.Contains("删除用户成功", Post(U + "Delete", "idList", id));
             Assert.DoesNotContain("w" + tag, Get(U + "Index"));
         }
+
+        [Fact]
+        public void Settings_ListTheProjectsRows_AndModifySavesOne()
+        {
+            Assert.Contains("IsUseLoginCaptcha", Get(A + "MisConfig/Index"));
+            Assert.Contains("\"success\":true", Post(A + "MisConfig/Modify", "ClsName", "MisConfig", "Name", "SysCloseCause", "Value", "c" + tag));
+            Assert.Contains("value=\"c" + tag + "\"", Get(A + "MisConfig/Index"));
+        }
     }
 }

@@ -152,6 +152,14 @@ namespace Dradatec.Application.WebBasics
                 return new SystemProperty { Title = project.Name, Footer = project.Remark, LogoDesc = project.Version };
             }
         }
+
+        /// <summary>
+        /// 当前项目的设置(mis_setting)
+        /// </summary>
+        public static List<Dradatec.Information.Entitys.MisSettingEntity> Config
+        {
+            get { return new MisSettingService().GetList(); }
+        }
     }
 
     /// <summary>

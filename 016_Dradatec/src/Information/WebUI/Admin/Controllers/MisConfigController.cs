@@ -1,10 +1,11 @@
 using System;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
+using MisSettingEntity = Dradatec.Information.Entitys.MisSettingEntity;
+using BaseConfig = Dradatec.Information.Common.BaseConfig;
 using Util;
-using Util.Logging;
 using Util.Common;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
+using Dradatec.Information.WebBasics;
 using Dradatec.Application.WebBasics;
 using Dradatec.Information.Services;
 using Dradatec.Information.WebUI.Common;
@@ -13,7 +14,6 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
     /// <summary>
     /// 后台配置
     /// </summary>
-    [Area("Admin")]
     public class MisConfigController:ConfigController {
         /// <summary>
         /// 配置
