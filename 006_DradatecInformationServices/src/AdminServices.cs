@@ -213,6 +213,14 @@ namespace Dradatec.Information.Services
             return Done( true, "删除成功" );
         }
 
+        /// <summary>
+        /// 删除逗号分隔的记录;一条也没有时拒绝
+        /// </summary>
+        public AjaxResult Delete( string idList )
+        {
+            return new T().Delete( idList ) > 0 ? Done( true, "删除成功" ) : Done( false, "记录不存在" );
+        }
+
         public AjaxResult Add( string userId, T model ) { return Add( model ); }
 
         public AjaxResult Update( string userId, T model ) { return Update( model ); }
@@ -518,6 +526,76 @@ namespace Dradatec.Information.Services
         {
             cfg.ProjectID = ProjectContext.CurrentID;
             return Modify( cfg );
+        }
+    }
+
+    /// <summary>
+    /// 组织机构:租户与环境下的机构树;上级须存在,有下级时不能删除,删除连同用户的机构关系
+    /// </summary>
+    public class MisOrganizeService : AdminService<MisOrganizeEntity>
+    {
+        /// <summary>
+        /// 租户、环境下的机构,按树的先序(上级在前,同级按 Sort)
+        /// </summary>
+        public List<MisOrganizeEntity> GetTreeList( int tenantId, long exampleId )
+        {
+            var list = GetList( m => m.Combination == tenantId && m.ExampleId == exampleId ).OrderBy( m => m.Sort ).ThenBy( m => m.ID ).ToList();
+            var tree = new List<MisOrganizeEntity>();
+            Action<int> add = null;
+            add = parent => { foreach ( var m in list.Where( m => m.ParentId == parent ) ) { tree.Add( m ); add( m.ID ); } };
+            add( 0 );
+            return tree;
+        }
+
+        /// <summary>
+        /// 租户所在的项目环境ID,租户不存在时为0
+        /// </summary>
+        public long GetExampleIdByTanaId( int tenantId )
+        {
+            var tenant = command.LoadByKey<MisTenantEntity>( tenantId );
+            return tenant == null ? 0 : tenant.ExampleID;
+        }
+
+        public override AjaxResult Add( MisOrganizeEntity model )
+        {
+            if ( model.ParentId > 0 && Get( model.ParentId ) == null ) return Done( false, "上级组织机构不存在" );
+            return base.Add( model );
+        }
+
+        public AjaxResult DeleteOrganize( List<int> idList )
+        {
+            var ids = idList ?? new List<int>();
+            if ( command.Count<MisOrganizeEntity>( m => ids.Contains( m.ParentId ) && !ids.Contains( m.ID ) ) > 0 )
+                return Done( false, "请先删除下级组织机构" );
+            if ( command.Count<MisOrganizeEntity>( m => ids.Contains( m.ID ) ) == 0 )
+                return Done( false, "记录不存在" );
+            Delete( ids.ToArray() );
+            command.Excute( "DELETE FROM mis_UserOrganize WHERE OrganizeID IN @Value0", ids.ToArray() );
+            return Done( true, "删除成功" );
+        }
+    }
+
+    /// <summary>
+    /// 用户的组织机构
+    /// </summary>
+    public class MisUserOrganizeService : ModuleService<MisUserOrganizeEntity>
+    {
+        /// <summary>
+        /// 用户的组织机构设为逗号分隔的机构(须存在)
+        /// </summary>
+        public bool Set( int userID, string idList )
+        {
+            var ids = ( idList ?? "" ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Select( s => s.Trim() ).ToList();
+            foreach ( string value in ids )
+            {
+                int id;
+                if ( !int.TryParse( value, out id ) || command.LoadByKey<MisOrganizeEntity>( id ) == null )
+                    throw new ApiRuntimeException( "组织机构ID[" + value + "]不存在" );
+            }
+            command.Excute( "DELETE FROM mis_UserOrganize WHERE UserID = @Value0", userID );
+            foreach ( string value in ids )
+                command.Insert( new MisUserOrganizeEntity { UserID = userID, OrganizeID = int.Parse( value ) } );
+            return true;
         }
     }
 }

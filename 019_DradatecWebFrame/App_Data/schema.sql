@@ -538,3 +538,18 @@ CREATE TABLE IF NOT EXISTS mis_datarights (
     PRIMARY KEY (ID),
     KEY IX_mis_datarights_RoleID (RoleID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ===== Admin 区域最后的部分(admin3:F7 组织机构、F15 用户的组织机构、F12 定时任务、F13 租户、F9 项目环境与数据推送) =====
+CREATE TABLE IF NOT EXISTS mis_organize (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ParentId INT NOT NULL DEFAULT 0, Name VARCHAR(50) NOT NULL,
+    Combination INT NOT NULL DEFAULT 0, ExampleId BIGINT NOT NULL DEFAULT 0, Sort INT NOT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS mis_userorganize (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, UserID INT NOT NULL, OrganizeID INT NOT NULL, KEY IX_mis_userorganize_UserID (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS mis_tenant (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(50) NOT NULL, ProjectID INT NOT NULL DEFAULT 0,
+    ExampleID BIGINT NOT NULL DEFAULT 0, IsEnabled TINYINT(1) NOT NULL DEFAULT 1, Remark VARCHAR(500) NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+INSERT IGNORE INTO mis_organize (ID, ParentId, Name, Combination, ExampleId, Sort) VALUES (1, 0, '总部', 0, 1, 1);
+INSERT IGNORE INTO mis_tenant (ID, Name, ProjectID, ExampleID, IsEnabled) VALUES (1, '默认租户', 1, 1, 1);

@@ -202,5 +202,25 @@ namespace SiteTests
             Assert.Contains("\"success\":true", Post(A + "MisConfig/Modify", "ClsName", "MisConfig", "Name", "SysCloseCause", "Value", "c" + tag));
             Assert.Contains("value=\"c" + tag + "\"", Get(A + "MisConfig/Index"));
         }
+
+        [Fact]
+        public void Organizes_AddUpdateDelete_AsATree_AndAUsersOrganizes()
+        {
+            const string O = A + "MisOrganize/";
+            Assert.Contains("上级组织机构不存在", Post(O + "Add", "Name", "x", "ParentId", "999999"));
+            Assert.Contains("name=\"ExampleId\" value=\"1\"", Get(O + "Add"));
+            Assert.Contains(Ok, Post(O + "Add", "Name", "g" + tag, "ParentId", "1", "ExampleId", "1"));
+            string id = Regex.Match(Get(O + "Index"), "总部.*ID\\W+(\\d+)\\W+ParentId\\W+1\\W+Name\\W+g" + tag).Groups[1].Value;
+            Assert.Contains(Ok, PostUpdate("MisOrganize", id, "Name", "v" + tag));
+            Assert.Contains("v" + tag, Get(O + "GetOrganizeList?exampleId=1&tenantId=0"));
+            Assert.Contains("请先删除下级组织机构", Post(O + "Delete", "idList", "1"));
+            Assert.Contains("设置用户组织机构成功", Post(A + "MisUserOrganize/Update", "id", "1", "idList", id));
+            Assert.Contains(id + " v" + tag + " (已有)", Get(A + "MisUser/UserOrganizes/1"));
+            Assert.Contains("组织机构ID[999999]不存在", Post(A + "MisUserOrganize/Update", "id", "1", "idList", "999999"));
+            Assert.Contains(Ok, Post(O + "Delete", "idList", id));
+            Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_userorganize WHERE OrganizeID = " + id));
+            Assert.Contains("记录不存在", Post(O + "Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(O + "Update", "ID", id, "Name", "x"));
+        }
     }
 }

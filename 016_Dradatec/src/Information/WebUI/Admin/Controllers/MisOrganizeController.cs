@@ -1,19 +1,13 @@
-using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
 using System.Collections.Generic;
 using Util;
-using Util.Application;
 using Util.Common;
-using Util.Data.Queries;
-using Util.Logging;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
 using Dradatec.Application.WebBasics;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
 using Dradatec.Information.WebUI.Admin.ViewModels;
-using Dradatec.Information.WebUI.Common.Helpers;
-using Dradatec.Information.WebUI.Common.Selects;
+using Dradatec.Information.WebUI.Common;
 
 namespace Dradatec.Information.WebUI.Admin.Controllers {
     /// <summary>
@@ -39,7 +33,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="tenantId">租户Id</param>
         [HttpGet]
         public JsonResult GetOrganizeList(long exampleId, int tenantId) {
-            return Json(service.GetTreeList(tenantId,exampleId).ToJson());
+            return Json(service.GetTreeList(tenantId,exampleId).ToJson(), JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>
@@ -87,7 +81,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// </summary>
         /// <param name="idList">组织机构Id列表</param>
         public JsonResult Delete(List<int> idList) {
-            return Json(service.DeleteOrganize( idList));
+            return Json(service.DeleteOrganize( idList), JsonRequestBehavior.AllowGet);
         }
     }
 }

@@ -108,7 +108,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// <param name="id">用户标识</param>
 		public ActionResult UserOrganizes(int id)
 		{
-			return View();
+			return View(new { user = UserService.Get(id), organizes = new MisOrganizeService().GetList(), userOrganizes = new MisUserOrganizeService().GetList(m => m.UserID == id) });
 		}
 
 		#endregion

@@ -1,9 +1,7 @@
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
 using Util;
-using Util.Common.Json;
 using Dradatec.Application;
 using Dradatec.Application.WebBasics;
-using Util.Validation;
 using Dradatec.Information.Services;
 using Dradatec.Information.WebUI.Common;
 
@@ -17,7 +15,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <summary>
         /// 用户组织机构
         /// </summary>
-        private MisUserOrganizeService UserOrganizeService { get; }
+        private MisUserOrganizeService UserOrganizeService { get; } = new MisUserOrganizeService();
 
         #endregion
 
