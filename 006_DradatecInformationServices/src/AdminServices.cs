@@ -598,4 +598,26 @@ namespace Dradatec.Information.Services
             return true;
         }
     }
+
+    /// <summary>
+    /// 定时任务:启动、停止为改变状态
+    /// </summary>
+    public class MisTaskService : AdminService<MisTaskEntity>
+    {
+        /// <summary>
+        /// 逗号分隔的任务设为给定状态;一条也没有时拒绝
+        /// </summary>
+        public AjaxResult SetStatus( string idList, MisTaskStatus status )
+        {
+            var ids = ( idList ?? "" ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Select( s => Convert.ToInt32( s.Trim() ) ).ToArray();
+            return ids.Length > 0 && command.Excute( "UPDATE mis_Task SET Status = @Value0 WHERE ID IN @Value1", (int)status, ids ) > 0 ? Done( true, "操作成功" ) : Done( false, "记录不存在" );
+        }
+    }
+
+    /// <summary>
+    /// 租户
+    /// </summary>
+    public class MisTenantService : AdminService<MisTenantEntity>
+    {
+    }
 }

@@ -553,3 +553,8 @@ CREATE TABLE IF NOT EXISTS mis_tenant (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 INSERT IGNORE INTO mis_organize (ID, ParentId, Name, Combination, ExampleId, Sort) VALUES (1, 0, '总部', 0, 1, 1);
 INSERT IGNORE INTO mis_tenant (ID, Name, ProjectID, ExampleID, IsEnabled) VALUES (1, '默认租户', 1, 1, 1);
+CREATE TABLE IF NOT EXISTS mis_task (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(50) NOT NULL, Type INT NOT NULL DEFAULT 0, Value VARCHAR(500) NULL,
+    Express VARCHAR(100) NULL, Status INT NOT NULL DEFAULT 0, OrderID INT NOT NULL DEFAULT 0, Remark VARCHAR(500) NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+INSERT IGNORE INTO mis_task (ID, Name, Type, Value, Express, Status, OrderID) VALUES (1, '清理日志', 1, 'ClearLogs', '0 0 3 * * ?', 0, 1);

@@ -222,5 +222,37 @@ namespace SiteTests
             Assert.Contains("记录不存在", Post(O + "Delete", "idList", id));
             Assert.Contains("记录不存在", Post(O + "Update", "ID", id, "Name", "x"));
         }
+
+        [Fact]
+        public void Tasks_ListByFilters_AddUpdateOpenCloseDelete()
+        {
+            const string T = A + "MisTask/";
+            Assert.Contains(Ok, Post(T + "Add", "Name", "t" + tag, "Type", "Url", "Value", "/t", "Express", "0 * * * * ?", "OrderID", "9"));
+            string id = IdOf(Get(T + "Index?Name=t" + tag + "&Type=Url"), "t" + tag);
+            Assert.DoesNotContain("<td>t" + tag, Get(T + "Index?Name=t" + tag + "&Type=Procedure"));
+            Assert.Contains("1=Procedure", Get(T + "Update/" + id));
+            Assert.Contains(Ok, PostUpdate("MisTask", id, "Remark", "v" + tag));
+            Assert.Contains("v" + tag, Get(T + "Index?Name=t" + tag));
+            Assert.Contains(Ok, Post(T + "Open", "idList", id));
+            Assert.Equal("1", Query("SELECT Status FROM mis_task WHERE ID = " + id));
+            Assert.Contains(Ok, Post(T + "Close", "idList", id));
+            Assert.Equal("0", Query("SELECT Status FROM mis_task WHERE ID = " + id));
+            Assert.Contains(Ok, Post(T + "Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(T + "Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(T + "Open", "idList", id));
+            Assert.Contains("记录不存在", Post(T + "Update", "ID", id, "Name", "x"));
+        }
+
+        [Fact]
+        public void Tenants_AddUpdateDelete_AndRefuseAMissingOne()
+        {
+            Assert.Contains(Ok, Post(A + "MisTenant/Add", "Name", "n" + tag, "ProjectID", "1", "ExampleID", "1", "IsEnabled", "true"));
+            string id = IdOf(Get(A + "MisTenant/Index"), "n" + tag);
+            Assert.Contains(Ok, PostUpdate("MisTenant", id, "Remark", "v" + tag));
+            Assert.Contains("v" + tag, Get(A + "MisTenant/Index"));
+            Assert.Contains(Ok, Post(A + "MisTenant/Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(A + "MisTenant/Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(A + "MisTenant/Update", "ID", id, "Name", "x"));
+        }
     }
 }

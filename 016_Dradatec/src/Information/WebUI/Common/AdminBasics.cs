@@ -60,7 +60,20 @@ namespace Dradatec.Application.WebBasics
         /// </summary>
         protected List<SelectListItem> RoleTypeSelectComponent()
         {
-            return Enum.GetValues(typeof(UserLevel)).Cast<UserLevel>().Select(m => new SelectListItem { Text = m.ToString(), Value = ((int)m).ToString() }).ToList();
+            return SelectComponent<UserLevel>();
+        }
+
+        /// <summary>
+        /// 定时任务类型的选择项
+        /// </summary>
+        protected List<SelectListItem> TaskTypeSelectComponent()
+        {
+            return SelectComponent<Dradatec.Information.Entitys.MisTaskType>();
+        }
+
+        static List<SelectListItem> SelectComponent<TEnum>()
+        {
+            return Enum.GetValues(typeof(TEnum)).Cast<object>().Select(m => new SelectListItem { Text = m.ToString(), Value = ((int)m).ToString() }).ToList();
         }
     }
 

@@ -41,5 +41,7 @@ namespace Dradatec.Information.SqlAop
         public static Repository<MisRole> MisRoleRepository { get; } = new Repository<MisRole>();
         public static Repository<MisRoleRights> MisRoleRightsRepository { get; } = new Repository<MisRoleRights>();
         public static Repository<MisDataRights> MisDataRightsRepository { get; } = new Repository<MisDataRights>();
+        public static Repository<Dradatec.Information.Entitys.MisTaskEntity> MisTaskRepository { get; } = new Repository<Dradatec.Information.Entitys.MisTaskEntity>();
+        public static Repository<Dradatec.Information.Entitys.MisTenantEntity> MisTenantRepository { get; } = new Repository<Dradatec.Information.Entitys.MisTenantEntity>();
     }
 }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.AspNetCore.Mvc;
-using Util.Validation;
+using System.Web.Mvc;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
 using Dradatec.Application.WebBasics;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
@@ -20,7 +18,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <summary>
         /// 系统信息 - 定时任务
         /// </summary>
-        private MisTaskService TaskService { get; }
+        private MisTaskService TaskService { get; } = new MisTaskService();
 
         #endregion
 
@@ -65,7 +63,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator( UserLevel = UserLevel.Admin )]
         [HttpPost]
         public JsonResult Add( MisTaskEntity model ) {
-            return Json( new AjaxResult() );
+            return Json( TaskService.Add( model ) );
         }
 
         #endregion
@@ -93,7 +91,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator( UserLevel = UserLevel.Admin )]
         [HttpPost]
         public JsonResult Update( MisTaskEntity model ) {
-            return Json( new AjaxResult() );
+            return Json( TaskService.Update( model ) );
         }
 
         #endregion
@@ -107,7 +105,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         public JsonResult Open( string idList ) {
 
-            return Json( new AjaxResult() );
+            return Json( TaskService.SetStatus( idList, MisTaskStatus.Running ) );
         }
 
         #endregion
@@ -121,7 +119,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         public JsonResult Close( string idList ) {
 
-            return Json( new AjaxResult() );
+            return Json( TaskService.SetStatus( idList, MisTaskStatus.Stopped ) );
         }
 
         #endregion
@@ -135,7 +133,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [LogicValidator( UserLevel = UserLevel.Admin )]
         [HttpPost]
         public JsonResult Delete( string idList ) {
-            return Json( new AjaxResult() );
+            return Json( TaskService.Delete( idList ) );
         }
 
         #endregion

@@ -1,9 +1,6 @@
 using System;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
 using Util;
-using Util.Common.ConfigCenter;
-using Util.Common.Json;
-using Util.Validation;
 using Dradatec.Application;
 using Dradatec.Application.WebBasics;
 using Dradatec.Information.Entitys;
@@ -21,7 +18,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <summary>
         /// 系统信息 - 租户
         /// </summary>
-        private MisTenantService TenantService { get; }
+        private MisTenantService TenantService { get; } = new MisTenantService();
 
         #endregion
 
@@ -60,7 +57,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         [LogicValidator( UserLevel = UserLevel.Admin )]
         public JsonResult Add( MisTenantEntity tenant ) {
-            return Json( new AjaxResult() );
+            return Json( TenantService.Add( tenant ) );
         }
 
         #endregion
@@ -83,7 +80,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         [LogicValidator( UserLevel = UserLevel.Admin )]
         public JsonResult Update( MisTenantEntity tenant ) {
-            return Json( new AjaxResult() );
+            return Json( TenantService.Update( tenant ) );
         }
 
         #endregion
@@ -97,7 +94,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         [HttpPost]
         [LogicValidator( UserLevel = UserLevel.Admin )]
         public JsonResult Delete( string idList ) {
-            return Json( new AjaxResult() );
+            return Json( TenantService.Delete( idList ) );
         }
 
         #endregion

@@ -27,5 +27,18 @@ namespace Dradatec.Information.WebUI.Admin.ViewModels {
         /// Мм јЖ»Оөчіц
         /// </summary>
         public Dradatec.Information.Entitys.MisTaskEntity CurrentInfo { get; set; }
+        /// <summary>
+        /// 查询条件:类型、执行内容、表达式、名称(包含)、备注;为空时不限
+        /// </summary>
+        public MisTaskType? Type { get; set; }
+        public string Value { get; set; }
+        public string Express { get; set; }
+        public string Name { get; set; }
+        public string Remark { get; set; }
+        /// <summary>
+        /// 任务类型的名称与取值
+        /// </summary>
+        public string[] TaskTypeNames { get { return System.Enum.GetNames( typeof( MisTaskType ) ); } }
+        public System.Array TaskTypes { get { return System.Enum.GetValues( typeof( MisTaskType ) ); } }
     }
 }

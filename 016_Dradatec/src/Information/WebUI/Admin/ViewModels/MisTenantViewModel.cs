@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Dradatec.Application;
 using Dradatec.Information.Entitys;
-using Dradatec.Application.Entitys;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
