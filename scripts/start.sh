@@ -59,6 +59,11 @@ wx_port=$(sed -n 's|.*key="Weixin.ApiUrl" value="http://127.0.0.1:\([0-9]*\).*|\
 python3 "$root/stubs/WeixinServer/server.py" "$wx_port" >"$run/weixin.log" 2>&1 &
 echo $! >"$run/weixin.proc"
 
+# The stand-in remote project platform (stubs/ProjectPlatform), on the port of the ApiSdk.Url setting in Web.config.
+api_port=$(sed -n 's|.*key="ApiSdk.Url" value="http://127.0.0.1:\([0-9]*\).*|\1|p' "$site/Web.config")
+python3 "$root/stubs/ProjectPlatform/server.py" "$api_port" >"$run/platform.log" 2>&1 &
+echo $! >"$run/platform.proc"
+
 # The first request compiles the views: wait until the home page answers.
 for i in $(seq 120); do
   code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$SITE_PORT/" || true)

@@ -5,7 +5,6 @@ using Util;
 using Util.Common;
 using Util.Enums;
 using Util.EntityMapping;
-using Util.Excels;
 using Dradatec.Application;
 using Dradatec.Information.DataAccess;
 using Dradatec.Information.Entitys;
@@ -36,7 +35,7 @@ namespace Dradatec.Information.Services
         {
             using (var db = dbContext.CreateMisProjectExample())
             {
-                return db.Find(p => p.Id == id);
+                return db.Find(p => p.ID == id);
             }
         }
 
@@ -66,7 +65,7 @@ namespace Dradatec.Information.Services
                 model.Create();
                 model.ProjectID = projectID;
                 db.Create(model);
-                result.Return(model.Id.ToString());
+                result.Return(model.ID.ToString());
             }
             return result;
         }
@@ -84,7 +83,7 @@ namespace Dradatec.Information.Services
             {
                 model.ModifyAccess();
                 model.ProjectID = projectID;
-                MisProjectExampleEntity entity = db.Find(model.Id);
+                MisProjectExampleEntity entity = db.Find(model.ID);
                 if (entity == null)
                 {
                     result.Return(InfoResultType.NotExist);
@@ -105,7 +104,7 @@ namespace Dradatec.Information.Services
             var result = new InfoResult<string>();
             using (var db = dbContext.CreateMisProjectExample())
             {
-                string flag = db.Delete(p => p.Id == id) ? Successfully : Error;
+                string flag = db.Delete(p => p.ID == id) ? Successfully : Error;
                 result.Return(flag);
             }
             return result;
@@ -123,7 +122,7 @@ namespace Dradatec.Information.Services
             var result = new InfoResult<string>();
             using (var db = dbContext.CreateMisProjectExample())
             {
-                db.Modify(p => new MisProjectExampleEntity { IsPulled = p.IsPulled == 0 ? 1 : 0 }, p => p.Id == id);
+                db.Modify(p => new MisProjectExampleEntity { IsPulled = p.IsPulled == 0 ? 1 : 0 }, p => p.ID == id);
                 string flag = Successfully;
                 result.Return(flag);
             }
@@ -142,7 +141,7 @@ namespace Dradatec.Information.Services
         {
             using (var db = dbContext.CreateMisProjectExample())
             {
-                var example = db.Find(p => p.Id == exampleID && p.ProjectID == projectID);
+                var example = db.Find(p => p.ID == exampleID && p.ProjectID == projectID);
                 if (example == null)
                     return false;
                 db.Modify(p => new MisProjectExampleEntity { IsPulled = isPulled ? 1 : 0 }, expression);

@@ -6,4 +6,14 @@ namespace Dradatec.Application
     public abstract class BaseViewModel<TEntity>
     {
     }
+
+    /// <summary>
+    /// 应用服务的基类:操作成功、失败的标志
+    /// </summary>
+    public abstract class ApplicationService
+    {
+        protected const string Successfully = Util.Common.InfoResult.Successfully;
+
+        protected const string Error = Util.Common.InfoResult.Error;
+    }
 }

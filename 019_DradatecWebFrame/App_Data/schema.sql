@@ -558,3 +558,8 @@ CREATE TABLE IF NOT EXISTS mis_task (
     Express VARCHAR(100) NULL, Status INT NOT NULL DEFAULT 0, OrderID INT NOT NULL DEFAULT 0, Remark VARCHAR(500) NULL
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 INSERT IGNORE INTO mis_task (ID, Name, Type, Value, Express, Status, OrderID) VALUES (1, '清理日志', 1, 'ClearLogs', '0 0 3 * * ?', 0, 1);
+ALTER TABLE mis_projectexample ADD COLUMN IF NOT EXISTS ExampleID BIGINT NULL, ADD COLUMN IF NOT EXISTS State INT NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS OrderID INT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS APIPublic VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS IsPulled INT NOT NULL DEFAULT 0;
+INSERT IGNORE INTO mis_projectexample (ID, ProjectID, Name, ObjFlag, ObjVersion, IsEnabled, ExampleID, State, OrderID, APIPublic)
+VALUES (1, 1, '正式环境', 'prod', '1.0', 1, 1, 0, 1, 'pk-standin-0001');

@@ -254,5 +254,28 @@ namespace SiteTests
             Assert.Contains("记录不存在", Post(A + "MisTenant/Delete", "idList", id));
             Assert.Contains("记录不存在", Post(A + "MisTenant/Update", "ID", id, "Name", "x"));
         }
+
+        [Fact]
+        public void ProjectEnvironments_AddUpdateDelete_AndPushDataToThePlatform()
+        {
+            const string E = A + "MisProjectExample/";
+            Assert.Contains(Ok, Post(E + "Add", "Name", "e" + tag, "ObjFlag", "f" + tag, "APIPublic", "pk-standin-0002", "OrderID", "2"));
+            string id = IdOf(Get(E + "Index"), "e" + tag);
+            Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "ExampleID", id));
+            Assert.Contains("推送条数:1", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            var platform = new Uri(Environment.GetEnvironmentVariable("APISDK_URL") ?? "http://127.0.0.1:9181/");
+            using (var held = new HttpRequestMessage(HttpMethod.Get, new Uri(platform, "api/projects/1")))
+            {
+                held.Headers.Add("X-Api-Public", "pk-standin-0002");
+                Assert.Contains("f" + tag, admin.SendAsync(held).Result.Content.ReadAsStringAsync().Result);
+            }
+            Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "APIPublic", "pk-unknown"));
+            Assert.Contains("数据推送失败:api key not registered", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "State", "Disabled"));
+            Assert.Contains("不存在可推送的数据项", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            Assert.Contains("\"Success\":true,\"Message\":\"删除项目环境成功", Post(E + "Delete", "id", id));
+            Assert.Contains("\"Success\":false", Post(E + "Delete", "id", id));
+            Assert.Contains("记录不存在", Post(E + "Update", "ID", id, "Name", "x"));
+        }
     }
 }

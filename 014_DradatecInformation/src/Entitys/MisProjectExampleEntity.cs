@@ -5,7 +5,7 @@ namespace Dradatec.Information.Entitys
     /// <summary> 
     /// 工程实例档
     /// </summary> 
-    public class MisProjectExampleEntity 
+    public partial class MisProjectExampleEntity 
     { 
 		/// <summary> 
 		/// ID

@@ -5,6 +5,9 @@ namespace Util.Common
     /// </summary>
     public class InfoResult
     {
+        /// <summary>成功、失败的提示</summary>
+        public const string Successfully = "操作成功", Error = "操作失败";
+
         public InfoResult()
         {
         }
@@ -28,5 +31,24 @@ namespace Util.Common
     {
         /// <summary>结果数据</summary>
         public T Data { get; set; }
+
+        /// <summary>
+        /// 以数据返回:数据为 Error 时失败
+        /// </summary>
+        public void Return( T data )
+        {
+            Data = data;
+            IsOk = !Equals( data, Error );
+            Message = IsOk ? Successfully : Error;
+        }
+
+        /// <summary>
+        /// 以失败类型返回
+        /// </summary>
+        public void Return( Util.Enums.InfoResultType type )
+        {
+            IsOk = false;
+            Message = type == Util.Enums.InfoResultType.NotExist ? "记录不存在" : type == Util.Enums.InfoResultType.Existing ? "记录已存在" : Error;
+        }
     }
 }

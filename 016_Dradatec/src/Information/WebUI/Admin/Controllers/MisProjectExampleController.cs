@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using Microsoft.AspNetCore.Mvc;
+using System.Web.Mvc;
 using Util;
-using Util.Common.ConfigCenter;
-using Util.Common.Json;
 using Dradatec.Application;
-using Dradatec.Application.Entitys;
+using Dradatec.Information.Entitys;
 using Dradatec.Application.WebBasics;
 using Dradatec.Information.Services;
 using Dradatec.Information.WebUI.Common;
@@ -23,7 +21,7 @@ public class MisProjectExampleController : BaseManageController {
     /// <summary>
     /// 系统信息 - 项目环境
     /// </summary>
-    private MisProjectExampleService ProjectExampleService { get; }
+    private MisProjectExampleService ProjectExampleService { get; } = new MisProjectExampleService();
 
     #endregion
 
@@ -33,7 +31,7 @@ public class MisProjectExampleController : BaseManageController {
     /// 项目环境列表
     /// </summary>
     public ActionResult Index() {
-        return View();
+        return View( ProjectExampleService.FindList( CurrentProject ) );
     }
 
     /// <summary>
@@ -62,7 +60,8 @@ public class MisProjectExampleController : BaseManageController {
     [HttpPost]
     [LogicValidator( UserLevel = UserLevel.Admin )]
     public JsonResult Add( MisProjectExampleEntity model ) {
-        return Json( new AjaxResult() );
+        var result = ProjectExampleService.Insert( CurrentProject, model );
+        return Json( new AjaxResult { Success = result.IsOk, Message = result.Message } );
     }
 
     #endregion
@@ -84,7 +83,8 @@ public class MisProjectExampleController : BaseManageController {
     [LogicValidator( UserLevel = UserLevel.Admin )]
     [HttpPost]
     public JsonResult Update( MisProjectExampleEntity model ) {
-        return Json( new AjaxResult() );
+        var result = ProjectExampleService.Update( CurrentProject, model );
+        return Json( new AjaxResult { Success = result.IsOk, Message = result.Message } );
     }
 
     #endregion
@@ -99,7 +99,7 @@ public class MisProjectExampleController : BaseManageController {
     public JsonResult Delete( long id ) {
         // Success is what the service's Delete reports, while the message text is the same either
         // way, so callers must read Success.
-        return Json( new AjaxResult { Success = ProjectExampleService.Delete( id ), Message = "删除项目环境成功！" } );
+        return Json( new AjaxResult { Success = ProjectExampleService.Delete( id ).IsOk, Message = "删除项目环境成功！" }, JsonRequestBehavior.AllowGet );
     }
 
     #endregion
@@ -131,7 +131,7 @@ public class MisProjectExampleController : BaseManageController {
         });
         // When nothing is left to push, the call returns a failure before any remote call is made.
         if ( !exampleEnumerable.Any() ) {
-            return Json( new AjaxResult { Success = false, Message = "不存在可推送的数据项。" } );
+            return Json( new AjaxResult { Success = false, Message = "不存在可推送的数据项。" }, JsonRequestBehavior.AllowGet );
         }
         
         var checkDict = new ConcurrentDictionary<string, string>();
@@ -139,9 +139,9 @@ public class MisProjectExampleController : BaseManageController {
             // Each push is waited on synchronously, one environment after another, so the request
             // blocks until every call returns. An exception from any call stops the pushes that
             // remain.
-            new Dradatec.ApiSdk.ProjectService( m.APIPublic ).GetProjectEnumerableAsync( m.ProjectID ).GetAwaiter().GetResult();
+            checkDict.TryAdd( m.APIPublic, new Dradatec.ApiSdk.ProjectService( m.APIPublic ).GetProjectEnumerableAsync( m.ProjectID ).GetAwaiter().GetResult() );
         } );
-        return Json( new AjaxResult { Success = true, Message = $"数据推送成功，推送条数:{checkDict.Count}。" } );
+        return Json( new AjaxResult { Success = true, Message = $"数据推送成功，推送条数:{checkDict.Count}。" }, JsonRequestBehavior.AllowGet );
     }
 
     #endregion
