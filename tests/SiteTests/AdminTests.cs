@@ -202,5 +202,80 @@ namespace SiteTests
             Assert.Contains("\"success\":true", Post(A + "MisConfig/Modify", "ClsName", "MisConfig", "Name", "SysCloseCause", "Value", "c" + tag));
             Assert.Contains("value=\"c" + tag + "\"", Get(A + "MisConfig/Index"));
         }
+
+        [Fact]
+        public void Organizes_AddUpdateDelete_AsATree_AndAUsersOrganizes()
+        {
+            const string O = A + "MisOrganize/";
+            Assert.Contains("上级组织机构不存在", Post(O + "Add", "Name", "x", "ParentId", "999999"));
+            Assert.Contains("name=\"ExampleId\" value=\"1\"", Get(O + "Add"));
+            Assert.Contains(Ok, Post(O + "Add", "Name", "g" + tag, "ParentId", "1", "ExampleId", "1"));
+            string id = Regex.Match(Get(O + "Index"), "总部.*ID\\W+(\\d+)\\W+ParentId\\W+1\\W+Name\\W+g" + tag).Groups[1].Value;
+            Assert.Contains(Ok, PostUpdate("MisOrganize", id, "Name", "v" + tag));
+            Assert.Contains("v" + tag, Get(O + "GetOrganizeList?exampleId=1&tenantId=0"));
+            Assert.Contains("请先删除下级组织机构", Post(O + "Delete", "idList", "1"));
+            Assert.Contains("设置用户组织机构成功", Post(A + "MisUserOrganize/Update", "id", "1", "idList", id));
+            Assert.Contains(id + " v" + tag + " (已有)", Get(A + "MisUser/UserOrganizes/1"));
+            Assert.Contains("组织机构ID[999999]不存在", Post(A + "MisUserOrganize/Update", "id", "1", "idList", "999999"));
+            Assert.Contains(Ok, Post(O + "Delete", "idList", id));
+            Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_userorganize WHERE OrganizeID = " + id));
+            Assert.Contains("记录不存在", Post(O + "Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(O + "Update", "ID", id, "Name", "x"));
+        }
+
+        [Fact]
+        public void Tasks_ListByFilters_AddUpdateOpenCloseDelete()
+        {
+            const string T = A + "MisTask/";
+            Assert.Contains(Ok, Post(T + "Add", "Name", "t" + tag, "Type", "Url", "Value", "/t", "Express", "0 * * * * ?", "OrderID", "9"));
+            string id = IdOf(Get(T + "Index?Name=t" + tag + "&Type=Url"), "t" + tag);
+            Assert.DoesNotContain("<td>t" + tag, Get(T + "Index?Name=t" + tag + "&Type=Procedure"));
+            Assert.Contains("1=Procedure", Get(T + "Update/" + id));
+            Assert.Contains(Ok, PostUpdate("MisTask", id, "Remark", "v" + tag));
+            Assert.Contains("v" + tag, Get(T + "Index?Name=t" + tag));
+            Assert.Contains(Ok, Post(T + "Open", "idList", id));
+            Assert.Equal("1", Query("SELECT Status FROM mis_task WHERE ID = " + id));
+            Assert.Contains(Ok, Post(T + "Close", "idList", id));
+            Assert.Equal("0", Query("SELECT Status FROM mis_task WHERE ID = " + id));
+            Assert.Contains(Ok, Post(T + "Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(T + "Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(T + "Open", "idList", id));
+            Assert.Contains("记录不存在", Post(T + "Update", "ID", id, "Name", "x"));
+        }
+
+        [Fact]
+        public void Tenants_AddUpdateDelete_AndRefuseAMissingOne()
+        {
+            Assert.Contains(Ok, Post(A + "MisTenant/Add", "Name", "n" + tag, "ProjectID", "1", "ExampleID", "1", "IsEnabled", "true"));
+            string id = IdOf(Get(A + "MisTenant/Index"), "n" + tag);
+            Assert.Contains(Ok, PostUpdate("MisTenant", id, "Remark", "v" + tag));
+            Assert.Contains("v" + tag, Get(A + "MisTenant/Index"));
+            Assert.Contains(Ok, Post(A + "MisTenant/Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(A + "MisTenant/Delete", "idList", id));
+            Assert.Contains("记录不存在", Post(A + "MisTenant/Update", "ID", id, "Name", "x"));
+        }
+
+        [Fact]
+        public void ProjectEnvironments_AddUpdateDelete_AndPushDataToThePlatform()
+        {
+            const string E = A + "MisProjectExample/";
+            Assert.Contains(Ok, Post(E + "Add", "Name", "e" + tag, "ObjFlag", "f" + tag, "APIPublic", "pk-standin-0002", "OrderID", "2"));
+            string id = IdOf(Get(E + "Index"), "e" + tag);
+            Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "ExampleID", id));
+            Assert.Contains("推送条数:1", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            var platform = new Uri(Environment.GetEnvironmentVariable("APISDK_URL") ?? "http://127.0.0.1:9181/");
+            using (var held = new HttpRequestMessage(HttpMethod.Get, new Uri(platform, "api/projects/1")))
+            {
+                held.Headers.Add("X-Api-Public", "pk-standin-0002");
+                Assert.Contains("f" + tag, admin.SendAsync(held).Result.Content.ReadAsStringAsync().Result);
+            }
+            Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "APIPublic", "pk-unknown"));
+            Assert.Contains("数据推送失败:api key not registered", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "State", "Disabled"));
+            Assert.Contains("不存在可推送的数据项", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            Assert.Contains("\"Success\":true,\"Message\":\"删除项目环境成功", Post(E + "Delete", "id", id));
+            Assert.Contains("\"Success\":false", Post(E + "Delete", "id", id));
+            Assert.Contains("记录不存在", Post(E + "Update", "ID", id, "Name", "x"));
+        }
     }
 }
