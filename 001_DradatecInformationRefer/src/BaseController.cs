@@ -322,8 +322,8 @@ namespace Dradatec.Information.Refer
                 provider.SaveUserOnline(online);
                 // 验证当前用户权限
                 string area = GetAuthProjectName();
-                // The lookup goes through CacheHelper's per-user rights cache; GetProjectID always
-                // gives 0 here.
+                // The lookup goes through CacheHelper's per-user rights cache, for the current
+                // project.
                 if (!PageHelper.HasRights(CurrentUser.ID, GetProjectID(), area, this.controllerName, this.actionName, this.httpMethod))
                 {
                     if (filterContext.HttpContext.Request.IsAjaxRequest())

@@ -9,6 +9,7 @@ using System.Linq.Expressions;
 using Dradatec.Data.Command;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Modules;
+using Dradatec.Information.Refer;
 using Util.Mapping;
 using Util.Service.Entities;
 
@@ -64,6 +65,7 @@ namespace Dradatec.Information.Services
         public new void Delete( int[] idList )
         {
             new MisUser().DeleteAll( idList.ToList() );
+            foreach ( var id in idList ) { CacheHelper.RemoveUser( id ); CacheHelper.RemoveRightsPages( id ); }
         }
 
         /// <summary>

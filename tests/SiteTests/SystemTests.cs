@@ -58,6 +58,7 @@ namespace SiteTests
             foreach (Match f in form) { nv.Add(f.Groups[1].Value); nv.Add(f.Groups[1].Value == "NickName" ? "M" + tag : f.Groups[2].Value); }
             Assert.Contains(Ok, Post(V + "MisUser/Update", nv.ToArray()));
             Assert.Contains("M" + tag, Get(V + "MisUser/Index?UserName=u" + tag));
+            using (var user = Site.Client()) Assert.Contains(Ok, SignIn.As(user, "u" + tag, "p" + tag)); // the update kept the password
             Assert.Contains("无该类别", Get(V + "MisUser/UpdateProperty/" + id + "?type=nosuch"));
             Assert.Contains("不能删除自己", Post(V + "MisUser/Delete", "idList", "1"));
             Assert.Contains(Ok, Post(V + "MisUser/Delete", "idList", id));

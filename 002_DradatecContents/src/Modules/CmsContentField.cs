@@ -166,7 +166,7 @@ namespace Dradatec.Contents.Modules
             get
             {
                 // Each alias equals a key read in ConvertEntity, so both must change together.
-                return ".ID ID,.Name Name,.Description Description,.Type Type,.DefaultValue DefaultValue,.Sort Sort,.GroupValue GroupValue,.HtmlControl HtmlControl,.UpdateFlag UpdateFlag,.ChannelID ChannelID,.Status Status";
+                return ".ID ID,.Name Name,.Description Description,.Type Type,.DefaultValue DefaultValue,.Sort Sort,.GroupValue GroupValue,.HtmlControl HtmlControl,.UpdateFlag UpdateFlag" + ",.ChannelID ChannelID,.Status Status";
             }
         }
         #endregion

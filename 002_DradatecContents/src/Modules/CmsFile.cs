@@ -198,7 +198,7 @@ namespace Dradatec.Contents.Modules
             {
                 // Each entry pairs a column with an alias equal to the key ConvertEntity reads. A
                 // column added here must be added there under the same name.
-                return ".ID ID,.GroupID GroupID,.Title Title,.FileName FileName,.FileFlag FileFlag,.FilePath FilePath,.FileType FileType,.DatCreate DatCreate,.Oper Oper,.Sort Sort,.IsNeedPassword IsNeedPassword,.Scope Scope,.ContentID ContentID,.AddUserID AddUserID,.UpdateUserID UpdateUserID";
+                return ".ID ID,.GroupID GroupID,.Title Title,.FileName FileName,.FileFlag FileFlag,.FilePath FilePath,.FileType FileType,.DatCreate DatCreate,.Oper Oper,.Sort Sort,.IsNeedPassword IsNeedPassword" + ",.Scope Scope,.ContentID ContentID,.AddUserID AddUserID,.UpdateUserID UpdateUserID";
             }
         }
         #endregion

@@ -160,7 +160,7 @@ namespace Dradatec.Information.Modules
             get {
                 // Holds the same columns, in the same order, as ConvertEntity and ConvertFields; a
                 // new column has to be added in all three places.
-                return "ID,ProjectID,MenuID,Name,Sort,Remark,Flag,Type,IsChild";
+                return "ID,ProjectID,MenuID,Name,Sort,Remark" + ",Flag,Type,IsChild";
             }
         }
 

@@ -157,7 +157,7 @@ namespace Dradatec.Information.Modules
         public override string AllFields {
             get {
                 // Keep this list in step with ConvertEntity and ConvertFields, in the same order.
-                return "ID,ProjectID,RightsID,AreaName,ControllerName,ActionName,HttpMethod,Flag,Name";
+                return "ID,ProjectID,RightsID,AreaName,ControllerName,ActionName,HttpMethod" + ",Flag,Name";
             }
         }
 

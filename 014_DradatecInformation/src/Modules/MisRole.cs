@@ -155,7 +155,7 @@ namespace Dradatec.Information.Modules
         public override string AllFields {
             get {
                 // Same columns and order as ConvertEntity and ConvertFields.
-                return "ID,ProjectID,Name,IsEnabled,Remark,UpdateFlag,Flag,DataAuth,IsLocked";
+                return "ID,ProjectID,Name,IsEnabled,Remark,UpdateFlag" + ",Flag,DataAuth,IsLocked";
             }
         }
 

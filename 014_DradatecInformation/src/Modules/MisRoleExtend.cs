@@ -3,7 +3,7 @@
  * it and its creation time. It overrides the read and write configs, table name, field list and
  * row and field conversion members of BaseMapper<MisRoleExtend>. Each column is a plain get/set
  * property over a private field, so values pass through unchanged and unset ones keep their type
- * defaults. RoleKey_SiteInfo is a key constant that callers can compare against RoleKey.
+ * defaults, except DatCreate, which starts at the time the record is made. RoleKey_SiteInfo is a key constant that callers can compare against RoleKey.
  * GetRoleExtends takes a user ID, not a role ID, and returns a list of these records.
  */
 using System;
@@ -82,8 +82,7 @@ namespace Dradatec.Information.Modules
             set { _oper = value; }
         }
         /// <summary>
-        /// Unset, this stays at DateTime.MinValue, so code creating a new record should assign the
-        /// creation time itself.
+        /// Unset, this is the time the record object was made.
         /// </summary>
         DateTime _datCreate = DateTime.Now;
         /// <summary>
