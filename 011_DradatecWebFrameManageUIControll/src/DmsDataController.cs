@@ -79,6 +79,12 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                     return result;
                 }
 
+                if (!PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.DataInsert, dto.ModuleID))
+                {
+                    result.Data = new { status = false, message = "当前模块存在访问权限" };
+                    return result;
+                }
+
                 dto.Save();
                 result.Data = new
                 {
@@ -102,6 +108,8 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// </summary>
         public ActionResult Update(int moduleID, string dataKey)
         {
+            if (!PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.DataEdit, moduleID))
+                return new JsonResult { Data = new { status = false, message = "当前模块存在访问权限" } };
             var model = new DmsDataModel();
             model.OnlyByKey(moduleID, dataKey);
             model.fieldController = new Controllers.FieldController();
@@ -388,7 +396,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         [HttpPost]
         public JsonResult Import(int moduleID)
         {
-            if (!PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.DataEdit, moduleID))
+            if (!PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.DataImport, moduleID))
                 return new JsonResult { Data = new { status = false, message = "当前模块存在访问权限" } };
             var module = this.Modules.Find(m => m.ID == moduleID).Module;
             if (!module.IsCanImport)

@@ -28,7 +28,8 @@ namespace Dradatec.Information.WebBasics
                     var cert = AuthenticateConfig.AuthenticateUser();
                     if (cert == null || cert.UserID <= 0)
                         throw new BaseAuthenticationException("用户身份验证失败");
-                    _dmsUser = new DmsUser { UserID = cert.UserID, JurisdictionRoles = new DmsModuleBll().Search(m => true) };
+                    var rights = new DmsUserRightsBLL().GetRightsByUserID(cert.UserID);
+                    _dmsUser = new DmsUser { UserID = cert.UserID, JurisdictionRoles = new DmsModuleBll().Search(m => (m.Rights = rights.Find(r => r.ModuleID == m.ModuleID)) != null) };
                 }
                 return _dmsUser;
             }

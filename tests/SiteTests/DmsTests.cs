@@ -12,7 +12,7 @@ namespace SiteTests
         readonly HttpClient admin = Site.Client();
         readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
         const string Ok = "\"status\":true";
-        const string AdminRights = "{\"ModuleID\":1,\"RightsLevel\":2,\"ScopeLevel\":1}";
+        const string AdminRights = "{\"ModuleID\":1,\"IsInsertRights\":1,\"IsUpdateRights\":1,\"IsDeleteRights\":1,\"IsSelectRights\":1,\"IsImportRights\":1,\"IsExportRights\":1,\"RightsLevel\":2,\"ScopeLevel\":1}";
 
         public DmsTests() { SignIn.As(admin, "admin", "admin123"); }
         public void Dispose() { admin.Dispose(); }
@@ -65,6 +65,24 @@ namespace SiteTests
         }
 
         [Fact]
+        public void Import_WantsTheUsersImportRights()
+        {
+            Func<string> import = () =>
+            {
+                var file = new MultipartFormDataContent();
+                file.Add(new StringContent("ID,Name\r\n0,J" + tag + "\r\n"), "file", "in.csv");
+                return admin.PostAsync("DmsData/Import?moduleID=1", file).Result.Content.ReadAsStringAsync().Result;
+            };
+            try
+            {
+                Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights.Replace("\"IsImportRights\":1", "\"IsImportRights\":0") + "]"));
+                Assert.Contains("当前模块存在访问权限", import());
+            }
+            finally { Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + "]")); }
+            Assert.Contains("成功导入1条数据", import());
+        }
+
+        [Fact]
         public void Relations_AddUpdateDelete_AndRefuseNonMember()
         {
             Assert.Contains("非关系模块\\\"77\\\"的成员", Get("DmsRelation/Add?primaryModuleID=77"));
@@ -85,7 +103,7 @@ namespace SiteTests
             try
             {
                 Assert.Contains("当前模块存在访问权限", Get("DmsData/Index?ModuleID=" + id));
-                Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + ",{\"ModuleID\":" + id + ",\"RightsLevel\":2,\"ScopeLevel\":0}]"));
+                Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + ",{\"ModuleID\":" + id + ",\"IsUpdateRights\":1,\"RightsLevel\":2,\"ScopeLevel\":0}]"));
                 Assert.Contains("<th>Name</th>", Get("DmsData/Index?ModuleID=" + id));
                 Assert.Contains("数据不在可管理的范围内", Post("DmsData/Update", "ModuleID", id, "SystemFields.ID", "1", "Name", "x"));
                 Assert.Contains("<tr><td>" + id + "</td><td>Manage</td>", Get("DmsUserRights/Authorize?userID=1"));

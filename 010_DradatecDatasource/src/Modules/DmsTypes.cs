@@ -12,7 +12,7 @@ using Dradatec.Datasource.Common;
 namespace Dradatec.Datasource.Modules
 {
     /// <summary>操作</summary>
-    public enum OperateEnum { DataView, DataEdit, DataDelete, RelationView, RelationEdit, RelationDelete }
+    public enum OperateEnum { DataView, DataEdit, DataDelete, RelationView, RelationEdit, RelationDelete, DataInsert, DataImport }
     /// <summary>权限级别</summary>
     public enum RightsLevelEnum { None = 0, View = 1, Manage = 2 }
     /// <summary>管理范围:无、本组织、组织网络、指定目录</summary>
@@ -41,8 +41,10 @@ namespace Dradatec.Datasource.Modules
         public string ModuleKey { get { return Module.TabName; } }
         public string DisplayName { get { return Module.Title; } }
         public bool IsDynamicModule { get { return true; } }
-        /// <summary>停用的模块无权限</summary>
-        public RightsLevelEnum RightsLevel { get { return Module.Status == 0 ? RightsLevelEnum.None : RightsLevelEnum.Manage; } }
+        /// <summary>当前用户在本模块的数据权限(dms_UserRights 行)</summary>
+        public DmsUserRights Rights { get; set; }
+        /// <summary>停用的模块、无权限行的用户无权限</summary>
+        public RightsLevelEnum RightsLevel { get { return Module.Status == 0 || Rights == null ? RightsLevelEnum.None : Rights.RightsLevel; } }
         public AllowAddEnum AllowAdd { get { return Module.IsCanInsert ? AllowAddEnum.All : AllowAddEnum.No; } }
         /// <summary>数据表的全部字段</summary>
         public List<FieldDef> AllFields
@@ -103,7 +105,13 @@ namespace Dradatec.Datasource.Modules
 
         public bool Operate( List<ModuleItem> roles, OperateEnum op, int moduleID )
         {
-            return roles.Exists( m => m.ModuleID == moduleID && m.RightsLevel != RightsLevelEnum.None );
+            var m = roles.Find( r => r.ModuleID == moduleID );
+            if ( m == null || m.RightsLevel == RightsLevelEnum.None ) return false;
+            if ( op == OperateEnum.DataView || op == OperateEnum.RelationView ) return m.Rights.IsSelectRights > 0;
+            if ( m.RightsLevel != RightsLevelEnum.Manage ) return false;
+            if ( op == OperateEnum.DataInsert ) return m.Rights.IsInsertRights > 0;
+            if ( op == OperateEnum.DataImport ) return m.Rights.IsImportRights > 0;
+            return ( op == OperateEnum.DataDelete || op == OperateEnum.RelationDelete ? m.Rights.IsDeleteRights : m.Rights.IsUpdateRights ) > 0;
         }
 
         public static bool Operate( List<ModuleItem> roles, OperateEnum a, OperateEnum b, OperateEnum c, int moduleID )
