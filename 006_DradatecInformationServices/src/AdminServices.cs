@@ -514,9 +514,9 @@ namespace Dradatec.Information.Services
         /// </summary>
         public List<MisSettingEntity> GetList()
         {
-            return Util.Database.DbHelper.Instance.Reader( InformationDbConfig.Config, "SELECT ProjectID, Name, ClsName, Value, Remarks, Sort FROM mis_setting WHERE ProjectID = @ProjectID ORDER BY Sort",
+            return Util.Database.DbHelper.Instance.Reader( InformationDbConfig.Config, "SELECT ProjectID, Name, Value, Remarks, Sort FROM mis_config WHERE ProjectID = @ProjectID ORDER BY Sort",
                 p => p.CreateInParam( "ProjectID", ProjectContext.CurrentID ),
-                r => new MisSettingEntity { ProjectID = r.GetValue<int>( "ProjectID" ), Name = r.GetValue<string>( "Name" ), ClsName = r.GetValue<string>( "ClsName" ), Value = r.GetValue<string>( "Value" ), Remarks = r.GetValue<string>( "Remarks" ), Sort = r.GetValue<int>( "Sort" ) } );
+                r => new MisSettingEntity { ProjectID = r.GetValue<int>( "ProjectID" ), Name = r.GetValue<string>( "Name" ), Value = r.GetValue<string>( "Value" ), Remarks = r.GetValue<string>( "Remarks" ), Sort = r.GetValue<int>( "Sort" ) } );
         }
 
         /// <summary>

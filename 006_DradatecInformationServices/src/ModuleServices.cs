@@ -211,17 +211,17 @@ namespace Dradatec.Information.Services
     }
 
     /// <summary>
-    /// 平台设置服务:mis_setting 的设置行
+    /// 平台设置服务:程序所读的 mis_config 的设置行
     /// </summary>
     public partial class MisSettingService
     {
         /// <summary>
-        /// 按项目、类名、设置名修改设置值
+        /// 按项目、设置名修改设置值,没有该行时失败
         /// </summary>
         public object Modify( MisSettingEntity cfg )
         {
-            new MisConfig().Execute( "UPDATE mis_setting SET Value = @Value WHERE ProjectID = @ProjectID AND ClsName = @ClsName AND Name = @Name", new { cfg.Value, cfg.ProjectID, cfg.ClsName, cfg.Name } );
-            return new { success = true, message = "操作成功" };
+            return new MisConfig().Execute( "UPDATE mis_config SET Value = @Value WHERE ProjectID = @ProjectID AND Name = @Name", new { cfg.Value, cfg.ProjectID, cfg.Name } ) > 0
+                ? new { success = true, message = "操作成功" } : new { success = false, message = "记录不存在" };
         }
 
         /// <summary>

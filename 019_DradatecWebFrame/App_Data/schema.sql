@@ -336,8 +336,6 @@ INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
     (1, 'IsUsedSSL',             'false',    '是否用了SSL,将启用登录和授权更改权限(0或false|1或true)', 13),
     (1, 'StyleSkinName',         '',         '样式皮肤文件名', 14);
 
-INSERT IGNORE INTO mis_setting (ProjectID, Name, ClsName, Value, Remarks, Sort)
-SELECT ProjectID, Name, 'MisConfig', Value, Remarks, Sort FROM mis_config WHERE ProjectID = 1;
 
 -- ===== 内容管理(C jobs: 002 Cms* 模块,表名见 Contents.Modules.TabHelper,一律小写) =====
 CREATE TABLE IF NOT EXISTS cms_channel (

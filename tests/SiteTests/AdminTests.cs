@@ -98,7 +98,8 @@ namespace SiteTests
         {
             AddUpdateDelete("MisProject", "p" + tag, "Version", "Name", "p" + tag, "Version", "1.0", "IsEnabled", "true");
             Assert.Contains("<p>1 主系统", Get(A + "MisProject/SelfConfig"));
-            Assert.Contains("\"success\":true", Post(A + "MisProject/SelfConfig", "json", "{\"ClsName\":\"Config.MisConfig\",\"Name\":\"UserLoginModel\",\"Value\":\"0\"}"));
+            Assert.Contains("\"success\":true", Post(A + "MisProject/SelfConfig", "json", "{\"Name\":\"SysLogoUrl\",\"Value\":\"l" + tag + "\"}"));
+            Assert.Contains("value=\"l" + tag + "\"", Get(A + "MisConfig/Index"));
         }
 
         [Fact]
@@ -196,11 +197,12 @@ namespace SiteTests
         }
 
         [Fact]
-        public void Settings_ListTheProjectsRows_AndModifySavesOne()
+        public void Settings_ListTheProjectsRows_ModifySavesOne_AndRefusesAnUnknownName()
         {
             Assert.Contains("IsUseLoginCaptcha", Get(A + "MisConfig/Index"));
-            Assert.Contains("\"success\":true", Post(A + "MisConfig/Modify", "ClsName", "MisConfig", "Name", "SysCloseCause", "Value", "c" + tag));
+            Assert.Contains("\"success\":true", Post(A + "MisConfig/Modify", "Name", "SysCloseCause", "Value", "c" + tag));
             Assert.Contains("value=\"c" + tag + "\"", Get(A + "MisConfig/Index"));
+            Assert.Contains("记录不存在", Post(A + "MisConfig/Modify", "Name", "No" + tag, "Value", "x"));
         }
 
         [Fact]

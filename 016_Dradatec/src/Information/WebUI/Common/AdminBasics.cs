@@ -167,7 +167,7 @@ namespace Dradatec.Application.WebBasics
         }
 
         /// <summary>
-        /// 当前项目的设置(mis_setting)
+        /// 当前项目的设置(mis_config)
         /// </summary>
         public static List<Dradatec.Information.Entitys.MisSettingEntity> Config
         {
