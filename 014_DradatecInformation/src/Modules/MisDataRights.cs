@@ -8,12 +8,8 @@ namespace Dradatec.Information.Modules
     /// <summary>
     /// 角色的数据权限:租户、项目、环境
     /// </summary>
-    public class MisDataRights : BaseMapper<MisDataRights>
+    public class MisDataRights : Dradatec.Information.Entitys.InformationMapper<MisDataRights>
     {
-        protected override DbConfig DbReadConfig { get { return InformationDbConfig.Config; } }
-
-        protected override DbConfig DbWriteConfig { get { return InformationDbConfig.Config; } }
-
         public override string TableName { get { return "mis_DataRights"; } }
 
         public long ID { get; set; }

@@ -8,12 +8,8 @@ namespace Dradatec.Information.Modules
     /// <summary>
     /// 菜单快捷方式的动作(随快捷方式删除)
     /// </summary>
-    public class MisMenuShortcutAction : BaseMapper<MisMenuShortcutAction>
+    public class MisMenuShortcutAction : Dradatec.Information.Entitys.InformationMapper<MisMenuShortcutAction>
     {
-        protected override DbConfig DbReadConfig { get { return InformationDbConfig.Config; } }
-
-        protected override DbConfig DbWriteConfig { get { return InformationDbConfig.Config; } }
-
         public override string TableName { get { return "mis_MenuShortcutAction"; } }
 
         public override string AllFields { get { return "ID,MenuId"; } }

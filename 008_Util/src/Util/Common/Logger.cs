@@ -14,7 +14,7 @@ namespace Util.Common
         /// <summary>
         /// 日志目录
         /// </summary>
-        public static string LogDirectory { get; set; } = Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Logs" );
+        public static string LogDirectory { get; } = Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Logs" );
 
         /// <summary>
         /// 写入一行日志
