@@ -305,10 +305,35 @@ VALUES (1, 'admin', 'f8223a281737bfa3c64e2a8a5f6d487f', '系统管理员', 1, 1,
 INSERT IGNORE INTO mis_role (ID, ProjectID, Name, IsEnabled, Remark, Flag)
 VALUES (1, 1, 'SysAdmin', 1, '系统管理员', 'SysAdmin');
 
--- 菜单、快捷方式、权限(菜单"系统管理"及其角色页面),SysAdmin 角色持有该权限
+-- 菜单(管理端各页面)、快捷方式、权限(菜单"系统管理"及其角色页面),SysAdmin 角色持有该权限
 INSERT IGNORE INTO mis_menu (ID, ProjectID, Name, DefaultUrl, ParentID, Sort) VALUES
     (1, 1, '系统管理', '', 0, 1),
-    (2, 1, '用户管理', '/initial/Manage/Views/MisUser/Index', 1, 1);
+    (2, 1, '用户管理', '/initial/Manage/Views/MisUser/Index', 1, 1),
+    (3, 1, '角色管理', '/initial/Manage/Views/MisRole/Index', 1, 2),
+    (4, 1, '权限管理', '/initial/Manage/Views/MisRights/Index', 1, 3),
+    (5, 1, '菜单管理', '/initial/Manage/Views/MisMenu/Index', 1, 4),
+    (6, 1, '快捷菜单', '/initial/Manage/Views/MisMenuShortcut/Index', 1, 5),
+    (7, 1, '项目管理', '/initial/Manage/Views/MisProject/Index', 1, 6),
+    (8, 1, '系统设置', '/initial/Manage/Views/MisConfig/Index', 1, 7),
+    (9, 1, '在线用户', '/initial/Manage/Views/MisUserOnline/Index', 1, 8),
+    (10, 1, '操作日志', '/initial/Manage/Views/MisLog/Index', 1, 9),
+    (11, 1, '内容管理', '', 0, 2),
+    (12, 1, '栏目', '/initial/Manage/Views/CmsChannel/Index', 11, 1),
+    (13, 1, '文章', '/initial/Manage/Views/CmsContent/Index', 11, 2),
+    (14, 1, '评论', '/initial/Manage/Views/CmsComment/Index', 11, 3),
+    (15, 1, '内容字段', '/initial/Manage/Views/CmsContentField/Index', 11, 4),
+    (16, 1, '文件', '/initial/Manage/Views/CmsFile/Index', 11, 5),
+    (17, 1, '文件分组', '/initial/Manage/Views/CmsFileGroup/Index', 11, 6),
+    (18, 1, '标签', '/initial/Manage/Views/CmsLabel/Index', 11, 7),
+    (19, 1, '会员', '/initial/Manage/Views/CmsMember/Index', 11, 8),
+    (20, 1, '内容设置', '/initial/Manage/Views/CmsConfig/Index', 11, 9),
+    (21, 1, '数据管理', '', 0, 3),
+    (22, 1, '数据模块', '/DmsModule/Index', 21, 1),
+    (23, 1, '数据记录', '/DmsData/Index?ModuleID=1', 21, 2),
+    (24, 1, '数据关系', '/DmsRelation/Index?primaryModuleID=1', 21, 3),
+    (25, 1, '数据权限', '/DmsUserRights/Index?ModuleID=1', 21, 4),
+    (26, 1, '微信管理', '', 0, 4),
+    (27, 1, '公众号', '/WxsObject/Index', 26, 1);
 INSERT IGNORE INTO mis_menushortcut (ID, ProjectID, Name, MenuUrl) VALUES (1, 1, '用户', '/initial/Manage/Views/MisUser/Index');
 INSERT IGNORE INTO mis_rights (ID, ProjectID, MenuID, Name, Sort, Flag, Type) VALUES (1, 1, 0, '系统管理', 1, 'System', 0);
 INSERT IGNORE INTO mis_rights_page (ID, ProjectID, RightsID, ControllerName, ActionName, HttpMethod, Flag, Name)

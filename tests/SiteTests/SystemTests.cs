@@ -189,6 +189,36 @@ namespace SiteTests
         }
 
         [Fact]
+        public void Main_ShowsTheUser_AndTheMenusTheirRightsAllow()
+        {
+            string main = Get(SignIn.Home + "Main");
+            Assert.Contains("系统管理员", main);
+            Assert.Matches("在线人数:<span id=\"online\">\\d+</span> 用户数:<span id=\"users\">\\d+</span>", main);
+            using (var plain = Site.Client(false))
+            {
+                SignIn.As(plain);
+                foreach (Match link in Regex.Matches(main, "href=\"(/[^\"]+)\""))
+                    Assert.Equal(System.Net.HttpStatusCode.OK, plain.GetAsync(System.Net.WebUtility.HtmlDecode(link.Groups[1].Value)).Result.StatusCode);
+            }
+            // A role that holds the right of menu 3 (角色管理) only
+            Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "M" + tag, "Name", "M" + tag, "MenuID", "3", "Type", "0"));
+            string right = IdOf(Get(V + "MisRights/Index?menuID=3"), "M" + tag);
+            Assert.Contains(Ok, Post(V + "MisRole/Add", "Flag", "M" + tag, "Name", "M" + tag, "DataAuth", "0"));
+            string role = IdOf(Get(V + "MisRole/Index?Name=M" + tag), "M" + tag);
+            Assert.Contains(Ok, Post(V + "MisRole/Rights", "Role.ID", role, "MenuList[0].MenuID", right, "MenuList[0].Type", "0"));
+            Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "m" + tag, "Password", "p" + tag, "UserType", "3", "IsEnabled", "true"));
+            Assert.Contains(Ok, Post(V + "MisUserRole/Update", "id", IdOf(Get(V + "MisUser/Index?UserName=m" + tag), "m" + tag), "idList", role));
+            using (var second = Site.Client())
+            {
+                Assert.Contains(Ok, SignIn.As(second, "m" + tag, "p" + tag));
+                main = second.GetStringAsync(SignIn.Home + "Main").Result;
+                Assert.Contains(">角色管理</a>", main);
+                Assert.DoesNotContain("用户管理", main);
+                Assert.DoesNotContain("MisUser/Index", main);
+            }
+        }
+
+        [Fact]
         public void RoleRights_GrantedToASecondUsersRole_OpenThePage_AndRevokedRefuseIt()
         {
             Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "g" + tag, "Password", "p" + tag, "UserType", "3", "IsEnabled", "true"));

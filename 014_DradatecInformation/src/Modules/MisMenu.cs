@@ -269,7 +269,7 @@ namespace Dradatec.Information.Modules
         {
             DbParamCollection pms = new DbParamCollection();
             pms.Add( "ProjectID", DbType.Int32, ProjectContext.CurrentID );
-            string sql = "ProjectID=@ProjectID";
+            string sql = "ProjectID=@ProjectID AND IsDelete=0";
             if ( isSelectEnabled )
                 sql += " AND IsEnabled=1";
             List<MisMenu> all = GetEntitys( sql, pms, new OrderByField( "Sort" ), new OrderByField( "ID" ) );

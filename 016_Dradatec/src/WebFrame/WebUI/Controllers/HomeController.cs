@@ -7,6 +7,7 @@ using Dradatec.Information.Common;
 using Dradatec.Information.Refer;
 using Dradatec.Information.Modules;
 using Dradatec.Information.Services;
+using Dradatec.WebFrame.WebUI.Models;
 using Newtonsoft.Json;
 
 namespace Dradatec.WebFrame.WebUI.Controllers
@@ -18,7 +19,26 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpGet]
         public ActionResult Main()
         {
-            return View();
+            HomeDto model = new HomeDto();
+            UserCertificate userCert = AuthenticateConfig.AuthenticateUser();
+            model.CurrentUser = userCert == null ? null : CacheHelper.GetUser(userCert.UserID);
+            model.MisMenuShortcutList = MenuShortcutService.Instance.GetList(m => true);
+
+            // 当前项目的菜单树,隐藏当前用户无权限的菜单及指向它们的快捷方式
+            bool isSuperManager = model.CurrentUser != null && CacheHelper.GetRightsPages(model.CurrentUser.ID).IsSuperManager;
+            List<MisRights> rightsList = model.CurrentUser == null ? new List<MisRights>() : new MisRights().GetRightsByUserID(model.CurrentUser.ID, isSuperManager);
+            MisMenu root = new MisMenu() { ChildList = new MisMenu().GetEntitysAll(true) };
+            bool hasChild = false;
+            root.HideNoRightsEntitys(root, rightsList, model.MisMenuShortcutList, isSuperManager, ref hasChild);
+            model.MisMenuList = root.ChildList;
+
+            model.OnlineCount = UserManager.GetOnlineCount();
+            model.UserCount = UserService.Instance.GetList(m => true).Count;
+            model.MisProjectList = ProjectService.Instance.GetList(m => true);
+            model.ProjectCount = model.MisProjectList.Count;
+            model.CacheCount = CacheHelper.GetCount();
+            model.SysInfo = new SysInformation(HttpContext);
+            return View(model);
         }
         #endregion
 
