@@ -336,8 +336,29 @@ INSERT IGNORE INTO mis_menu (ID, ProjectID, Name, DefaultUrl, ParentID, Sort) VA
     (27, 1, '公众号', '/WxsObject/Index', 26, 1);
 INSERT IGNORE INTO mis_menushortcut (ID, ProjectID, Name, MenuUrl) VALUES (1, 1, '用户', '/initial/Manage/Views/MisUser/Index');
 INSERT IGNORE INTO mis_rights (ID, ProjectID, MenuID, Name, Sort, Flag, Type) VALUES (1, 1, 0, '系统管理', 1, 'System', 0);
-INSERT IGNORE INTO mis_rights_page (ID, ProjectID, RightsID, ControllerName, ActionName, HttpMethod, Flag, Name)
-VALUES (1, 1, 1, 'MisRole', 'Index', 'GET', 'RoleIndex', '角色列表');
+-- 操作权限(Web.config 的 ActionIdAdd、ActionIdUpdate、ActionIdPassword 为其ID),各带其所守页面
+INSERT IGNORE INTO mis_rights (ID, ProjectID, MenuID, Name, Sort, Flag, Type) VALUES
+    (2, 1, 0, '新增', 2, 'ActionAdd', 1), (3, 1, 0, '修改', 3, 'ActionUpdate', 1), (4, 1, 0, '修改密码', 4, 'ActionPassword', 1);
+INSERT IGNORE INTO mis_rights_page (ID, ProjectID, RightsID, AreaName, ControllerName, ActionName, HttpMethod, Flag, Name) VALUES
+    (1, 1, 1, 'basic', 'MisRole', 'Index', 'GET', 'RoleIndex', '角色列表'),
+    (2, 1, 2, 'basic', 'MisUser', 'Add', 'GET', 'MisUserAddGet', 'MisUser/Add'),
+    (3, 1, 2, 'basic', 'MisUser', 'Add', 'POST', 'MisUserAddPost', 'MisUser/Add'),
+    (4, 1, 2, 'basic', 'MisMenu', 'Add', 'GET', 'MisMenuAddGet', 'MisMenu/Add'),
+    (5, 1, 2, 'basic', 'MisMenu', 'Add', 'POST', 'MisMenuAddPost', 'MisMenu/Add'),
+    (6, 1, 2, 'basic', 'MisMenuShortcut', 'Add', 'GET', 'MisMenuShortcutAddGet', 'MisMenuShortcut/Add'),
+    (7, 1, 2, 'basic', 'MisMenuShortcut', 'Add', 'POST', 'MisMenuShortcutAddPost', 'MisMenuShortcut/Add'),
+    (8, 1, 2, 'basic', 'MisProject', 'Add', 'GET', 'MisProjectAddGet', 'MisProject/Add'),
+    (9, 1, 2, 'basic', 'MisProject', 'Add', 'POST', 'MisProjectAddPost', 'MisProject/Add'),
+    (10, 1, 3, 'basic', 'MisUser', 'Update', 'GET', 'MisUserUpdateGet', 'MisUser/Update'),
+    (11, 1, 3, 'basic', 'MisUser', 'Update', 'POST', 'MisUserUpdatePost', 'MisUser/Update'),
+    (12, 1, 3, 'basic', 'MisMenu', 'Update', 'GET', 'MisMenuUpdateGet', 'MisMenu/Update'),
+    (13, 1, 3, 'basic', 'MisMenu', 'Update', 'POST', 'MisMenuUpdatePost', 'MisMenu/Update'),
+    (14, 1, 3, 'basic', 'MisMenuShortcut', 'Update', 'GET', 'MisMenuShortcutUpdateGet', 'MisMenuShortcut/Update'),
+    (15, 1, 3, 'basic', 'MisMenuShortcut', 'Update', 'POST', 'MisMenuShortcutUpdatePost', 'MisMenuShortcut/Update'),
+    (16, 1, 3, 'basic', 'MisProject', 'Update', 'GET', 'MisProjectUpdateGet', 'MisProject/Update'),
+    (17, 1, 3, 'basic', 'MisProject', 'Update', 'POST', 'MisProjectUpdatePost', 'MisProject/Update'),
+    (18, 1, 4, 'basic', 'MisUser', 'ChangePassword', 'POST', 'MisUserChangePasswordPost', 'MisUser/ChangePassword'),
+    (19, 1, 4, 'basic', 'MisUser', 'UpdateProperty', 'GET', 'MisUserUpdatePropertyGet', 'MisUser/UpdateProperty');
 INSERT IGNORE INTO mis_roleextend (ID, RoleID, MenuID, MenuParent, Type) VALUES (1, 1, 1, 0, 0);
 
 INSERT INTO mis_userrole (ProjectID, UserID, RoleID)
@@ -387,7 +408,7 @@ CREATE TABLE IF NOT EXISTS cms_label (
     ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(100) NOT NULL DEFAULT '', Remark VARCHAR(500), Code TEXT, UpdateFlag VARCHAR(10),
     Scope INT NOT NULL DEFAULT 0
 );
-INSERT IGNORE INTO cms_channel (ID, Name, Title, ParentID, ParentIDBranchPath, Sort, UpdateFlag) VALUES (1, '新闻', '新闻', 0, '|0|', 1, '11');
+INSERT IGNORE INTO cms_channel (ID, Name, Title, ParentID, ParentIDBranchPath, Sort, UpdateFlag, FieldIDList) VALUES (1, '新闻', '新闻', 0, '|0|', 1, '11', '1');
 INSERT IGNORE INTO cms_contentfield (ID, Name, Description, Type, Sort, ChannelID, Status) VALUES (1, 'Author', '作者', 'string', 1, 1, 1);
 INSERT IGNORE INTO cms_filegroup (ID, ParentID, ParentIDBranchPath, Name, Sort) VALUES (1, 0, 'x', '图片', 1), (2, 1, 'x1x', '封面', 1);
 INSERT IGNORE INTO cms_file (ID, GroupID, Title, FileName, FileFlag, FilePath, FileType, Sort) VALUES (1, 1, '站点标志', 'logo.png', 'logo', '/upload/logo.png', 'png', 1);
@@ -531,11 +552,13 @@ CREATE TABLE IF NOT EXISTS cms_member (
     Status TINYINT UNSIGNED NOT NULL DEFAULT 1, Grade TINYINT UNSIGNED NOT NULL DEFAULT 1, Gender TINYINT UNSIGNED NOT NULL DEFAULT 1, VerifyKey VARCHAR(100),
     UpdateFlag VARCHAR(10), UNIQUE KEY (UserName)
 );
-CREATE TABLE IF NOT EXISTS cms_contentfieldrefer (ID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY, ChannelID INT NOT NULL, FieldID INT NOT NULL);
+-- 栏目的字段:CmsContentField.RelevanceFieldList 写入 cms_channel.FieldIDList 的字段ID(逗号分隔)
+CREATE OR REPLACE VIEW cms_contentfieldrefer AS
+    SELECT f.ID AS ID, c.ID AS ChannelID, f.ID AS FieldID
+    FROM cms_channel c INNER JOIN cms_contentfield f ON FIND_IN_SET(f.ID, c.FieldIDList) > 0;
 INSERT IGNORE INTO cms_content (ID, ChannelID, ChannelName, Title, Content, Sort, Status) VALUES (1, 1, '新闻', '网站开通', '<p>欢迎</p>', 1, 1);
 INSERT IGNORE INTO cms_comment (ID, ContentID, Content, Oper, Status) VALUES (1, 1, '祝贺开通', 'admin', 2);
 INSERT IGNORE INTO cms_member (ID, UserName, NickName, Password, Email) VALUES (1, 'reader', '读者', 'e10adc3949ba59abbe56e057f20f883e', 'reader@example.com');
-INSERT IGNORE INTO cms_contentfieldrefer (ID, ChannelID, FieldID) VALUES (1, 1, 1);
 INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
     (1, 'CorpName', '示例公司', '公司名称', 100), (1, 'SiteUrl', 'cms', '站点地址', 101), (1, 'SiteTitle', '示例站点', '站点标题', 102);
 

@@ -28,8 +28,8 @@ namespace SiteTests
             string id = SystemTests.IdOf(Get(V + "CmsLabel/Index?Scope=3&Key=" + tag), "L" + tag);
             Assert.DoesNotContain("<td>L" + tag, Get(V + "CmsLabel/Index?Scope=4&Key=" + tag));
             Assert.DoesNotContain("<td>L" + tag, Get(V + "CmsLabel/Index?Scope=3&IsLike=false&Key=" + tag));
-            Assert.Contains(Ok, Post(V + "CmsLabel/Update", "ID", id, "Name", "M" + tag, "Remark", "r", "Code", "c", "Scope", "3"));
-            Assert.Contains("M" + tag, Get(V + "CmsLabel/Update/" + id));
+            Assert.Contains(Ok, Post(V + "CmsLabel/Update", "ID", id, "Name", "M" + tag, "Remark", "r", "Code", "<p>段落</p>", "Scope", "3"));
+            Assert.Matches("M" + tag + "(.|\\n)*&lt;p&gt;段落&lt;/p&gt;", Get(V + "CmsLabel/Update/" + id));
             Assert.Contains(Ok, Post(V + "CmsLabel/Delete", "idList", id));
             Assert.Contains("指定标识的标签不存在", Get(V + "CmsLabel/Update/" + id));
             Assert.Contains("\"success\":false", Post(V + "CmsLabel/Delete", "idList", id));
@@ -74,7 +74,9 @@ namespace SiteTests
             ajax.Headers.Add("X-Requested-With", "XMLHttpRequest");
             Assert.Contains("\"text\":\"D" + tag + "\"", admin.SendAsync(ajax).Result.Content.ReadAsStringAsync().Result);
             Assert.Contains("栏目 1", Get(V + "CmsContentField/Channel?channelID=1"));
-            Assert.Contains(Ok, Post(V + "CmsContentField/Channel", "channelID", "1", "idList", id));
+            Assert.Contains(Ok, Post(V + "CmsContentField/Channel", "channelID", "1", "idList", "1," + id));
+            Assert.Contains("\"name\":\"F" + tag + "\"", Get(V + "CmsContent/GetFieldList?channelID=1"));
+            Assert.Contains("value=\"1," + id + "\"", Get(V + "CmsContentField/Channel?channelID=1"));
             Assert.Contains(Ok, Post(V + "CmsContentField/Update", "ID", id, "Name", "F" + tag, "Description", "E" + tag, "ChannelID", "1", "Status", "0"));
             Assert.Contains("E" + tag, Get(V + "CmsContentField/Update/" + id));
             Assert.Contains(Ok, Post(V + "CmsContentField/Delete", "idList", id));
@@ -103,7 +105,7 @@ namespace SiteTests
         {
             Assert.Contains("\"name\":\"Author\"", Get(V + "CmsContent/GetFieldList?channelID=1"));
             Assert.Contains("指定标识的栏目不存在", Post(V + "CmsContent/Add", "ChannelID", "999999", "Title", "T" + tag));
-            Assert.Contains(Ok, Post(V + "CmsContent/Add", "ChannelID", "1", "Title", "T" + tag, "Status", "1", "extend_Author", "A" + tag));
+            Assert.Contains(Ok, Post(V + "CmsContent/Add", "ChannelID", "1", "Title", "T" + tag, "Status", "1", "Content", "<p>段落</p>", "extend_Author", "A" + tag));
             string id = SystemTests.IdOf(Get(V + "CmsContent/Index?ChannelID=1&Status=1&Key=" + tag), "T" + tag);
             Assert.DoesNotContain("T" + tag, Get(V + "CmsContent/Index?Status=2&Key=" + tag));
             Assert.Contains("value=\"A" + tag + "\"", Get(V + "CmsContent/Update/" + id));

@@ -31,6 +31,21 @@ namespace SiteTests
 
         const string Ok = "\"success\":true";
 
+        /// <summary>A new client signed in as a new user whose new role holds the rights (MisRole Rights) given by ID.</summary>
+        HttpClient UserHolding(string name, params string[] rights)
+        {
+            Assert.Contains(Ok, Post(V + "MisRole/Add", "Flag", name, "Name", name, "DataAuth", "0"));
+            string role = IdOf(Get(V + "MisRole/Index?Name=" + name), name);
+            var grant = new List<string> { "Role.ID", role };
+            for (int i = 0; i < rights.Length; i++) grant.AddRange(new[] { "MenuList[" + i + "].MenuID", rights[i] });
+            Assert.Contains(Ok, Post(V + "MisRole/Rights", grant.ToArray()));
+            Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", name, "Password", "p" + tag, "UserType", "3", "IsEnabled", "true"));
+            Assert.Contains(Ok, Post(V + "MisUserRole/Update", "id", IdOf(Get(V + "MisUser/Index?UserName=" + name), name), "idList", role));
+            var client = Site.Client();
+            Assert.Contains(Ok, SignIn.As(client, name, "p" + tag));
+            return client;
+        }
+
         [Fact]
         public void ChangePassword_ChecksOldAndRepeated_AndTheNewPasswordSignsIn()
         {
@@ -202,19 +217,40 @@ namespace SiteTests
             }
             // A role that holds the right of menu 3 (角色管理) only
             Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "M" + tag, "Name", "M" + tag, "MenuID", "3", "Type", "0"));
-            string right = IdOf(Get(V + "MisRights/Index?menuID=3"), "M" + tag);
-            Assert.Contains(Ok, Post(V + "MisRole/Add", "Flag", "M" + tag, "Name", "M" + tag, "DataAuth", "0"));
-            string role = IdOf(Get(V + "MisRole/Index?Name=M" + tag), "M" + tag);
-            Assert.Contains(Ok, Post(V + "MisRole/Rights", "Role.ID", role, "MenuList[0].MenuID", right, "MenuList[0].Type", "0"));
-            Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "m" + tag, "Password", "p" + tag, "UserType", "3", "IsEnabled", "true"));
-            Assert.Contains(Ok, Post(V + "MisUserRole/Update", "id", IdOf(Get(V + "MisUser/Index?UserName=m" + tag), "m" + tag), "idList", role));
-            using (var second = Site.Client())
+            using (var second = UserHolding("m" + tag, IdOf(Get(V + "MisRights/Index?menuID=3"), "M" + tag)))
             {
-                Assert.Contains(Ok, SignIn.As(second, "m" + tag, "p" + tag));
                 main = second.GetStringAsync(SignIn.Home + "Main").Result;
                 Assert.Contains(">角色管理</a>", main);
                 Assert.DoesNotContain("用户管理", main);
                 Assert.DoesNotContain("MisUser/Index", main);
+            }
+        }
+
+        [Fact]
+        public void ActionRights_TheSeededRightsOpenTheirPages_APageGrantAloneIsRefused()
+        {
+            using (var holder = UserHolding("a" + tag, "1", "2"))
+            {
+                Assert.Contains("新增用户", holder.GetStringAsync(V + "MisUser/Add").Result);
+                Assert.Contains(">SysAdmin<", holder.GetStringAsync(V + "MisRole/Index").Result);
+            }
+            Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "B" + tag, "Name", "B" + tag, "MenuID", "0", "Type", "1"));
+            string right = IdOf(Get(V + "MisRights/Index"), "B" + tag);
+            Assert.Contains(Ok, Post(V + "MisRights/AddPage", "RightsID", right, "Flag", "B" + tag, "Name", "B", "AreaName", "basic", "ControllerName", "MisUser", "ActionName", "Add", "HttpMethod", "get"));
+            using (var other = UserHolding("b" + tag, right))
+                Assert.Contains("没有权限", other.GetStringAsync(V + "MisUser/Add").Result);
+        }
+
+        [Fact]
+        public void LogScreen_PagesHoldNoRowTwice_AndLinkTheNextPage()
+        {
+            for (int i = 0; i < 3; i++) Dradatec.WebFrame.LogManager.DbLogWrite("登录", "第" + i + "条", "/t", "p" + tag);
+            var seen = new HashSet<string>();
+            for (int page = 1; page <= 3; page++)
+            {
+                string html = Get(V + "MisLog/Index?Oper=p" + tag + "&PageSize=1&CurrPage=" + page);
+                Assert.Contains("CurrPage=" + (page + 1) + "\">下一页", html);
+                Assert.True(seen.Add(Regex.Match(html, "第\\d条").Value));
             }
         }
 

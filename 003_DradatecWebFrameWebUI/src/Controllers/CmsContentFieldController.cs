@@ -40,12 +40,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpGet]
         public ActionResult Channel(Int32 channelID)
         {
+            List<CmsContentField> list = new CmsContentField().Set(s => s.ChannelID == channelID && s.Status == 1).FindList();
             if (Request.IsAjaxRequest() == false)
             {
                 ViewBag.ChannelID = channelID;
-                return View();
+                return View(list);
             }
-            List<CmsContentField> list = new CmsContentField().Set(s => s.ChannelID == channelID && s.Status == 1).FindList();
             var json = list.Select(s => new { id = s.ID, text = s.Description });
             return Content(json.ToJson());
         }
@@ -59,7 +59,8 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Channel(Int32 channelID, String idList)
         {
             CmsChannel channel = new CmsChannel().Find(channelID);
-            return true.ToJsonResult();
+            List<int> idFieldList = (idList ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+            return new CmsContentField().RelevanceFieldList(channelID, idFieldList).ToJsonResult();
         }
 
         /// <summary>

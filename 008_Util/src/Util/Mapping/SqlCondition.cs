@@ -162,7 +162,8 @@ namespace Util.Mapping
             if ( currPage < 1 )
                 currPage = 1;
             var pms = new DynamicParameters();
-            string sql = BuildSelect( pms ) + " LIMIT @pageOffset, @pageSize";
+            // 主键ID排在最后,使各页不重复、不遗漏记录
+            string sql = BuildSelect( pms ) + ( _sorts.Count > 0 ? "," : " ORDER BY " ) + "`ID` LIMIT @pageOffset, @pageSize";
             pms.Add( "pageOffset", ( currPage - 1 ) * pageSize );
             pms.Add( "pageSize", pageSize );
             return _mapper.ReadList( sql, pms );

@@ -14,7 +14,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         public ViewResult Index(FindPageListInput input)
         {
             FindPageListOutput output = logto.FindPageList(input);
-            return View("~/Views/ManageUI/MisLog/Index.cshtml", new MisLogViewModel { DatBegin = input.DatBegin, DatEnd = input.DatEnd, Oper = input.Oper, RecordCount = output.RecordCount, LogList = output.LogList });
+            return View("~/Views/ManageUI/MisLog/Index.cshtml", new MisLogViewModel { DatBegin = input.DatBegin, DatEnd = input.DatEnd, Oper = input.Oper, PageSize = input.PageSize, CurrPage = input.CurrPage, RecordCount = output.RecordCount, LogList = output.LogList });
         }     
     }
 }
