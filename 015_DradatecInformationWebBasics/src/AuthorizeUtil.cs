@@ -1,7 +1,4 @@
-using Dradatec.Information.Core;
 using Dradatec.Information.Common;
-using Dradatec.Application.DevSupport;
-using Dradatec.Information.Services.Defines;
 namespace Dradatec.Information.WebBasics
 {
     /// <summary>
