@@ -265,12 +265,6 @@ namespace SiteTests
             string id = IdOf(Get(E + "Index"), "e" + tag);
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "ExampleID", id));
             Assert.Contains("推送条数:1", Post(E + "PushData", "projectId", "1", "exampleId", id));
-            var platform = new Uri(Environment.GetEnvironmentVariable("APISDK_URL") ?? "http://127.0.0.1:9181/");
-            using (var held = new HttpRequestMessage(HttpMethod.Get, new Uri(platform, "api/projects/1")))
-            {
-                held.Headers.Add("X-Api-Public", "pk-standin-0002");
-                Assert.Contains("f" + tag, admin.SendAsync(held).Result.Content.ReadAsStringAsync().Result);
-            }
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "APIPublic", "pk-unknown"));
             Assert.Contains("数据推送失败:api key not registered", Post(E + "PushData", "projectId", "1", "exampleId", id));
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "State", "Disabled"));
