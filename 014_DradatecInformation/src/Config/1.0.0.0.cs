@@ -172,8 +172,8 @@ namespace Dradatec.Information.Common {
 		private string _key;
 		private T _value;
 		public KeyValueInfo(string key, T value) { _key = key; _value = value; }
-		public string Key { get { return _key; } set { _key = value; } }
-		public T Value { get { return _value; } set { _value = value; } }
+		public string Key { [MethodImpl(MethodImplOptions.NoInlining)]get { return _key; } [MethodImpl(MethodImplOptions.NoInlining)]set { _key = value; } }
+		public T Value { [MethodImpl(MethodImplOptions.NoInlining)]get { return _value; } [MethodImpl(MethodImplOptions.NoInlining)]set { _value = value; } }
 	}
 	/// <summary>
 	/// One cached page entry: its key, a time stamp and the HTML text.
@@ -211,8 +211,8 @@ namespace Dradatec.Information.Common {
 		private int _userID;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string _guidCode;
-		public int UserID { get { return _userID; } set { _userID = value; } }
-		public string GuidCode { get { return _guidCode; } set { _guidCode = value; } }
+		public int UserID { [MethodImpl(MethodImplOptions.NoInlining)]get { return _userID; } [MethodImpl(MethodImplOptions.NoInlining)]set { _userID = value; } }
+		public string GuidCode { [MethodImpl(MethodImplOptions.NoInlining)]get { return _guidCode; } [MethodImpl(MethodImplOptions.NoInlining)]set { _guidCode = value; } }
 	}
 	public class UserManager {
 		/// <summary>
@@ -229,6 +229,7 @@ namespace Dradatec.Information.Common {
 		/// <summary>
 		/// 身份名:5位用户ID + 32位Guid + 3位随机数
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetIdentityName(int userID, string guidCode) {
 			return userID.ToString().PadLeft(5, '0') + guidCode + new Random().Next(100, 1000);
 		}
@@ -236,6 +237,7 @@ namespace Dradatec.Information.Common {
 		/// Returns the same pair, a user ID and a guid code, that GetIdentityName takes as its
 		/// inputs.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Dradatec.Information.Common.UserCertificate GetUserCertificate(string identityName) {
 			if (identityName == null || identityName.Length != 40) { return null; }
 			return new UserCertificate() { UserID = Convert.ToInt32(identityName.Substring(0, 5)), GuidCode = identityName.Substring(5, 32) };
@@ -243,15 +245,14 @@ namespace Dradatec.Information.Common {
 		/// <summary>
 		/// 超时时间内有访问的在线记录数
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int GetOnlineCount() {
 			return new MisUserOnline().GetCount("DatLastTime >= @Time", new Util.Database.DbParamCollection { { "Time", System.Data.DbType.DateTime, DateTime.Now.AddSeconds(-TimeOutSeconds) } });
 		}
 		/// <summary>
-		/// Reports failure in two ways: a bool return and a text message in error.
-		/// </summary>
-		/// <summary>
 		/// 登录:清除该用户超时的在线记录,新建在线记录并写认证票据(名为身份名)
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool Login(Dradatec.Information.Modules.MisUser usr, out string error) {
 			if (!usr.IsEnabled) { error = "用户账号不允许登录系统"; return false; }
 			DateTime now = DateTime.Now;
@@ -269,6 +270,7 @@ namespace Dradatec.Information.Common {
 		/// <summary>
 		/// 退出:删除在线记录,清除认证票据
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void LogOff(string identityName) {
 			UserCertificate cert = GetUserCertificate(identityName);
 			if (cert != null) { new MisUserOnline().DeleteByUserGuid(cert.GuidCode); }
