@@ -162,8 +162,7 @@ namespace Dradatec.Information.Services
             var ids = ( idList ?? "" ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Select( s => Convert.ToInt32( s.Trim() ) ).ToArray();
             if ( ids.Contains( Dradatec.Application.WebBasics.UserContext.Identity().User.ID ) )
                 throw new ApiRuntimeException( "不能删除自己" );
-            UserService.Instance.Delete( ids );
-            return ids.Length > 0;
+            return UserService.Instance.Delete( ids );
         }
 
         /// <summary>

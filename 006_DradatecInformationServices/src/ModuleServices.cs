@@ -60,12 +60,13 @@ namespace Dradatec.Information.Services
         }
 
         /// <summary>
-        /// 删除用户及其角色
+        /// 删除用户及其角色,回复是否删除了记录
         /// </summary>
-        public new void Delete( int[] idList )
+        public new bool Delete( int[] idList )
         {
-            new MisUser().DeleteAll( idList.ToList() );
+            bool deleted = new MisUser().DeleteAll( idList.ToList() );
             foreach ( var id in idList ) { CacheHelper.RemoveUser( id ); CacheHelper.RemoveRightsPages( id ); }
+            return deleted;
         }
 
         /// <summary>

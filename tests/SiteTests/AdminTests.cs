@@ -193,6 +193,7 @@ namespace SiteTests
             Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_userrole WHERE UserID = " + id));
             Assert.Contains("不能删除自己", Post(U + "Delete", "idList", "1," + id));
             Assert.Contains("删除用户成功", Post(U + "Delete", "idList", id));
+            Assert.Contains("\"Success\":false", Post(U + "Delete", "idList", id));
             Assert.DoesNotContain("w" + tag, Get(U + "Index"));
         }
 
