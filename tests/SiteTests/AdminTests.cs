@@ -59,7 +59,7 @@ namespace SiteTests
         }
 
         [Fact]
-        public void Log_ListsTheSignInRows_AndMaintainEchoesItsModel()
+        public void LogAndMaintainScreens_ShowTheSignInRowsAndTheGivenModel()
         {
             Assert.Contains("登录成功", Get(A + "MisLog/Index?Oper=admin"));
             Assert.DoesNotContain("登录成功", Get(A + "MisLog/Index?Oper=nosuch" + tag));
