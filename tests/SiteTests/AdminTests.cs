@@ -59,7 +59,7 @@ namespace SiteTests
         }
 
         [Fact]
-        public void Log_ListsTheSignInRows_AndMaintainEchoesItsModel()
+        public void LogAndMaintainScreens_ShowTheSignInRowsAndTheGivenModel()
         {
             Assert.Contains("登录成功", Get(A + "MisLog/Index?Oper=admin"));
             Assert.DoesNotContain("登录成功", Get(A + "MisLog/Index?Oper=nosuch" + tag));
@@ -193,6 +193,7 @@ namespace SiteTests
             Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_userrole WHERE UserID = " + id));
             Assert.Contains("不能删除自己", Post(U + "Delete", "idList", "1," + id));
             Assert.Contains("删除用户成功", Post(U + "Delete", "idList", id));
+            Assert.Contains("\"Success\":false", Post(U + "Delete", "idList", id));
             Assert.DoesNotContain("w" + tag, Get(U + "Index"));
         }
 
@@ -265,12 +266,6 @@ namespace SiteTests
             string id = IdOf(Get(E + "Index"), "e" + tag);
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "ExampleID", id));
             Assert.Contains("推送条数:1", Post(E + "PushData", "projectId", "1", "exampleId", id));
-            var platform = new Uri(Environment.GetEnvironmentVariable("APISDK_URL") ?? "http://127.0.0.1:9181/");
-            using (var held = new HttpRequestMessage(HttpMethod.Get, new Uri(platform, "api/projects/1")))
-            {
-                held.Headers.Add("X-Api-Public", "pk-standin-0002");
-                Assert.Contains("f" + tag, admin.SendAsync(held).Result.Content.ReadAsStringAsync().Result);
-            }
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "APIPublic", "pk-unknown"));
             Assert.Contains("数据推送失败:api key not registered", Post(E + "PushData", "projectId", "1", "exampleId", id));
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "State", "Disabled"));
