@@ -42,6 +42,7 @@ namespace Dradatec.Datasource.Modules
         public string Title { get; set; }
         public int PrimaryModuleID { get; set; }
         public int ForeignModuleID { get; set; }
+        public DateTime DatCreate { get; set; }
         public List<RelationField> AllFields { get; set; }
     }
 
@@ -68,7 +69,7 @@ namespace Dradatec.Datasource.Modules
         {
             var r = Search( m => m.ID == id ).FirstOrDefault();
             if ( r == null ) throw new ArgumentException( "关系不存在" );
-            return new RelationInfo { ID = r.ID, Title = r.Title, PrimaryModuleID = r.PrimaryModuleID, ForeignModuleID = r.ForeignModuleID, AllFields = r.fields };
+            return new RelationInfo { ID = r.ID, Title = r.Title, PrimaryModuleID = r.PrimaryModuleID, ForeignModuleID = r.ForeignModuleID, DatCreate = r.DatCreate, AllFields = r.fields };
         }
 
         public int Delete( int[] ids )
