@@ -31,6 +31,18 @@ namespace SiteTests
 
         const string Ok = "\"success\":true";
 
+        /// <summary>The name/value pairs of the page's first form as rendered, with one field changed.</summary>
+        internal static string[] Rendered(string page, string field = null, string value = null)
+        {
+            var nv = new List<string>();
+            foreach (Match f in Regex.Matches(page.Substring(0, page.IndexOf("</form>")), "name=\"([\\w.\\[\\]]+)\" value=\"([^\"]*)\""))
+            {
+                nv.Add(f.Groups[1].Value);
+                nv.Add(f.Groups[1].Value == field ? value : f.Groups[2].Value);
+            }
+            return nv.ToArray();
+        }
+
         [Fact]
         public void ChangePassword_ChecksOldAndRepeated_AndTheNewPasswordSignsIn()
         {
@@ -53,11 +65,10 @@ namespace SiteTests
             Assert.Contains(">admin<", Get(V + "MisUser/Index"));
             Assert.Contains(Ok, Post(V + "MisUser/Add", "UserName", "u" + tag, "Password", "p" + tag, "NickName", "N" + tag, "UserType", "3", "IsEnabled", "true"));
             string id = IdOf(Get(V + "MisUser/Index?UserName=u" + tag), "u" + tag);
-            var form = Regex.Matches(Get(V + "MisUser/Update/" + id), "name=\"(\\w+)\" value=\"([^\"]*)\"");
-            var nv = new List<string>();
-            foreach (Match f in form) { nv.Add(f.Groups[1].Value); nv.Add(f.Groups[1].Value == "NickName" ? "M" + tag : f.Groups[2].Value); }
-            Assert.Contains(Ok, Post(V + "MisUser/Update", nv.ToArray()));
+            Query("UPDATE mis_user SET Email = 'e" + tag + "', PwdErrorCount = 2 WHERE ID = " + id);
+            Assert.Contains(Ok, Post(V + "MisUser/Update", Rendered(Get(V + "MisUser/Update/" + id), "NickName", "M" + tag)));
             Assert.Contains("M" + tag, Get(V + "MisUser/Index?UserName=u" + tag));
+            Assert.Equal("e" + tag + " 2", Query("SELECT CONCAT(Email, ' ', PwdErrorCount) FROM mis_user WHERE ID = " + id)); // kept, not on the form
             using (var user = Site.Client()) Assert.Contains(Ok, SignIn.As(user, "u" + tag, "p" + tag)); // the update kept the password
             Assert.Contains("无该类别", Get(V + "MisUser/UpdateProperty/" + id + "?type=nosuch"));
             Assert.Contains("不能删除自己", Post(V + "MisUser/Delete", "idList", "1"));
@@ -76,7 +87,10 @@ namespace SiteTests
             Assert.Contains("已被占用", Post(V + "MisRole/Update", "ID", id, "Flag", "SysAdmin", "Name", "R" + tag, "DataAuth", "0"));
             Assert.Contains(Ok, Post(V + "MisRole/Update", "ID", id, "Flag", "F" + tag, "Name", "S" + tag, "DataAuth", "1"));
             Assert.Contains("S" + tag, Get(V + "MisRole/Update/" + id));
-            Assert.Contains("系统管理", Get(V + "MisRole/Rights?roleID=" + id));
+            string rights = Get(V + "MisRole/Rights?roleID=" + id);
+            Assert.Contains("系统管理", rights);
+            Assert.Contains(Ok, Post(V + "MisRole/Rights", Rendered(rights)));
+            Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_roleextend WHERE MenuID = 0 AND RoleID = " + id)); // the blank row posts nothing
             Assert.Contains("无权访问", Post(V + "MisRole/Delete", "idList", "999999"));
             Assert.Contains(Ok, Post(V + "MisRole/Delete", "idList", id));
             Assert.DoesNotContain("S" + tag, Get(V + "MisRole/Index"));
