@@ -162,6 +162,10 @@ namespace SiteTests
             Assert.Contains("角色授权成功", Post(R + "Rights", "ID", id, "RightsID", "1", "TenantID", "1", "TenantID", "2", "ProjectID", "1", "ExampleID", "1", "ExampleID", "2"));
             Assert.Contains("checked", Get(R + "Rights?roleId=" + id));
             Assert.Equal("4", Query("SELECT COUNT(*) FROM mis_datarights WHERE RoleID = " + id));
+            var shown = new System.Collections.Generic.List<string> { "ID", id };
+            foreach (Match m in Regex.Matches(Get(R + "Rights?roleId=" + id), "name=\"(\\w+)\" value=\"(\\d+)\" checked")) shown.AddRange(new[] { m.Groups[1].Value, m.Groups[2].Value });
+            Assert.Contains(Ok, Post(R + "Rights", shown.ToArray())); // as rendered: the listed grants stay, no empty (0) one is added
+            Assert.Equal("1 1", Query("SELECT CONCAT(COUNT(*), ' ', MIN(TenantID * ProjectID * ExampleID)) FROM mis_datarights WHERE RoleID = " + id));
             Assert.Contains(Ok, Post(R + "Rights", "ID", id, "TenantID", "1"));
             Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_datarights WHERE RoleID = " + id));
             Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_rolerights WHERE RoleID = " + id));

@@ -114,7 +114,15 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// </summary>
 		/// <param name="roleId">角色标识</param>
 		public ActionResult Rights( int roleId ) {
+			// 数据权限在已有的租户、项目、环境中勾选,已授予的勾上
+			var dataRights = Dradatec.Information.SqlAop.DbContext.MisDataRightsRepository.FindList( m => m.RoleID == roleId );
+			ViewBag.Tenants = Dradatec.Information.SqlAop.DbContext.MisTenantRepository.FindAll();
+			ViewBag.Projects = ProjectService.Instance.GetList( m => true );
+			ViewBag.Examples = Dradatec.Information.SqlAop.DbContext.MisProjectExampleRepository.FindAll();
 			return View( new MisRoleViewModel {
+				TenantID = dataRights.Select( m => m.TenantID ).Distinct().ToList(),
+				ProjectID = dataRights.Select( m => m.ProjectID ).Distinct().ToList(),
+				ExampleID = dataRights.Select( m => m.ExampleID ).Distinct().ToList(),
 				ID = roleId,
 				CurrentInfo = RoleService.Get( roleId ),
 				MisRightsList = Dradatec.Information.SqlAop.DbContext.MisRightsRepository.FindList( m => m.ProjectID == CurrentProject ),
