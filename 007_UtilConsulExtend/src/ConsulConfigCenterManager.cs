@@ -160,7 +160,7 @@ namespace Util.ConsulExtend {
             var raw = await _client.KV.Get(key);
             // A missing value or an empty byte array both yield default(T) instead of a
             // deserialisation error.
-            if (raw == null) return default;
+            if (raw == null || raw.Response == null) return default;
             var value = raw.Response.Value;
             if (value == null || value.Length <= 0) return default;
             var content = Encoding.UTF8.GetString(value);

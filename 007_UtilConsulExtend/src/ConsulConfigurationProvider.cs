@@ -3,6 +3,7 @@ using Microsoft.Extensions.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
@@ -74,15 +75,20 @@ namespace Util.ConsulExtend {
             // Blocks on the async call, so Load waits synchronously for the store.
             var response = _client.KV.List(_configKey).Result;
             var baseConfig = response.Response;
-            KVPair appConfig = baseConfig.SingleOrDefault(t => t.Key == _configKey + "/appsettings.json");
-            // Without an appsettings.json entry under the key, nothing loads and no polling
-            // starts.
+            KVPair appConfig = baseConfig?.SingleOrDefault(t => t.Key == _configKey + "/appsettings.json");
+            // Without an appsettings.json entry under the key (or without the key), nothing loads
+            // and no polling starts.
             if (appConfig == null)
                 return;
 
             //开启轮询
             if (_reloadOnChanges && _runTask == null)
                 this._runTask = Task.Factory.StartNew(CheckForChangesAsync, TaskCreationOptions.LongRunning);
+
+            //加载主配置 appsettings.json（空值不解析）
+            if (appConfig.Value != null && appConfig.Value.Length > 0)
+                foreach (var pair in new ConfigurationBuilder().AddJsonStream(new MemoryStream(appConfig.Value)).Build().AsEnumerable())
+                    if (pair.Value != null) Data[pair.Key] = pair.Value;
 
             ConsulConfigurationProvider instance = this;
             //动态加载配置
@@ -212,6 +218,7 @@ namespace Util.ConsulExtend {
         /// <param name="o">查询结果</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool HasChanged(QueryResult<KVPair[]> o) {
+            bool changed = false;
             try {
 
                 foreach (var item in o.Response) {
@@ -219,28 +226,26 @@ namespace Util.ConsulExtend {
                     // change detection.
                     var obj = Cache<LocalConsulConfigCache>.GetValue(item);
                     if (obj == null) {
-                        base.Data[item.Key.Replace(_configKey + "/", "")] = System.Text.Encoding.UTF8.GetString(item.Value);
+                        base.Data[item.Key.Replace(_configKey + "/", "").Replace('/', ':')] = System.Text.Encoding.UTF8.GetString(item.Value);
                         Cache<LocalConsulConfigCache>.Add(item);
                         continue;
                     }
                     if (LocalConsulConfigCache.IsChanged(obj, item)) {
+                        changed = true;
                         return true;
                     }
                 }
 
-                // The wait index is reset on every path that reports no change.
-                _lastIndex = 0;
                 return false;
             }
             catch (Exception) {
-                _lastIndex = 0;
                 return false;
             }
             finally
             {
-                // Cache entries for every returned key are removed on exit, so each call starts
-                // with an empty cache for them.
-                if (o.Response != null)
+                // After a change the cache entries of every returned key are removed, so the next
+                // call caches the new values.
+                if (changed && o.Response != null)
                 {
                     foreach (var item in o.Response)
                     {
