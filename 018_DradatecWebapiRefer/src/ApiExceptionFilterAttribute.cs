@@ -25,7 +25,12 @@ namespace Dradatec.WebapiRefer
                 Log4NetTool.WriteError("Util", context.Exception.ToString());
                 Util.Monitor.MonitorManager.LogDotNetError(context.Exception);
             }
-            // Only non-success responses are changed; if Response is null nothing is rewritten.
+            // A thrown exception leaves no response yet, so a 500 is made for the body below.
+            if (context.Response == null && context.Exception != null)
+            {
+                context.Response = context.Request.CreateResponse(HttpStatusCode.InternalServerError);
+            }
+            // Only non-success responses are changed.
             if (context != null && context.Response != null && context.Response.IsSuccessStatusCode == false)
             {
                 switch (context.Response.StatusCode)

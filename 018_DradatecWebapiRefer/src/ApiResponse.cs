@@ -19,7 +19,7 @@ namespace Dradatec.WebapiRefer
         /// <summary>
         /// 跨域URL变化 支持正则跨域域名
         /// </summary>
-        public bool IsCrossDomain { get { return true; } set { _mIsCrossDomain = value; } }
+        public bool IsCrossDomain { get { return _mIsCrossDomain; } set { _mIsCrossDomain = value; } }
 
         private string _mRedirectUrl = null;
         /// <summary>
@@ -84,8 +84,7 @@ namespace Dradatec.WebapiRefer
                 _mResponseMessage.Headers.Add("Set-Cookie", response.Headers.GetValues("Set-Cookie"));
             }
 
-            // Reads the backing field, not the property, so CORS headers are added only after
-            // IsCrossDomain has been set to true.
+            // CORS headers are added only after IsCrossDomain has been set to true.
             if (_mIsCrossDomain)
             {
                 if (_mResponseMessage != null)

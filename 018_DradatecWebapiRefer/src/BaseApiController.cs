@@ -34,10 +34,9 @@ namespace Dradatec.WebapiRefer
         /// </summary>
         protected bool IsCrossDomain
         {
-            // Always reports true; the value passed to the setter is stored but never read here.
             get
             {
-                return true;
+                return _mIsCrossDomain;
             }
             set { _mIsCrossDomain = value; }
         }
@@ -114,13 +113,15 @@ namespace Dradatec.WebapiRefer
         }
 
         /// <summary>
-        /// MediaType and RedirectUrl must be copied before SetResponse, because SetResponse reads
-        /// them to set headers.
+        /// MediaType, RedirectUrl, ApiCookie and IsCrossDomain must be copied before SetResponse,
+        /// because SetResponse reads them to set headers.
         /// </summary>
         protected HttpResponseMessage GetResponse(string content)
         {
             ApiApiResponse.MediaType = MediaType;
             ApiApiResponse.RedirectUrl = RedirectUrl;
+            ApiApiResponse.ApiCookie = ApiCookie;
+            ApiApiResponse.IsCrossDomain = IsCrossDomain;
             // A null content becomes an empty body rather than a null Content.
             ApiApiResponse.SetResponse(new HttpResponseMessage { Content = new StringContent(content ?? string.Empty) });
             return ApiApiResponse.GetResponse();
@@ -134,6 +135,8 @@ namespace Dradatec.WebapiRefer
         {
             ApiApiResponse.MediaType = MediaType;
             ApiApiResponse.RedirectUrl = location;
+            ApiApiResponse.ApiCookie = ApiCookie;
+            ApiApiResponse.IsCrossDomain = IsCrossDomain;
             ApiApiResponse.SetResponse(new HttpResponseMessage(System.Net.HttpStatusCode.Redirect));
             return ApiApiResponse.GetResponse();
         }
