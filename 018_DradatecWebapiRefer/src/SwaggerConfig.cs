@@ -39,21 +39,23 @@ namespace Dradatec.WebapiRefer
         {
             try
             {
+                _apiXmlPath = sInfo.XmlPath;
                 GlobalConfiguration.Configuration.EnableSwagger(c =>
                 {
                     if (sInfo.VersionSwagger == null) {
                         c.SingleApiVersion(sInfo.VersionName, sInfo.Title != null ? sInfo.Title : "QUALALIX-Api WS");
                     }
                     else {
-                        // SingleApiVersion is called once per entry.
-                        foreach (var vsInfo in sInfo.VersionSwagger) {
-                            c.SingleApiVersion(vsInfo.VersionName,
-                                vsInfo.Title != null ? vsInfo.Title : "QUALALIX-Api WS");
-                        }
+                        // Every entry is one documented version, each listing all actions.
+                        c.MultipleApiVersions((apiDesc, version) => true, vc => {
+                            foreach (var vsInfo in sInfo.VersionSwagger) {
+                                vc.Version(vsInfo.VersionName,
+                                    vsInfo.Title != null ? vsInfo.Title : "QUALALIX-Api WS");
+                            }
+                        });
                     }
                    
-                    // _apiXmlPath is never assigned here, so XML comments are included only if
-                    // another member of this class sets it.
+                    // _apiXmlPath is the XmlPath of the given info.
                     if (!string.IsNullOrEmpty(_apiXmlPath))
                     {
                         c.IncludeXmlComments(_apiXmlPath);

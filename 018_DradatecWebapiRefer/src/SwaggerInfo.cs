@@ -18,6 +18,16 @@ namespace Dradatec.WebapiRefer
         public string Version { get; set; }
 
         /// <summary>
+        /// 接口文档版本名
+        /// </summary>
+        public string VersionName { get; set; }
+
+        /// <summary>
+        /// 多版本接口文档，每项一个版本（VersionName、Title）
+        /// </summary>
+        public List<SwaggerInfo> VersionSwagger { get; set; }
+
+        /// <summary>
         /// 接口文档标题
         /// </summary>
         public string Title { get; set; }
