@@ -40,9 +40,9 @@ namespace Dradatec.WebapiRefer
 
             var method = request.Method.Method;
 
-            // The suffix match is plain text, so a controllerName of "User" also matches a key
-            // ending in "AppUser".
-            foreach (var item in dictionary.Keys.Where(k => { return k.EndsWith(controllerName); }))
+            // The leading dot keeps a longer name from matching: "User" gives ".User", which
+            // "Ns.AppUser" does not end with.
+            foreach (var item in dictionary.Keys.Where(k => { return k.EndsWith("." + controllerName); }))
             {
                 // A handler is found only when a type whose full name is the method, an
                 // underscore, then the matched name also exists. For example, GET with "Ns.User"
