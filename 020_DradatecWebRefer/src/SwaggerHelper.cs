@@ -67,9 +67,9 @@ namespace Dradatec.WebRefer {
                         }
                     });
                 }
-                // Every action goes into every document regardless of group, so with several
-                // groups each document lists all endpoints.
-                options.DocInclusionPredicate((m, n) => true);
+                // With groups, a document lists the actions of its group and those without one;
+                // otherwise the one document lists every action.
+                options.DocInclusionPredicate((m, n) => apiInfo.Groups.IsEmpty() || n.GroupName == null || n.GroupName == m);
                 // Set the comments path for the Swagger JSON and UI and include xml comments.
                 string xmlPath;
                 // 取出所有程序集
@@ -87,8 +87,8 @@ namespace Dradatec.WebRefer {
                     // .xml file get here, so the load below finds the file.
                     xmlPath = ReflectHelper.GetAssemblyPath(item.Name, n => n + ".xml");
                     options.IncludeXmlComments(xmlPath);
-                    // Each loop adds another enum filter bound to that assembly's XML file, so an
-                    // enum schema passes through one filter per loaded file.
+                    // Each loop adds another enum filter bound to that assembly's XML file; a
+                    // filter describes only the enums of its own assembly.
                     options.SchemaFilter<DescribeEnumMembers>(XDocument.Load(xmlPath));
                 }
                 // 添加全局变量请求头验证
@@ -203,8 +203,9 @@ namespace Dradatec.WebRefer {
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void Apply(OpenApiSchema schema, SchemaFilterContext context) {
-                // Acts only on enum types that already have enum values in their schema.
-                if (schema.Enum != null && schema.Enum.Count > 0 && context.Type.IsEnum) {
+                // Acts only on enum types of this XML file's assembly that already have enum
+                // values in their schema.
+                if (schema.Enum != null && schema.Enum.Count > 0 && context.Type.IsEnum && context.Type.Assembly.GetName().Name == _xmlCommentsMemberName) {
                     if (schema.Description.IsEmpty()) {
                         schema.Description = "";
                     }
@@ -230,10 +231,9 @@ namespace Dradatec.WebRefer {
                             // The cast to int throws for enums backed by other underlying types.
                             var xmlEnumValue = ((int)Enum.Parse(context.Type, name)).ToString();
 
-                            // Text is looked up only when the XML has a member named
-                            // {assembly}.Model.{TypeName}. Otherwise the item reads "1 = " with
-                            // empty text.
-                            var xmlEnumString = _xmlComments.XPathSelectElement($"//member[@name='{_xmlCommentsMemberName}.Model.{context.Type.Name}']") == null
+                            // Text is looked up only when the XML has the type's member
+                            // T:{FullName}. Otherwise the item reads "1 = " with empty text.
+                            var xmlEnumString = _xmlComments.XPathSelectElement($"//member[@name='T:{context.Type.FullName}']") == null
                                 ? null
                                 : XmlHelper.GetXmlValueOrNameFromModelAttribute(context.Type.GetMember(enumMemberName)[0]);
 
