@@ -129,7 +129,7 @@ namespace SiteTests
             Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "C" + tag, "Name", "C" + tag, "MenuID", id, "Type", "0", "IsChild", "true"));
             string child = IdOf(Get(V + "MisRights/Index?menuID=" + id), "C" + tag);
             Assert.Contains("请先删除子菜单", Post(V + "MisRights/Delete", "id", id));
-            Assert.Contains(Ok, Post(V + "MisRights/Update", "ID", child, "ProjectID", "1", "Flag", "C" + tag, "Name", "D" + tag, "MenuID", id, "Type", "0"));
+            Assert.Contains(Ok, Post(V + "MisRights/Update", "ID", child, "ProjectID", "2", "Flag", "C" + tag, "Name", "D" + tag, "MenuID", id, "Type", "0")); // stays in project 1
             Assert.Contains("D" + tag, Get(V + "MisRights/Index?menuID=" + id));
             Assert.Contains(Ok, Post(V + "MisRights/Delete", "id", child));
             Assert.Contains(Ok, Post(V + "MisRights/AddPage", "RightsID", id, "Flag", "P" + tag, "Name", "P", "ControllerName", "MisRole", "ActionName", "Index", "HttpMethod", "get"));
@@ -180,6 +180,7 @@ namespace SiteTests
             string id = IdOf(Get(V + screen + "/Index"), "A" + tag);
             Assert.Contains(Ok, Post(V + screen + "/Update", "ID", id, "ProjectID", "1", "DatCreate", "2026-01-01", "Name", "B" + tag, field, "v2", "IsEnabled", "true", "IsExternal", "false"));
             Assert.Contains("B" + tag, Get(V + screen + "/Update/" + id));
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.GetAsync(V + screen + "/Delete/" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(V + screen + "/Delete", "id", id));
             Assert.DoesNotContain("B" + tag, Get(V + screen + "/Index"));
         }
@@ -251,8 +252,18 @@ namespace SiteTests
             Assert.Contains(Ok, Post(V + "MisRights/Add", "Flag", "B" + tag, "Name", "B" + tag, "MenuID", "0", "Type", "1"));
             string right = IdOf(Get(V + "MisRights/Index"), "B" + tag);
             Assert.Contains(Ok, Post(V + "MisRights/AddPage", "RightsID", right, "Flag", "B" + tag, "Name", "B", "AreaName", "basic", "ControllerName", "MisUser", "ActionName", "Add", "HttpMethod", "get"));
+            string[] posts = { "MisUser/Add", "MisUser/Update", "MisUser/Delete", "MisProject/Add", "MisProject/Update", "MisProject/Delete", "MisMenu/Add",
+                "MisMenu/Update", "MisMenu/Delete", "MisMenuShortcut/Add", "MisMenuShortcut/Update", "MisMenuShortcut/Delete", "MisUserRole/Update" };
+            for (int i = 0; i < posts.Length; i++) // the pages of the posts, so that the action's own check answers
+                Assert.Contains(Ok, Post(V + "MisRights/AddPage", "RightsID", right, "Flag", "B" + tag + i, "Name", "B", "AreaName", "basic", "ControllerName", posts[i].Split('/')[0], "ActionName", posts[i].Split('/')[1], "HttpMethod", "post"));
             using (var other = UserHolding("b" + tag, right))
+            {
                 Assert.Contains("没有权限", other.GetStringAsync(V + "MisUser/Add").Result);
+                foreach (string post in posts) Assert.Contains("没有权限", SignIn.Post(other, V + post, "id", "0"));
+                string self = IdOf(Get(V + "MisUser/Index?UserName=b" + tag), "b" + tag);
+                Assert.Contains(Ok, SignIn.Post(other, V + "MisUser/Update", Rendered(Get(V + "MisUser/Update/" + self), "UserType", "1"))); // oneself
+                Assert.Equal("3", Query("SELECT UserType FROM mis_user WHERE ID = " + self)); // but not one's type
+            }
         }
 
         [Fact]

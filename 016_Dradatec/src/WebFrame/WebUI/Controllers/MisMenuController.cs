@@ -56,6 +56,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [ValidateInput(false)]
         public JsonResult Add(MisMenu menu)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             menu.CreateTime = DateTime.Now;
             menu.SysCreateTime = DateTime.Now;
             menu.SysUpdateTime = DateTime.Now;
@@ -98,6 +104,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [ValidateInput(false)]
         public JsonResult Update(MisMenu menu)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             menu.UpdateTime = DateTime.Now;
             menu.SysUpdateTime = DateTime.Now;
             MenuService.Instance.Modify(menu);
@@ -110,6 +122,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(int id)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             MisMenu model = MenuService.Instance.Get(id);
             model.IsDelete = 1;
             //先把节点删除

@@ -53,6 +53,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Add(MisMenuShortcut menu)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             int projectID = Util.Config.GetInt("ProjectId");
 
             menu.ProjectID = projectID;
@@ -97,6 +103,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Update(MisMenuShortcut menu)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             menu.UpdateTime = DateTime.Now;
 
             MenuShortcutService.Instance.Modify(menu);
@@ -108,8 +120,15 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
         #region 删除
 
+        [HttpPost]
         public JsonResult Delete(int id)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             //先删菜单
             List<MisMenuShortcutAction> mList = MenuShortcutActionService.Instance.GetList(m => m.MenuId==id);
 

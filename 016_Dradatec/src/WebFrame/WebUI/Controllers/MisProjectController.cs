@@ -44,6 +44,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Add(MisProject project)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             project.DatCreate = DateTime.Now;
             project.UpdateTime = DateTime.Now;
 
@@ -77,6 +83,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Update(MisProject project)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             project.UpdateTime = DateTime.Now;
 
             ProjectService.Instance.Modify(project);
@@ -89,8 +101,15 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
         #region 删除
 
+        [HttpPost]
         public JsonResult Delete(int id)
-        { 
+        {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             ProjectService.Instance.Delete(id);
 
             return Json(new { success = true, message = "删除成功" });

@@ -72,6 +72,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 // 避免跨项目关联
                 throw new ApiRuntimeException("项目ID[" + rights.ID + "]无权访问");
             }
+            rights.ProjectID = projectID;
             commandBuilder.Update(rights);
             return SucJson();
         }

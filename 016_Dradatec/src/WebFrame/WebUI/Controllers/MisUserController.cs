@@ -53,6 +53,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Add(MisUser user)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             user.DatCreate = DateTime.Now;
             user.UpdateTime = DateTime.Now;
             user.SafeLevel = 1;
@@ -95,6 +101,17 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Update(MisUser user)
         {
+            //无修改权限时只能改自己,用户类型不变
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                if (userCert.UserID != user.ID)
+                {
+                    return Json(new { success = false, message = "没有权限" });
+                }
+                user.UserType = UserService.Instance.Get(user.ID).UserType;
+            }
+
             user.UpdateTime = DateTime.Now;
             user.SafeLevel = 1;
 
@@ -171,6 +188,12 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(string idList)
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                return Json(new { success = false, message = "没有权限" });
+            }
+
             int[] idArray = Util.Parse.GetIntArrayByList(idList);
 
             int id = Util.Session.GetInteger(Constant.UserCertificateID);

@@ -2,6 +2,8 @@ using Util.Mapping;
 using Dradatec.Data.Command;
 using Dradatec.Information.Refer;
 using Dradatec.Information.Modules;
+using Dradatec.Information.Common;
+using Dradatec.Information.Services;
 using Dradatec.Web.Attributes;
 using Dradatec.Core.Exceptions;
 using System;
@@ -19,6 +21,11 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Update( int id, string idList )
         {
+            UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
+            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            {
+                throw new ApiRuntimeException("没有权限");
+            }
             foreach (string value in (idList ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 int roleID;
