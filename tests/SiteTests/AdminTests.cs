@@ -82,7 +82,7 @@ namespace SiteTests
             string id = IdOf(Get(A + controller + "/Index"), name);
             Assert.Contains(Ok, PostUpdate(controller, id, field, "v" + tag));
             Assert.Contains("v" + tag, Get(A + controller + "/Index"));
-            Assert.Contains(Ok, Get(A + controller + "/Delete/" + id));
+            Assert.Contains(Ok, Post(A + controller + "/Delete", "id", id));
             Assert.Contains("记录不存在", Post(A + controller + "/Delete", "id", id));
             Assert.Contains("记录不存在", Post(A + controller + "/Update", "ID", id, "Name", "x"));
         }
@@ -91,6 +91,7 @@ namespace SiteTests
         public void MenuShortcuts_AddUpdateDelete_AndRefuseAMissingOne()
         {
             AddUpdateDelete("MisMenuShortcut", "s" + tag, "Name", "Name", "s" + tag, "MenuUrl", "/x", "IsEnabled", "true");
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(A + "MisMenuShortcut/Delete/999999").Result.StatusCode);
         }
 
         [Fact]
@@ -100,6 +101,20 @@ namespace SiteTests
             Assert.Contains("<p>1 主系统", Get(A + "MisProject/SelfConfig"));
             Assert.Contains("\"success\":true", Post(A + "MisProject/SelfConfig", "json", "{\"Name\":\"SysLogoUrl\",\"Value\":\"l" + tag + "\"}"));
             Assert.Contains("value=\"l" + tag + "\"", Get(A + "MisConfig/Index"));
+            // a manager below the system admin, granted the page, is refused the configuration
+            Assert.Contains(Ok, Post(A + "MisRights/Add", "Name", "c" + tag, "Flag", "c" + tag, "MenuID", "0", "Type", "1"));
+            string right = IdOf(Get(A + "MisRights/Index?menuId=0"), "c" + tag);
+            Assert.Contains(Ok, Post(A + "MisRights/AddPage", "RightsID", right, "AreaName", "basic", "ControllerName", "MisProject", "ActionName", "SelfConfig", "HttpMethod", "post", "Flag", "c" + tag, "Name", "C"));
+            Assert.Contains(Ok, Post(A + "MisRole/Add", "Name", "c" + tag, "Flag", "c" + tag, "IsEnabled", "true"));
+            string role = IdOf(Get(A + "MisRole/Index?Name=c" + tag), "c" + tag);
+            Assert.Contains("角色授权成功", Post(A + "MisRole/Rights", "ID", role, "RightsID", right));
+            Assert.Contains(Ok, Post(A + "MisUser/Add", "UserName", "c" + tag, "Password", "p" + tag, "IsEnabled", "true"));
+            Assert.Contains("设置用户角色成功", Post(A + "MisUserRole/Update", "id", IdOf(Get(A + "MisUser/Index"), "c" + tag), "idList", role));
+            using (var manager = Site.Client())
+            {
+                Assert.Contains("\"OK\":true", Login(manager, "c" + tag, "p" + tag));
+                Assert.Contains("当前用户无此操作权限", SignIn.Post(manager, A + "MisProject/SelfConfig", "json", "{\"Name\":\"SysLogoUrl\",\"Value\":\"m" + tag + "\"}"));
+            }
         }
 
         [Fact]
@@ -172,6 +187,7 @@ namespace SiteTests
             Assert.Contains(Ok, Post(R + "Extend", "json", "{\"RoleID\":" + id + ",\"MisRoleExtendList\":[{\"MenuID\":1,\"Add\":true,\"View\":true}]}"));
             Assert.Contains("<td>1</td><td>True</td><td>False</td><td>False</td><td>False</td><td>False</td><td>True</td>", Get(R + "Extend/" + id));
             Assert.Contains("菜单未找到999999", Post(R + "Extend", "json", "{\"RoleID\":" + id + ",\"MisRoleExtendList\":[{\"MenuID\":999999}]}"));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(R + "Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(R + "Delete", "idList", id));
             Assert.Contains("无权访问", Post(R + "Delete", "idList", id));
         }

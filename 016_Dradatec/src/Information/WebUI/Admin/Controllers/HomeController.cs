@@ -453,7 +453,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             return new FileStreamResult(
                 new FileStream(Request.PhysicalApplicationPath +
                                        $@"manuscript\{Path.GetFileName(file)}",
-                               FileMode.Open), "application/octet-stream") {
+                               FileMode.Open, FileAccess.Read, FileShare.Read), "application/octet-stream") {
                 FileDownloadName = file
             };
         }

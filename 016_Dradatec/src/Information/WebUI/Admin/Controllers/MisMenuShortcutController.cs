@@ -64,6 +64,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// 删除
         /// </summary>
         /// <param name="id">Id</param>
+        [HttpPost]
         [LogicValidator(UserLevel = UserLevel.SystemAdmin)]
         public JsonResult Delete(int id) {
             return Json(service.Delete(UserContext.Identity().UserId, id), JsonRequestBehavior.AllowGet);

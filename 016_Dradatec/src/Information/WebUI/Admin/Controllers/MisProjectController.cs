@@ -90,6 +90,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="json">配置信息</param>
         /// <returns>JSON</returns>
         [HttpPost]
+        [LogicValidator(UserLevel=UserLevel.SystemAdmin)]
         public JsonResult SelfConfig(string json) {
             var config = json.Deserialize<MisSettingEntity>();
             var result = service.SaveConfig(config);

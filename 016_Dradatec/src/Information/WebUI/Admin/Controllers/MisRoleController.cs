@@ -99,6 +99,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		/// </summary>
 		/// <param name="idList">标识列表</param>
 		[LogicValidator( UserLevel = UserLevel.Admin )]
+		[HttpPost]
 		public JsonResult Delete( string idList ) {
 			// The id list is handed to the service as one string. Success comes from the service,
 			// while the message is fixed.
