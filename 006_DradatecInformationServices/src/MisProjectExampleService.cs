@@ -141,7 +141,7 @@ namespace Dradatec.Information.Services
         {
             using (var db = dbContext.CreateMisProjectExample())
             {
-                var example = db.Find(p => p.ID == exampleID && p.ProjectID == projectID);
+                var example = db.Find(p => (exampleID == null || p.ID == exampleID) && (projectID == null || p.ProjectID == projectID));
                 if (example == null)
                     return false;
                 db.Modify(p => new MisProjectExampleEntity { IsPulled = isPulled ? 1 : 0 }, expression);

@@ -188,7 +188,10 @@ namespace Dradatec.Information.Services
             using (var db = dbContext.CreateMisRole())
             {
                 var list = db.Join<MisUserRoleEntity>(GetJoin()).Where(roleExpression).ToList<MisRoleEntity, MisUserRoleEntity>(userRoleExpression);
-                var result=list.Select(p => new Tuple<string, string, bool>(p.Id.ToString(), p.RoleName, false)).ToList();
+                List<int> userRoleIdList;
+                using (var userRoleDb = dbContext.CreateMisUserRole())
+                    userRoleIdList = userRoleDb.FindList(p => p.UserID == id).Select(p => p.RoleID).ToList();
+                var result=list.Select(p => new Tuple<string, string, bool>(p.Id.ToString(), p.RoleName, userRoleIdList.Contains(p.Id))).ToList();
                 result.Insert(0,model);
                 return result;
             }

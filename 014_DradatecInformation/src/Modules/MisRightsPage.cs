@@ -269,9 +269,8 @@ namespace Dradatec.Information.Modules
         public string GetRightsName(MisRightsPage page) {
             // All four columns must equal the page's values; AreaName is bound as given, not
             // blanked the way BuildHashSetKey does.
-            const string sql = "select * from mis_rights_page where AreaName=@AreaName and ControllerName=@ControllerName and ActionName=@ActionName and HttpMethod=@HttpMethod";
-            // The result is the ToString of whatever the base Reader call returns, or null when
-            // that call returns null.
+            const string sql = "select Name from mis_rights_page where AreaName=@AreaName and ControllerName=@ControllerName and ActionName=@ActionName and HttpMethod=@HttpMethod";
+            // The result is the Name of the first matching row, or null when none matches.
             return DataBase.Reader( t => {
                 t.CreateInParam( "AreaName", page.AreaName );
                 t.CreateInParam( "ControllerName", page.ControllerName );

@@ -245,9 +245,9 @@ namespace Dradatec.Information.Modules
         /// </summary>
         public bool DeleteAll(List<int> idList) {
             using (var db = CreateDatabase()) {
-                // The role delete is limited to the current project, while the mis_userrole and
-                // mis_rolerights deletes match on RoleID alone.
-                string sql = @"delete mis_role where ProjectID=@ProjectID and ID in @IDList;delete mis_userrole where RoleID in @IDList;delete mis_rolerights where RoleID in @IDList";
+                // The role delete is limited to the current project; the mis_userrole and
+                // mis_rolerights deletes follow it, sparing the links of roles still standing.
+                string sql = @"delete mis_role where ProjectID=@ProjectID and ID in @IDList;delete mis_userrole where RoleID in @IDList and RoleID not in (select ID from mis_role);delete mis_rolerights where RoleID in @IDList and RoleID not in (select ID from mis_role)";
                 db.CreateInParam("ProjectID",ProjectContext.CurrentID);
                 // The same list is bound once to @IDList and is used by all three statements.
                 db.CreateInParam("IDList", idList);

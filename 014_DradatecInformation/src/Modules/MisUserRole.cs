@@ -148,13 +148,12 @@ namespace Dradatec.Information.Modules
         public bool RelevanceRoleList( int userID,List<int> idRoleList )
         {
             bool isChanged = false;
+            //删除与新增在同一事务中提交
+            WriteContext.Begin();
             SqlBuilder deletebuilder = GetDeleteBuilder();
             deletebuilder.Append( " AND UserID = @UserID",new { UserID = userID } );
-            int count = Delete( deletebuilder );
-            if( count > 0 )
-                isChanged = true;
+            Delete( deletebuilder );
 
-            WriteContext.Begin();
             this.ProjectID = Project.CurrentProjectID;
             this.UserID = userID;
             foreach( var rid in idRoleList )
@@ -168,7 +167,8 @@ namespace Dradatec.Information.Modules
                     isChanged = true;
                 }
             }
-            WriteContext.Commit();
+            if( WriteContext.Commit() > 0 )
+                isChanged = true;
 
             return isChanged;
         }

@@ -32,7 +32,7 @@ namespace Dradatec.Information.Modules
         }
 
         /// <summary>
-        /// 开始工作单元,其后 AddModel 的写入在 Commit 时一并执行
+        /// 开始工作单元,其后 AddModel 与 Delete 的写入在 Commit 时一并执行
         /// </summary>
         public static void Begin()
         {

@@ -331,14 +331,20 @@ namespace Util.Mapping
         }
 
         /// <summary>
-        /// 按构建的条件删除本表记录,返回删除行数。条件以 AND 开头时作为首个条件处理
+        /// 按构建的条件删除本表记录,返回删除行数(在 DbWriteScope 中时随提交一并删除,返回0)。条件以 AND 开头时作为首个条件处理
         /// </summary>
         public int Delete( SqlBuilder builder )
         {
             string where = builder.Sql.Trim();
             if ( where.StartsWith( "AND ", StringComparison.OrdinalIgnoreCase ) )
                 where = "WHERE " + where.Substring( 4 );
-            return WriteSql( "DELETE FROM " + TableName + ( where.Length > 0 ? " " + where : "" ), builder.Params );
+            string sql = "DELETE FROM " + TableName + ( where.Length > 0 ? " " + where : "" );
+            if ( DbWriteScope.IsOpen )
+            {
+                DbWriteScope.Add( DbWriteConfig, sql, builder.Params );
+                return 0;
+            }
+            return WriteSql( sql, builder.Params );
         }
 
         /// <summary>
@@ -534,7 +540,7 @@ namespace Util.Mapping
     }
 
     /// <summary>
-    /// 写入工作单元(按线程):Begin 后 AddModel 的写入暂存,Commit 时按连接在事务中执行
+    /// 写入工作单元(按线程):Begin 后 AddModel 与 Delete 的写入暂存,Commit 时按连接在事务中执行
     /// </summary>
     public static class DbWriteScope
     {
