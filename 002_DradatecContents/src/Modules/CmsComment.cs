@@ -145,8 +145,8 @@ namespace Dradatec.Contents.Modules
         }
 
         /// <summary>
-        /// Stored as a byte, so the codes 0, 1, 2 and 9 all fit. StatusForRead collapses every code
-        /// above 1 into one display value.
+        /// Stored as a byte, so the codes 0, 1, 2 and 9 all fit. StatusForRead maps them to the
+        /// three display values.
         /// </summary>
         private byte _status;
         /// <summary>
@@ -206,11 +206,11 @@ namespace Dradatec.Contents.Modules
         {
             get 
             {
-                // Codes 0 and 1 pass through unchanged and every other code reads as 2. Traced
-                // through: Status 2 gives 2 and Status 9 gives 2, so an approved comment and a
-                // replied one show the same value.
+                // Pending (0) and rejected (1) read as 0, approved (2) as 1, replied (9) as 2.
                 if ( Status == 0 || Status == 1 )
-                    return Status;
+                    return 0;
+                else if ( Status == 2 )
+                    return 1;
                 else
                     return 2;
             }
