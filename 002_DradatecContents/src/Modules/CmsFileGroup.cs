@@ -332,11 +332,11 @@ namespace Dradatec.Contents.Modules
                     RelevanceChilds(n, o);
             }
             int depth = 0;
-            // The loop counts each time an 'x' is found after the first character of the remaining
-            // text, cutting the text after each hit. For "3x7x" the count reaches 1, then 2 on
-            // "7x", then stops on "", giving depth 2. A path whose first character is 'x' stops at
-            // once and gives 0.
-            for (string s = m.ParentIDBranchPath; s.IndexOf('x') > 0; s = s.Substring(s.IndexOf('x') + 1))
+            // The leading 'x' is dropped, then the loop counts each time an 'x' is found after the
+            // first character of the remaining text, cutting the text after each hit. For "x3x7x"
+            // the count reaches 1 on "3x7x", then 2 on "7x", then stops on "", giving depth 2; the
+            // root path "x" gives 0.
+            for (string s = m.ParentIDBranchPath.TrimStart('x'); s.IndexOf('x') > 0; s = s.Substring(s.IndexOf('x') + 1))
             {
                 depth++;
             }
@@ -433,7 +433,8 @@ namespace Dradatec.Contents.Modules
             if (keys.Exists(n => n == ("Sort_" + m.ID)))
                 m.Sort = Request.GetInt("Sort_" + m.ID);
             // A node with a parent keeps its posted path, and gets "x7x" only when that path is
-            // empty and the parent is 7. A ParentID of 0 or below becomes -1, with path "x".
+            // empty and the parent is 7. A ParentID of 0 or below becomes 0, the root parent that
+            // GetEntitysAll reads by default, with path "x".
             if (m.ParentID > 0)
             {
                 if (m.ParentIDBranchPath.IsEmpty())
@@ -441,7 +442,7 @@ namespace Dradatec.Contents.Modules
             }
             else
             {
-                m.ParentID = -1;
+                m.ParentID = 0;
                 m.ParentIDBranchPath = "x";
             }
 
@@ -456,10 +457,13 @@ namespace Dradatec.Contents.Modules
             if (keys.Exists(n => n == ("ParentID_" + m.ID)))
                 pms.Add("ParentID", DbType.Int32, m.ParentID);//父节点编号
             pms.Add("ParentIDBranchPath", DbType.String, m.ParentIDBranchPath);//父节点路径
-            // A new node is queued as an INSERT with Sort 1 when no sort was given. Its children
-            // are not visited, because of the return.
+            // A new node is queued as an INSERT with Sort 1 when no sort was given, and with its
+            // ParentID even when no ParentID_ value was posted. Its children are not visited,
+            // because of the return.
             if (m.ID == 0)//如果为新节点
             {
+                if (!keys.Exists(n => n == ("ParentID_" + m.ID)))
+                    pms.Add("ParentID", DbType.Int32, m.ParentID);
                 if (m.Sort == 0)
                     pms.Add("Sort", DbType.Int32, 1);
                 else
