@@ -336,7 +336,7 @@ namespace Dradatec.Information.CoreBizs
             }
 
             //修改成功，更新超时时间
-            curME.DatExpiresTime = me.DatLastTime;
+            curME.DatLastTime = me.DatLastTime;
 
             #endregion 根据业务返回的查询结果判断
 

@@ -81,10 +81,13 @@ namespace Dradatec.Information.CoreBizs.MultiLanguage
             // 获取语言资源
             IEnumerable<SysTenResEntity> resList = new SysTenResDataAccess().Query(m => m.Language == mLang);
 
-            foreach (SysTenResEntity item in resList)
+            lock (locking)
             {
-                // 值得的注意的字典的值（语言资源表的Names数据）需要有默认的值，保证不为null
-                langReses[item.EnumType + "." + item.EnumName] = item.Names ?? item.ShortName;
+                foreach (SysTenResEntity item in resList)
+                {
+                    // 值得的注意的字典的值（语言资源表的Names数据）需要有默认的值，保证不为null
+                    langReses[item.EnumType + "." + item.EnumName] = item.Names ?? item.ShortName;
+                }
             }
         }
         /// <summary>
@@ -120,7 +123,7 @@ namespace Dradatec.Information.CoreBizs.MultiLanguage
                 if (objects != null && objects.Length > 0)
                 {
                     // 根据语言设置加载配置中的信息
-                    LangFrom lf = (LangFrom)int.Parse(objects[0].ToString());
+                    LangFrom lf = (LangFrom)int.Parse(((DescriptionAttribute)objects[0]).Description);
                     string lfType = System.Enum.GetName(lf.GetType(), lf);
 
                     // 判断优先级
@@ -204,7 +207,10 @@ namespace Dradatec.Information.CoreBizs.MultiLanguage
             Dictionary<string, string> res = GetCurrentLangRes();
 
             string message;
-            return res.TryGetValue(path, out message) ? message ?? string.Empty : string.Empty;
+            lock (locking)
+            {
+                return res.TryGetValue(path, out message) ? message ?? string.Empty : string.Empty;
+            }
         }
         #endregion
     }
