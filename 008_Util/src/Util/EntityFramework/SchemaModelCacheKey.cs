@@ -7,26 +7,31 @@ namespace Util.EntityFramework {
     /// </summary>
     public class SchemaModelCacheKey : ModelCacheKey {
         /// <summary>
+        /// 架构键
+        /// </summary>
+        private readonly string schemaKey;
+
+        /// <summary>
         /// 初始化架构模型缓存键
         /// </summary>
         public SchemaModelCacheKey( DbContext context ) : base( context ) {
+            schemaKey = ( context as BaseDbContext )?.SchemaKey;
         }
 
         /// <summary>
         /// 相等
         /// </summary>
         protected override bool Equals( ModelCacheKey other ) {
-            // Every key equals any other, so EF Core builds the model once and reuses it for all
-            // contexts, whatever their schema or type.
-            return true;
+            // Keys are equal only for the same context type and the same schema key, so each
+            // schema gets a model of its own.
+            return base.Equals( other ) && ( other as SchemaModelCacheKey )?.schemaKey == schemaKey;
         }
 
         /// <summary>
         /// 取哈希码
         /// </summary>
         public override int GetHashCode() {
-            // A constant hash keeps all keys in one bucket, matching Equals always returning true.
-            return 0;
+            return base.GetHashCode() * 397 ^ ( schemaKey?.GetHashCode() ?? 0 );
         }
     }
 }

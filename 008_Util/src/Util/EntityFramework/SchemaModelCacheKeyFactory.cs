@@ -14,6 +14,6 @@ namespace Util.EntityFramework
         /// </summary>
         /// <param name="context">数据库上下文</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-public object Create( DbContext context ) => default(object);
+public object Create( DbContext context ) => new SchemaModelCacheKey( context );
     }
 }
