@@ -105,14 +105,14 @@ namespace Dradatec.Information.WebBasics
             }
             else
             {
-                if (ActionReturnType == ReturnType.Ajax)
+                if (ActionReturnType == ReturnType.View)
                 {
                     base.OnException(filterContext);
                 }
                 filterContext.HttpContext.Response.AddHeader("Error", "1");
                 filterContext.HttpContext.Response.StatusCode = 200;
                 //如果希望获取错误异常得JSON消息串实现客户端操作
-                if (ActionReturnType == ReturnType.View)
+                if (ActionReturnType == ReturnType.Ajax)
                 {
                     OperationContextResult result = new OperationContextResult();
                     result.Message = filterContext.Exception.GetExceptionMessage();
@@ -237,7 +237,7 @@ namespace Dradatec.Information.WebBasics
         /// <summary>
         /// 管理平台设置服务对象
         /// </summary>
-        protected Dradatec.Information.Services.MisSettingService service;
+        protected Dradatec.Information.Services.MisSettingService service = new Dradatec.Information.Services.MisSettingService();
 
         /// <summary>
         /// 当前登录的账号

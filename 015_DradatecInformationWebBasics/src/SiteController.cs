@@ -110,6 +110,7 @@ namespace Dradatec.Information.WebBasics
                 }
                 else
                 {
+                    filterContext.ExceptionHandled = true;
                     filterContext.Result = GetErrorResult(filterContext.Exception.GetExceptionMessage());
                 }
             }

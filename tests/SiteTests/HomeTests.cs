@@ -25,5 +25,12 @@ namespace SiteTests
                 Assert.Equal(HttpStatusCode.NotFound, client.GetAsync("/Home/Module?view=nosuch").Result.StatusCode);
             }
         }
+
+        [Fact]
+        public void AnActionThatFails_AnswersTheErrorPage()
+        {
+            using (var client = Site.Client())
+                Assert.Contains("class=\"error\"", client.GetStringAsync("/Home/GetValidateCode?width=0").Result);
+        }
     }
 }
