@@ -108,6 +108,7 @@ namespace SiteTests
             Assert.Contains(Ok, Post(V + "CmsContent/Add", "ChannelID", "1", "Title", "T" + tag, "Status", "1", "Content", "<p>段落</p>", "extend_Author", "A" + tag));
             string id = SystemTests.IdOf(Get(V + "CmsContent/Index?ChannelID=1&Status=1&Key=" + tag), "T" + tag);
             Assert.DoesNotContain("T" + tag, Get(V + "CmsContent/Index?Status=2&Key=" + tag));
+            admin.GetAsync(V + "CmsContent/Delete?idList=" + id).Wait();
             Assert.Contains("value=\"A" + tag + "\"", Get(V + "CmsContent/Update/" + id));
             Assert.Contains(Ok, Post(V + "CmsContent/Update", "ID", id, "ChannelID", "1", "Title", "U" + tag, "Status", "1"));
             Assert.Contains("U" + tag, Get(V + "CmsContent/Index?Key=U" + tag + "&IsLike=false"));
@@ -126,6 +127,7 @@ namespace SiteTests
             string id = SystemTests.IdOf(Get(V + "CmsComment/Index?Title=W" + tag), "C" + tag);
             Assert.DoesNotContain("C" + tag, Get(V + "CmsComment/Index?Title=none" + tag));
             Assert.Contains(Ok, Post(V + "CmsComment/Update", "ID", id, "ContentID", content, "Content", "D" + tag, "Reply", "R" + tag, "Status", "9"));
+            admin.GetAsync(V + "CmsComment/Delete?idList=" + id).Wait();
             Assert.Contains("R" + tag, Get(V + "CmsComment/Index?Title=W" + tag));
             Assert.Contains(Ok, Post(V + "CmsComment/Delete", "idList", id));
             Assert.Contains("指定标识的评论不存在", Get(V + "CmsComment/Update/" + id));

@@ -89,6 +89,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// </summary>
         /// <param name="idList">评论编号序列</param>
         /// <returns></returns>
+        [HttpPost]
         public JsonResult Delete( string idList ) {
             // The comment id list goes to DeleteIdList as the single string received.
             return View( idList, list => new SiteCommentSubmit( this ).DeleteIdList( list ) );

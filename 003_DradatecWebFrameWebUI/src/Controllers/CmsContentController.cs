@@ -100,6 +100,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// </summary>
         /// <param name="idList">文章编号序列</param>
         /// <returns></returns>
+        [HttpPost]
         public JsonResult Delete( string idList ) {
             return View( idList, list => new ContentSubmit( this ).Delete( list ) );
         }
