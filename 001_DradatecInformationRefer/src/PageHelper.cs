@@ -231,13 +231,17 @@ namespace Dradatec.Information.Refer
         public static KeyValueInfo<string> GetAuthorizeValue(HttpContextBase context, string cookieName = ClientCookieName)
         {
             HttpCookie httpCookie = context.Request.Cookies[cookieName];
-            // Returns null when the cookie is absent or blank, so callers must treat null as
-            // signed out.
+            // Returns null when the cookie is absent or blank, or its ticket is unreadable or
+            // expired, so callers must treat null as signed out.
             if (httpCookie == null || httpCookie.Value.IsNullOrWhiteSpace())
             {
                 return null;
             }
             var ticket = FormsAuthentication.Decrypt(httpCookie.Value);
+            if (ticket == null || ticket.Expired)
+            {
+                return null;
+            }
             return new KeyValueInfo<string>(ticket.Name, ticket.UserData);
         }
         /// <summary>
@@ -308,7 +312,7 @@ namespace Dradatec.Information.Refer
                 {
                     // Output goes to the StringWriter instead of the response, so the caller gets
                     // the HTML as a string.
-                    ViewContext viewContext = new ViewContext(controller.ControllerContext, new WebFormView(controller.ControllerContext, viewName, masterName), controller.ViewData, controller.TempData, writer);
+                    ViewContext viewContext = new ViewContext(controller.ControllerContext, new RazorView(controller.ControllerContext, viewName, masterName, true, new[] { "cshtml" }), controller.ViewData, controller.TempData, writer);
                     viewContext.View.Render(viewContext, writer);
                     return writer.ToString();
                 }
