@@ -40,7 +40,7 @@ namespace Dradatec.Information.Refer
                 m.Area = item.Attribute("id").Value;
                 m.Name = item.Attribute("text").Value;
                 m.Index = item.Attribute("index").Value;
-                m.IsCurrent = item.Attribute("current") == null;
+                m.IsCurrent = item.Attribute("current") != null;
                 infos.Add(m);
             }
             SiteDirectory model = new SiteDirectory() { AreaInfos = infos };
