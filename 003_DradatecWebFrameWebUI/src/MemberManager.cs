@@ -52,7 +52,7 @@ namespace Dradatec.WebFrame.WebUI
         /// <param name="url"></param>
         public static void UseLoginUrl(string url)
         {
-            LoginUrl += ($"?returnUrl={url}");
+            LoginUrl = LoginUrl.Split('?')[0] + ($"?returnUrl={url}");
         }
     }
 }

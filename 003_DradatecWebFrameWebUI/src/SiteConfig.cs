@@ -38,7 +38,7 @@ namespace Dradatec.WebFrame.WebUI
             {
                 if (_siteDoMain == null)
                 {
-                    _siteDoMain = System.Web.HttpContext.Current.Request.Url.AbsoluteUri;
+                    _siteDoMain = new System.Uri(System.Web.HttpContext.Current.Request.Url, System.Web.VirtualPathUtility.ToAbsolute("~/")).AbsoluteUri;
                 }
 
                 return _siteDoMain;
