@@ -193,8 +193,12 @@ namespace Dradatec.Information.Refer
         public static KeyValueInfo<string> DecryptAuthorize(string cookieValue)
         {
             // Reverses CreateAuthorize: the key is the ticket's user name and the value its user
-            // data.
+            // data; an unreadable or expired ticket gives null.
             var ticket = FormsAuthentication.Decrypt(cookieValue);
+            if (ticket == null || ticket.Expired)
+            {
+                return null;
+            }
             return new KeyValueInfo<string>(ticket.Name, ticket.UserData);
         }
         /// <summary>

@@ -82,6 +82,7 @@ namespace SiteTests
             string id = IdOf(Get(A + controller + "/Index"), name);
             Assert.Contains(Ok, PostUpdate(controller, id, field, "v" + tag));
             Assert.Contains("v" + tag, Get(A + controller + "/Index"));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(A + controller + "/Delete/" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(A + controller + "/Delete", "id", id));
             Assert.Contains("记录不存在", Post(A + controller + "/Delete", "id", id));
             Assert.Contains("记录不存在", Post(A + controller + "/Update", "ID", id, "Name", "x"));
@@ -91,7 +92,6 @@ namespace SiteTests
         public void MenuShortcuts_AddUpdateDelete_AndRefuseAMissingOne()
         {
             AddUpdateDelete("MisMenuShortcut", "s" + tag, "Name", "Name", "s" + tag, "MenuUrl", "/x", "IsEnabled", "true");
-            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(A + "MisMenuShortcut/Delete/999999").Result.StatusCode);
         }
 
         [Fact]
@@ -240,6 +240,7 @@ namespace SiteTests
             Assert.Contains("设置用户组织机构成功", Post(A + "MisUserOrganize/Update", "id", "1", "idList", id));
             Assert.Contains(id + " v" + tag + " (已有)", Get(A + "MisUser/UserOrganizes/1"));
             Assert.Contains("组织机构ID[999999]不存在", Post(A + "MisUserOrganize/Update", "id", "1", "idList", "999999"));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(O + "Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(O + "Delete", "idList", id));
             Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_userorganize WHERE OrganizeID = " + id));
             Assert.Contains("记录不存在", Post(O + "Delete", "idList", id));
@@ -290,6 +291,7 @@ namespace SiteTests
             Assert.Contains("数据推送失败:api key not registered", Post(E + "PushData", "projectId", "1", "exampleId", id));
             Assert.Contains(Ok, PostUpdate("MisProjectExample", id, "State", "Disabled"));
             Assert.Contains("不存在可推送的数据项", Post(E + "PushData", "projectId", "1", "exampleId", id));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(E + "Delete/" + id).Result.StatusCode);
             Assert.Contains("\"Success\":true,\"Message\":\"删除项目环境成功", Post(E + "Delete", "id", id));
             Assert.Contains("\"Success\":false", Post(E + "Delete", "id", id));
             Assert.Contains("记录不存在", Post(E + "Update", "ID", id, "Name", "x"));

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -30,6 +31,7 @@ namespace SiteTests
             Assert.DoesNotContain("<td>L" + tag, Get(V + "CmsLabel/Index?Scope=3&IsLike=false&Key=" + tag));
             Assert.Contains(Ok, Post(V + "CmsLabel/Update", "ID", id, "Name", "M" + tag, "Remark", "r", "Code", "<p>段落</p>", "Scope", "3"));
             Assert.Matches("M" + tag + "(.|\\n)*&lt;p&gt;段落&lt;/p&gt;", Get(V + "CmsLabel/Update/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(V + "CmsLabel/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(V + "CmsLabel/Delete", "idList", id));
             Assert.Contains("指定标识的标签不存在", Get(V + "CmsLabel/Update/" + id));
             Assert.Contains("\"success\":false", Post(V + "CmsLabel/Delete", "idList", id));
@@ -47,6 +49,7 @@ namespace SiteTests
             string idB = SystemTests.IdOf(Get(V + "CmsFile/Index?Scope=1&ContentID=7&Key=" + tag + "&SortName=Title&SortType=1&PageSize=1&CurrPage=2"), "B" + tag);
             Assert.Contains(Ok, Post(V + "CmsFile/Update", "ID", id, "Title", "C" + tag, "FileName", "f.txt", "GroupID", "1", "Scope", "1", "ContentID", "7"));
             Assert.Contains("C" + tag, Get(V + "CmsFile/Update/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(V + "CmsFile/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(V + "CmsFile/Delete", "idList", id + "," + idB));
             Assert.Contains("指定标识的附件不存在", Get(V + "CmsFile/Update/" + id));
         }
@@ -79,6 +82,7 @@ namespace SiteTests
             Assert.Contains("value=\"1," + id + "\"", Get(V + "CmsContentField/Channel?channelID=1"));
             Assert.Contains(Ok, Post(V + "CmsContentField/Update", "ID", id, "Name", "F" + tag, "Description", "E" + tag, "ChannelID", "1", "Status", "0"));
             Assert.Contains("E" + tag, Get(V + "CmsContentField/Update/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(V + "CmsContentField/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(V + "CmsContentField/Delete", "idList", id));
             Assert.Contains("指定标识的内容字段不存在", Get(V + "CmsContentField/Update/" + id));
         }
@@ -149,6 +153,7 @@ namespace SiteTests
             Assert.Contains("会员帐号已存在", Post(V + "CmsMember/Update", "ID", id, "UserName", "b" + tag));
             Assert.Contains(Ok, Post(V + "CmsMember/Update", "ID", id, "UserName", "a" + tag, "NickName", "M" + tag));
             Assert.Contains("M" + tag, Get(V + "CmsMember/Update/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, admin.GetAsync(V + "CmsMember/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(V + "CmsMember/Delete", "idList", id + "," + idB));
             Assert.Contains("指定标识的会员不存在", Get(V + "CmsMember/Update/" + id));
         }

@@ -107,6 +107,7 @@ namespace SiteTests
             Assert.Contains(Ok, Post(V + "MisRole/Rights", Rendered(rights)));
             Assert.Equal("0", Query("SELECT COUNT(*) FROM mis_roleextend WHERE MenuID = 0 AND RoleID = " + id)); // the blank row posts nothing
             Assert.Contains("无权访问", Post(V + "MisRole/Delete", "idList", "999999"));
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.GetAsync(V + "MisRole/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post(V + "MisRole/Delete", "idList", id));
             Assert.DoesNotContain("S" + tag, Get(V + "MisRole/Index"));
         }

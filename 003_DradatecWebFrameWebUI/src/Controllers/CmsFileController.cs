@@ -69,7 +69,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// </summary>
         /// <param name="idList">标识列表</param>
         /// <returns>json结果</returns>
-
+        [HttpPost]
         public JsonResult Delete(String idList)
         {
             var result = new CmsFile().Delete(idList);

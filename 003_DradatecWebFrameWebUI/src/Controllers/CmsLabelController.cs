@@ -76,6 +76,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// </summary>
         /// <param name="idList">标识列表</param>
         /// <returns>json结果</returns>
+        [HttpPost]
         public JsonResult Delete(String idList)
         {
             var result = new CmsLabel().Delete(idList);

@@ -87,6 +87,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// </summary>
         /// <param name="idList">会员编号序列</param>
         /// <returns></returns>
+        [HttpPost]
         public JsonResult Delete( string idList ) {
             // The id list is passed on exactly as received, as one string, to DeleteIdList.
             return View( idList, list => new SiteMemberSubmit( this ).DeleteIdList( list ) );

@@ -119,6 +119,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         /// <summary>
         /// Ajax 删除
         /// </summary>
+        [HttpPost]
         public JsonResult Delete(string idList)
         {
             CheckRoleList(idList);

@@ -80,6 +80,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// 删除组织机构
         /// </summary>
         /// <param name="idList">组织机构Id列表</param>
+        [HttpPost]
         public JsonResult Delete(List<int> idList) {
             return Json(service.DeleteOrganize( idList), JsonRequestBehavior.AllowGet);
         }

@@ -69,6 +69,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// </summary>
         /// <param name="id">Id</param>
         [LogicValidator(UserLevel = UserLevel.SystemAdmin)]
+        [HttpPost]
         public JsonResult Delete(int id){
             return Json(service.Delete(id), JsonRequestBehavior.AllowGet);
         }

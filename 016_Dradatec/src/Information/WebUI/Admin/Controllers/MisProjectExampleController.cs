@@ -96,6 +96,7 @@ public class MisProjectExampleController : BaseManageController {
     /// </summary>
     /// <param name="id">项目环境标识</param>
     [LogicValidator( UserLevel = UserLevel.Admin )]
+    [HttpPost]
     public JsonResult Delete( long id ) {
         // Success is what the service's Delete reports, while the message text is the same either
         // way, so callers must read Success.
