@@ -1,11 +1,10 @@
 /*
  * Base controller for signed-in pages. Before each action it resolves the user, records them as
  * online and checks page rights, then gathers request parameters and fills shared ViewBag values.
- * MVC calls OnAuthorization first. That method sets CurrentUser and can end the request by setting
- * filterContext.Result, to a JSON error for ajax calls or to a redirect otherwise.
- * OnActionExecuting then reads the route names and HTTP method into private fields, which
- * read-only properties expose. On an unhandled exception, OnException writes an error row through
- * WriteDbLogInfo and may replace the result with GetErrorResult.
+ * MVC calls OnAuthorization first. That method reads the route names and HTTP method into private
+ * fields, which read-only properties expose, sets CurrentUser and can end the request by setting
+ * filterContext.Result, to a JSON error for ajax calls or to a redirect otherwise. On an unhandled
+ * exception, OnException writes an error row through WriteDbLogInfo and may replace the result with GetErrorResult.
  */
 using System;
 using System.Collections.Generic;
