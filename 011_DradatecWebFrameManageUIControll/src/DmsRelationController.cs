@@ -33,7 +33,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             if (!string.IsNullOrEmpty(model.SearchText))
             {
                 var whereKeys = model.pageData.AddWhereKeys();
-                whereKeys.Keys.Add("RoleKey", string.Join(",", this.JurisdictionRoles.Select(m => m.RoleKey).ToList()), "IN");
+                model.pageData.AddWhereKeys("RoleKey", string.Join(",", this.JurisdictionRoles.Select(m => m.RoleKey).ToList()), "IN");
                 // 模块包含搜索条件                
                 whereKeys.Keys.Add("RoleKey", model.SearchText, "LIKE");
 
@@ -96,8 +96,13 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             var result = new JsonResult();
             try
             {
-                var primaryModuleID = Convert.ToInt32(this.HttpContext.Request["primaryModuleID"]);                
+                var primaryModuleID = info.PrimaryModuleID;
                 var module = this.CurrentUser.JurisdictionRoles.Find(m => m.ModuleID == primaryModuleID);
+                if (null == module || null == this.CurrentUser.JurisdictionRoles.Find(m => m.ModuleID == info.ForeignModuleID))
+                {
+                    result.Data = new { status = false, message = "非关系模块\"" + (null == module ? primaryModuleID : info.ForeignModuleID) + "\"的成员,无法增加关系信息" };
+                    return result;
+                }
 
                 var request = new ReadIntermediaryModel();
 
@@ -225,7 +230,14 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         {
             var result = new JsonResult();
             try
-            {               
+            {
+                var moduleIDList = new DmsRelationBll().Search(m => m.ID == info.ID).Select(m => m.PrimaryModuleID).ToList();
+                moduleIDList.AddRange(new[] { info.PrimaryModuleID, info.ForeignModuleID });
+                if (!moduleIDList.All(id => PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.RelationEdit, id)))
+                {
+                    result.Data = new { status = false, message = "当前模块存在访问权限" };
+                    return result;
+                }
                 info.Save();
                 result.Data = new
                 {
@@ -251,7 +263,11 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         {
             var result = new JsonResult();
             var list = idList.Split(',').Select(m => int.Parse(m)).ToList();
-            
+            if (!new DmsRelationBll().Search(m => list.Contains(m.ID)).All(m => PermissionModel.Instance.Operate(this.JurisdictionRoles, OperateEnum.RelationDelete, m.PrimaryModuleID)))
+            {
+                result.Data = new { status = false, message = "当前模块存在访问权限" };
+                return result;
+            }
             new DmsRelationBll().Delete(list.ToArray());
             result.Data = new
             {

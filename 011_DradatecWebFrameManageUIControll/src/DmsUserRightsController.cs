@@ -9,6 +9,8 @@ using Dradatec.Datasource.Database;
 using Dradatec.Datasource.Modules;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
+using Dradatec.Datasource.Config;
+using Util.Database;
 
 namespace Dradatec.WebFrame.ManageUI.Controllers
 {
@@ -103,11 +105,21 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             var result = new JsonResult();
             try
             {
-                new DmsUserRightsBLL().Delete(new WhereSqlClauseBuilder().AddItem("UserID", userID));
                 var list = JsonConvert.DeserializeObject<List<DmsUserRights>>(json);
-                foreach (var right in list)
+                if (!Dradatec.Information.Refer.CacheHelper.GetRightsPages(this.CurrentUser.UserID).IsSuperManager && !new DmsUserRights().Authorize(this.CurrentUser.UserID, list))
                 {
-                    new DmsUserRightsBLL().AuthorizeUser(userID, right);
+                    result.Data = new { status = false, message = "当前模块存在访问权限" };
+                    return result;
+                }
+                using (var db = new DbExecutor(CoreConfig.GetDbWriteConfig()))
+                {
+                    db.BeginTransaction();
+                    new DmsUserRightsBLL().Delete(new WhereSqlClauseBuilder().AddItem("UserID", userID), db);
+                    foreach (var right in list)
+                    {
+                        new DmsUserRightsBLL().AuthorizeUser(userID, right, db);
+                    }
+                    db.Commit();
                 }
                 result.Data = new
                 {

@@ -20,6 +20,17 @@ namespace SiteTests
         string Get(string url) { return admin.GetStringAsync(url).Result; }
         string Post(string url, params string[] nv) { return SignIn.Post(admin, url, nv); }
 
+        /// <summary>A new plain (not super manager) user, signed in on a new client; id is its mis_user ID.</summary>
+        internal static HttpClient PlainUser(HttpClient admin, string name, out string id)
+        {
+            const string V = "/initial/Manage/Views/";
+            Assert.Contains("\"success\":true", SignIn.Post(admin, V + "MisUser/Add", "UserName", name, "Password", "p" + name, "UserType", "3", "IsEnabled", "true"));
+            id = SystemTests.IdOf(admin.GetStringAsync(V + "MisUser/Index?UserName=" + name).Result, name);
+            var client = Site.Client();
+            SignIn.As(client, name, "p" + name);
+            return client;
+        }
+
         string AddModule()
         {
             Assert.Contains(Ok, Post("DmsModule/Add", "Title", "M" + tag, "TabName", "dms_contact", "PrimaryKey", "ID", "Status", "1", "IsCanInsert", "true", "IsCanDelete", "true"));
@@ -87,6 +98,7 @@ namespace SiteTests
         {
             Assert.Contains("非关系模块\\\"77\\\"的成员", Get("DmsRelation/Add?primaryModuleID=77"));
             Assert.Contains("fields[0].PrimaryField", Get("DmsRelation/Add?primaryModuleID=1"));
+            Assert.Contains("非关系模块\\\"77\\\"的成员", Post("DmsRelation/Add", "primaryModuleID", "1", "ForeignModuleID", "77", "Title", "R" + tag, "fields[0].PrimaryField", "ID", "fields[0].ForeignField", "Name"));
             Assert.Contains(Ok, Post("DmsRelation/Add", "primaryModuleID", "1", "ForeignModuleID", "1", "Title", "R" + tag, "fields[0].PrimaryField", "ID", "fields[0].ForeignField", "Name"));
             string id = SystemTests.IdOf(Get("DmsRelation/Index?primaryModuleID=1"), "R" + tag);
             Assert.Contains("value=\"Name\"", Get("DmsRelation/Update?id=" + id));
@@ -94,6 +106,48 @@ namespace SiteTests
             Assert.Contains("value=\"Phone\"", Get("DmsRelation/Update?id=" + id));
             Assert.Contains(Ok, Post("DmsRelation/Delete", "idList", id));
             Assert.DoesNotContain("S" + tag, Get("DmsRelation/Index?primaryModuleID=1"));
+        }
+
+        [Fact]
+        public void ViewOnlyUser_IsRefusedChangesAndGrants()
+        {
+            string uid;
+            Assert.Contains(Ok, Post("DmsRelation/Add", "primaryModuleID", "1", "ForeignModuleID", "1", "Title", "V" + tag, "fields[0].PrimaryField", "ID", "fields[0].ForeignField", "Name"));
+            string rid = SystemTests.IdOf(Get("DmsRelation/Index?primaryModuleID=1"), "V" + tag);
+            using (var user = PlainUser(admin, "v" + tag, out uid))
+            {
+                Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", uid, "json", "[{\"ModuleID\":1,\"IsSelectRights\":1,\"RightsLevel\":1,\"ScopeLevel\":1}]"));
+                const string No = "当前模块存在访问权限";
+                Assert.Contains(No, SignIn.Post(user, "DmsData/Add", "ModuleID", "1", "Name", "x"));
+                Assert.Contains(No, user.GetStringAsync("DmsData/Update?moduleID=1&dataKey=1").Result);
+                Assert.Contains(No, SignIn.Post(user, "DmsRelation/Update", "ID", rid, "PrimaryModuleID", "1", "ForeignModuleID", "1", "Title", "W" + tag));
+                Assert.Contains(No, SignIn.Post(user, "DmsRelation/Delete", "idList", rid));
+                Assert.Contains(No, SignIn.Post(user, "DmsUserRights/Authorize", "userID", uid, "json", "[" + AdminRights + "]"));
+            }
+            Assert.Contains("V" + tag, Get("DmsRelation/Index?primaryModuleID=1"));
+            Assert.Contains(Ok, Post("DmsRelation/Delete", "idList", rid));
+        }
+
+        [Fact]
+        public void RelationSearch_ListsOnlyTheUsersModules()
+        {
+            Assert.Contains(Ok, Post("DmsModule/Add", "Title", "F" + tag, "TabName", "dms_File", "PrimaryKey", "id", "Status", "1"));
+            string id = SystemTests.IdOf(Get("DmsModule/Index"), "F" + tag), row = "<td>F" + tag + "</td><td>dms_File</td>";
+            Func<string> search = () => Get("DmsRelation/Index?primaryModuleID=1&SearchText=F" + tag);
+            try
+            {
+                Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + ",{\"ModuleID\":" + id + ",\"IsSelectRights\":1,\"RightsLevel\":1}]"));
+                Assert.Contains(Ok, Post("DmsRelation/Add", "primaryModuleID", "1", "ForeignModuleID", id, "Title", "G" + tag, "fields[0].PrimaryField", "ID", "fields[0].ForeignField", "id"));
+                Assert.Contains(row, search());
+                Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + "]"));
+                Assert.DoesNotContain(row, search());
+            }
+            finally
+            {
+                Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + "]");
+                Post("DmsRelation/Delete", "idList", SystemTests.IdOf(Get("DmsRelation/Index?primaryModuleID=1"), "G" + tag));
+                Post("DmsModule/Delete", "idList", id);
+            }
         }
 
         [Fact]

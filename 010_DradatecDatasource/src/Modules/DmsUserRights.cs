@@ -150,13 +150,19 @@ namespace Dradatec.Datasource.Modules
         }
 
         /// <summary>
-        /// 授权验证，存在不允许权限的操作
+        /// 授权验证，存在不允许权限的操作时为 false
         /// </summary>
         /// <param name="userID">用户编号</param>
         /// <param name="userRights">用户权限列表</param>
         public bool Authorize(int userID, List<DmsUserRights> userRights)
         {
-            return true;
+            var stored = FindAll(Where.Equal("UserID", userID));
+            return userRights.TrueForAll(m =>
+            {
+                var right = stored.Find(r => r.ModuleID == m.ModuleID);
+                return null != right && right.RightsLevel >= m.RightsLevel && right.IsInsertRights >= m.IsInsertRights && right.IsUpdateRights >= m.IsUpdateRights
+                    && right.IsDeleteRights >= m.IsDeleteRights && right.IsSelectRights >= m.IsSelectRights && right.IsImportRights >= m.IsImportRights && right.IsExportRights >= m.IsExportRights;
+            });
         }
 
         /// <summary>
