@@ -100,7 +100,7 @@ namespace Dradatec.Distributed.WebBasics
         {
             get
             {
-                return true;
+                return isSuperManager;
             }
         }
 
