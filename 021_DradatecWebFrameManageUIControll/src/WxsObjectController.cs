@@ -72,7 +72,6 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 
             } else
             {
-                tmp.Password = "123456";
                 tmp.Name = info.Ts;
                 
                 tmp = _userServive.Update(tmp);
@@ -143,9 +142,9 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                 if (user == null) {
                     user = new P_User();
                     user.UserType = "02";
+                    user.Password = "123456";
                     user.Code = info.TsUserCode;                   
                 }
-                user.Password = "123456";
                 user.Name = info.Ts;
 
                 user = user.Id > 0 ? _userServive.Update(user) : _userServive.Add(user);
@@ -188,10 +187,9 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             //删除过程：逻辑删除或物理删除
 
             List<int> tmpList = _wxs.GetDelKeyOfstring(idList);
-            int id = tmpList[0];
             var user = _userServive.GetModelByComparable<P_User>(p =>p.Code == _loginUser.Code);
-            //删除管理员不让删除
-            if (tmpList.Contains(1)  ||id==user.Id)
+            //删除管理员、当前用户的公众号不让删除
+            if (tmpList.Contains(1)  || user != null && tmpList.Exists(key => null != _wxs.GetModelByComparable<WxsObject>(q => q.Id == key && q.TsUserCode == user.Code)))
             {
 
                 flag = "false_delAdmin";
@@ -200,22 +198,25 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             else
             {
                 //删除用户
-                var tsUser = _userServive.GetModelOrderBy<P_User>(t => t.Code == _wxs.GetModelByComparable<WxsObject>(q => q.Id == id).TsUserCode);
-                if (tsUser != null)
+                foreach (var wxsObject in tmpList.Select(key => _wxs.GetModelByComparable<WxsObject>(q => q.Id == key)).Where(q => q != null).ToList())
                 {
-                    var tmpUserRole = _userServive.GetModelOrderBy<P_UserRole>(t => t.RoleId == 3 && t.UserId == tsUser.Id);
-
-                    if (tmpUserRole != null)
+                    var tsUser = _userServive.GetModelOrderBy<P_User>(t => t.Code == wxsObject.TsUserCode);
+                    if (tsUser != null)
                     {
-                        var tmpParm = new ParmModel<P_UserRole>()
-                        {
-                            c = tmpUserRole,
-                            idList = new List<string> { tmpUserRole.Id.ToString() },
-                            IsDel = true
-                        };
-                        //如果删除用户也删除关系
-                        _userServive.DelFileByUrl("", tmpParm);
+                        var tmpUserRole = _userServive.GetModelOrderBy<P_UserRole>(t => t.RoleId == 3 && t.UserId == tsUser.Id);
 
+                        if (tmpUserRole != null)
+                        {
+                            var tmpParm = new ParmModel<P_UserRole>()
+                            {
+                                c = tmpUserRole,
+                                idList = new List<string> { tmpUserRole.Id.ToString() },
+                                IsDel = true
+                            };
+                            //如果删除用户也删除关系
+                            _userServive.DelFileByUrl("", tmpParm);
+
+                        }
                     }
                 }
 
@@ -427,8 +428,8 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                 result = m_MenuServices.CreateMenu(JsonConvert.SerializeObject(menuObject, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore }));
             }
 
-            flag = "true_UpdateToInterface";
-            return Json(new { flag = flag,Message=result.IsSuccess?"更新成功":result.Resultdata.toJsonObject<WxJsonResult>().Resultdata });
+            if (result.IsSuccess) flag = "true_UpdateToInterface";
+            return Json(new { flag = flag,Message=result.IsSuccess?"更新成功":menu_entity == null ? "本地没有菜单" : result.Resultdata.toJsonObject<WxJsonResult>().Resultdata });
         }
         #endregion
     }

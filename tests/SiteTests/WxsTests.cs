@@ -40,7 +40,11 @@ namespace SiteTests
         {
             Assert.Contains("平台公众号", Get(W + "Index"));
             string id = AddAccount("N" + tag, Secret);
+            var supplier = db.GetModelOrderBy<P_User>(m => m.Code == "u" + tag);
+            supplier.Password = "k" + tag;
+            db.Update(supplier);
             Assert.Contains("true_edit", Post(W + "Update", "Id", id, "Name", "M" + tag, "AppId", AppId, "AppSecret", Secret, "Ts", "T" + tag, "TsUserCode", "u" + tag));
+            Assert.Equal("k" + tag, db.GetModelOrderBy<P_User>(m => m.Code == "u" + tag).Password);
             string page = Get(W + "Update/" + id);
             Assert.Contains("T" + tag, page);
             Assert.Matches("id=\"AccessToken\">[0-9a-f]{64}<", page);
@@ -68,7 +72,12 @@ namespace SiteTests
 
             string bad = AddAccount("X" + tag, "wrong");
             Assert.Contains("40125 invalid appsecret", Post(W + "SetMenu", "id", bad, "action", "save", "json", "{\"button\":[{\"type\":\"click\",\"name\":\"C\"}]}"));
-            Assert.Contains("invalid appsecret", Post(W + "UpdateToInterface", "id", bad));
+            string pushed = Post(W + "UpdateToInterface", "id", bad);
+            Assert.Contains("invalid appsecret", pushed);
+            Assert.Contains("false_UpdateToInterface", pushed);
+            Assert.Contains("false_notExist", Post(W + "Delete", "idList", "999999"));
+            string uid;
+            using (var plain = DmsTests.PlainUser(admin, "w" + tag, out uid)) Assert.Contains("false_notExist", SignIn.Post(plain, W + "Delete", "idList", "999999"));
             Assert.Contains("40016 invalid button size", Post(W + "SetMenu", "id", "1", "action", "save", "json", "{\"button\":[]}"));
             Assert.Contains("false_notExist", Post(W + "Delete", "idList", bad + ",999999"));
             Assert.DoesNotContain("X" + tag, Get(W + "Index"));
