@@ -157,6 +157,8 @@ namespace SiteTests
             try
             {
                 Assert.Contains("当前模块存在访问权限", Get("DmsData/Index?ModuleID=" + id));
+                Assert.DoesNotContain(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[{"));
+                Assert.Contains("<th>Name</th>", Get("DmsData/Index?ModuleID=1"));
                 Assert.Contains(Ok, Post("DmsUserRights/Authorize", "userID", "1", "json", "[" + AdminRights + ",{\"ModuleID\":" + id + ",\"IsUpdateRights\":1,\"RightsLevel\":2,\"ScopeLevel\":0}]"));
                 Assert.Contains("<th>Name</th>", Get("DmsData/Index?ModuleID=" + id));
                 Assert.Contains("数据不在可管理的范围内", Post("DmsData/Update", "ModuleID", id, "SystemFields.ID", "1", "Name", "x"));
