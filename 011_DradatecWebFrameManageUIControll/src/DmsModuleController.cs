@@ -105,6 +105,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// </summary>
         /// <param name="idList"></param>
         /// <returns></returns>
+        [HttpPost]
         public JsonResult Delete(string idList)
         {
             var ids = (idList ?? "").Split(',').Where(m => m.Trim().Length > 0).Select(m => int.Parse(m)).ToArray();

@@ -259,6 +259,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <summary>
         /// Delete
         /// </summary>
+        [HttpPost]
         public JsonResult Delete(string idList)
         {
             var result = new JsonResult();

@@ -181,6 +181,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <summary>
         /// Delete
         /// </summary>
+        [HttpPost]
         public JsonResult Delete(string idList)
         {
             string flag = "false_delete";

@@ -46,6 +46,7 @@ namespace SiteTests
             Assert.Contains("dms_contact", Get("DmsModule/Update/" + id));
             Assert.Contains(Ok, Post("DmsModule/Update", "ID", id, "Title", "N" + tag, "TabName", "dms_contact", "PrimaryKey", "ID", "Status", "1"));
             Assert.Contains("N" + tag, Get("DmsModule/Index"));
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.GetAsync("DmsModule/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post("DmsModule/Delete", "idList", id));
             Assert.DoesNotContain("N" + tag, Get("DmsModule/Index"));
         }
@@ -104,6 +105,7 @@ namespace SiteTests
             Assert.Contains("value=\"Name\"", Get("DmsRelation/Update?id=" + id));
             Assert.Contains(Ok, Post("DmsRelation/Update", "ID", id, "PrimaryModuleID", "1", "ForeignModuleID", "1", "Title", "S" + tag, "fields[0].PrimaryField", "ID", "fields[0].ForeignField", "Phone"));
             Assert.Contains("value=\"Phone\"", Get("DmsRelation/Update?id=" + id));
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.GetAsync("DmsRelation/Delete?idList=" + id).Result.StatusCode);
             Assert.Contains(Ok, Post("DmsRelation/Delete", "idList", id));
             Assert.DoesNotContain("S" + tag, Get("DmsRelation/Index?primaryModuleID=1"));
         }

@@ -60,6 +60,7 @@ namespace SiteTests
             Assert.Contains("true_update", Post(W + "UpdateToLocal", "id", id));
             Assert.Contains("B" + tag, db.GetModelOrderBy<Menu>(m => true).data);
 
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.GetAsync(W + "Delete?idList=" + id).Result.StatusCode);
             Assert.Contains("true_delete", Post(W + "Delete", "idList", id));
             Assert.DoesNotContain("M" + tag, Get(W + "Index"));
         }
