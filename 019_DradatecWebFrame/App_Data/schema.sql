@@ -437,6 +437,7 @@ CREATE TABLE IF NOT EXISTS p_userrole (
 );
 CREATE TABLE IF NOT EXISTS menu (
     Id INT AUTO_INCREMENT PRIMARY KEY,
+    ObjectId INT NOT NULL DEFAULT 0,
     data TEXT NULL
 );
 -- 管理员本人的用户及公众号(Id 1,不可删除);凭据为 stubs/WeixinServer 所认的公众号

@@ -288,7 +288,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             }
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => true).FirstOrDefault();
+            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
 
             string menu_entityStrData = JsonConvert.SerializeObject(menuObject.button, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
 
@@ -296,11 +296,12 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             {
 
                 menu_entity = new Dradatec.Weixin.Sdk.Modules.Menu();
+                menu_entity.ObjectId = id;
                 menu_entity.data = menu_entityStrData;
 
                 _menuSV.SV_A_Update(menu_entity,
                     actionAdd: ad => _menuSV.Add(ad),
-                    preCheckExist: m => m.data == menu_entity.data);
+                    preCheckExist: m => m.ObjectId == id && m.data == menu_entity.data);
             }
             else
             {
@@ -325,7 +326,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => true).FirstOrDefault();
+            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
 
             string menu_entityStrData = ((JsonObject)((JsonObject)result.Resultdata).data)["button"].ToString();
 
@@ -333,11 +334,12 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             {
 
                 menu_entity = new Dradatec.Weixin.Sdk.Modules.Menu();
+                menu_entity.ObjectId = id;
                 menu_entity.data = menu_entityStrData;
 
                 _menuSV.SV_A_Update(menu_entity,
                     actionAdd: ad => _menuSV.Add(ad),
-                    preCheckExist: m => m.data == menu_entity.data);
+                    preCheckExist: m => m.ObjectId == id && m.data == menu_entity.data);
             }
             else
             {
@@ -370,17 +372,18 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             string menu_entityStrData = JsonConvert.SerializeObject(data["button"]);
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => true).FirstOrDefault();
+            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
 
             if (menu_entity == null)
             {
 
                 menu_entity = new Dradatec.Weixin.Sdk.Modules.Menu();
+                menu_entity.ObjectId = id;
                 menu_entity.data = menu_entityStrData;
 
                 _menuSV.SV_A_Update(menu_entity,
                     actionAdd: ad => _menuSV.Add(ad),
-                    preCheckExist: m => m.data == menu_entity.data);
+                    preCheckExist: m => m.ObjectId == id && m.data == menu_entity.data);
             }
             else
             {
@@ -410,7 +413,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             WxJsonResult result = new WxJsonResult();
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => true).FirstOrDefault();
+            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
             if (menu_entity != null)
             {
                 var menuObject = JsonConvert.DeserializeObject<Menu>("{\"button\":" + menu_entity.data + "}");

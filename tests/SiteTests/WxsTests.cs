@@ -27,10 +27,10 @@ namespace SiteTests
             return SystemTests.IdOf(Get(W + "Index"), name);
         }
 
-        /// <summary>Sets the local menu row (one for all accounts), as another page would have saved it.</summary>
-        void SetLocalMenu(string buttons)
+        /// <summary>Sets an account's local menu row, as another page would have saved it.</summary>
+        void SetLocalMenu(string id, string buttons)
         {
-            var menu = db.GetModelOrderBy<Menu>(m => true);
+            var menu = db.GetModelOrderBy<Menu>(m => m.ObjectId == int.Parse(id));
             menu.data = buttons;
             db.Update(menu);
         }
@@ -51,14 +51,15 @@ namespace SiteTests
             Assert.Contains("name=\"json\"", Get(W + "SetMenu/" + id));
 
             Assert.Contains("\"flag\":true", Post(W + "SetMenu", "id", id, "action", "save", "json", "{\"button\":[{\"type\":\"click\",\"name\":\"A" + tag + "\"}]}"));
-            Assert.Contains("A" + tag, db.GetModelOrderBy<Menu>(m => true).data);
             Assert.Contains("click_A" + tag, Post(W + "LookMenu", "id", id));
+            Assert.Contains("\"flag\":true", Post(W + "SetMenu", "id", "1", "action", "save", "json", "{\"button\":[{\"type\":\"click\",\"name\":\"Z" + tag + "\"}]}"));
+            Assert.Contains("A" + tag, db.GetModelOrderBy<Menu>(m => m.ObjectId == int.Parse(id)).data); // each account keeps its own menu
 
-            SetLocalMenu("[{\"type\":\"click\",\"name\":\"B" + tag + "\"}]");
+            SetLocalMenu(id, "[{\"type\":\"click\",\"name\":\"B" + tag + "\"}]");
             Assert.Contains("更新成功", Post(W + "UpdateToInterface", "id", id));
-            SetLocalMenu("[]");
+            SetLocalMenu(id, "[]");
             Assert.Contains("true_update", Post(W + "UpdateToLocal", "id", id));
-            Assert.Contains("B" + tag, db.GetModelOrderBy<Menu>(m => true).data);
+            Assert.Contains("B" + tag, db.GetModelOrderBy<Menu>(m => m.ObjectId == int.Parse(id)).data);
 
             Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.GetAsync(W + "Delete?idList=" + id).Result.StatusCode);
             Assert.Contains("true_delete", Post(W + "Delete", "idList", id));

@@ -39,12 +39,14 @@ namespace Dradatec.Weixin.Sdk.Modules
     }
 
     /// <summary>
-    /// 自定义菜单:本地菜单表 menu 的记录(Id、data 为按钮 JSON),也是提交公众平台的菜单 {button:[...]}
+    /// 自定义菜单:本地菜单表 menu 的记录(Id、ObjectId 为所属公众号、data 为按钮 JSON),也是提交公众平台的菜单 {button:[...]}
     /// </summary>
     public class Menu
     {
         [JsonIgnore]
         public int Id { get; set; }
+        [JsonIgnore]
+        public int ObjectId { get; set; }
         [JsonIgnore]
         public string data { get; set; }
         public List<Btn> button { get; set; }
