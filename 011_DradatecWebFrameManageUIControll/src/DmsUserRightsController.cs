@@ -9,8 +9,7 @@ using Dradatec.Datasource.Database;
 using Dradatec.Datasource.Modules;
 using Dradatec.Information.Entitys;
 using Dradatec.Information.Services;
-using Dradatec.Datasource.Config;
-using Util.Database;
+using Util.Mapping;
 
 namespace Dradatec.WebFrame.ManageUI.Controllers
 {
@@ -111,16 +110,14 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                     result.Data = new { status = false, message = "当前模块存在访问权限" };
                     return result;
                 }
-                using (var db = new DbExecutor(CoreConfig.GetDbWriteConfig()))
+                //删除与授予在同一事务中提交
+                DbWriteScope.Begin();
+                new DmsUserRightsBLL().Delete(new WhereSqlClauseBuilder().AddItem("UserID", userID));
+                foreach (var right in list)
                 {
-                    db.BeginTransaction();
-                    new DmsUserRightsBLL().Delete(new WhereSqlClauseBuilder().AddItem("UserID", userID), db);
-                    foreach (var right in list)
-                    {
-                        new DmsUserRightsBLL().AuthorizeUser(userID, right, db);
-                    }
-                    db.Commit();
+                    new DmsUserRightsBLL().AuthorizeUser(userID, right);
                 }
+                DbWriteScope.Commit();
                 result.Data = new
                 {
                     status = true,

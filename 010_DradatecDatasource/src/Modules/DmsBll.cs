@@ -104,21 +104,12 @@ namespace Dradatec.Datasource.Modules
             return new DmsUserRights().Delete( new SqlBuilder().Append( where.ToSql( pms ), pms ) );
         }
 
-        /// <summary>用给定的操作对象(及其事务)删除</summary>
-        public int Delete( WhereSqlClauseBuilder where, DbExecutor db )
-        {
-            var pms = new Dapper.DynamicParameters();
-            string sql = "DELETE FROM " + DbSchema.DmsUserRights + where.ToSql( pms );
-            db.Params = pms;
-            return db.ExecuteSql( sql );
-        }
-
-        /// <summary>用给定的操作对象(及其事务)授予用户一个模块的数据权限</summary>
-        public void AuthorizeUser( int userID, DmsUserRights right, DbExecutor db )
+        /// <summary>授予用户一个模块的数据权限(在 DbWriteScope 中时随提交一并写入)</summary>
+        public void AuthorizeUser( int userID, DmsUserRights right )
         {
             right.ID = 0;
             right.UserID = userID;
-            right.Insert( db );
+            right.AddModel( right );
         }
     }
 
