@@ -4,13 +4,13 @@
 # Process ids go to .run/; scripts/stop.sh ends exactly those.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
-site="$root/019_DradatecWebFrame"
+site="$root/src/Dradatec/WebFrame"
 run="${RUN_DIR:-$root/.run}"
 SITE_PORT=${SITE_PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9010}; DB_PORT=${DB_PORT:-3307}
 mkdir -p "$run"
 "$root/scripts/stop.sh" >/dev/null 2>&1 || true
 
-dotnet build "$site/DradatecWebFrame.csproj" -nologo -v q >"$run/build.log" 2>&1 || { tail -40 "$run/build.log"; exit 1; }
+dotnet build "$site/Dradatec.WebFrame.csproj" -nologo -v q >"$run/build.log" 2>&1 || { tail -40 "$run/build.log"; exit 1; }
 
 # MariaDB: a data folder of the project's own; the schema is loaded when the database is new.
 if [ ! -d "$run/db/mysql" ]; then
