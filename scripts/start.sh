@@ -4,7 +4,7 @@
 # Process ids go to .run/; scripts/stop.sh ends exactly those.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
-site="$root/src/Dradatec/WebFrame"
+site="$root/Dradatec.WebFrame"
 run="${RUN_DIR:-$root/.run}"
 SITE_PORT=${SITE_PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9010}; DB_PORT=${DB_PORT:-3307}
 mkdir -p "$run"
