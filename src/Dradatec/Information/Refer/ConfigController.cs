@@ -123,7 +123,7 @@ namespace Dradatec.Information.Refer
                 });
                 // SaveChange runs after ModifyBaseConfig, so if that throws an ExceptionEx, the
                 // row change is not saved and the error goes back as JSON.
-                SysConfig sysConfig = provider.ConfigHelperEx.ModifyBaseConfig(cfg);
+                provider.ConfigHelperEx.ModifyBaseConfig(cfg);
                 provider.Repository<MisConfig>().SaveChange();
                 return this.GetSuccessResult("修改成功！");
             }

@@ -160,9 +160,7 @@ namespace Dradatec.Information.Refer
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             bm.Save( stream, System.Drawing.Imaging.ImageFormat.Jpeg );
 
-            byte[] bData = stream.GetBuffer();
-
-            return File( bData, "image/JPEG" );
+            return File( stream.GetBuffer(), "image/JPEG" );
         }
         /// <summary>
         /// 获取注册验证码

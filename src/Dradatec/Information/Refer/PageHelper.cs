@@ -181,9 +181,8 @@ namespace Dradatec.Information.Refer
         {
             // Ticket version 1, issued now and expiring timeoutMinutes later; the encrypted string
             // is returned without setting any cookie.
-            var cookieValue = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(1, userName, DateTime.Now
+            return FormsAuthentication.Encrypt(new FormsAuthenticationTicket(1, userName, DateTime.Now
                 , DateTime.Now.AddMinutes(timeoutMinutes), isPersistent, userData, cookiePath));
-            return cookieValue;
         }
         /// <summary>
         /// OAuth解密

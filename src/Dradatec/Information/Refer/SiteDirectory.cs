@@ -43,8 +43,7 @@ namespace Dradatec.Information.Refer
                 m.IsCurrent = item.Attribute("current") != null;
                 infos.Add(m);
             }
-            SiteDirectory model = new SiteDirectory() { AreaInfos = infos };
-            return model;
+            return new SiteDirectory() { AreaInfos = infos };
         }
         public static SiteDirectory GetConfigInfo()
         {
