@@ -92,14 +92,14 @@ namespace Dradatec.Information.WebBasics
             {
                 filterContext.HttpContext.Response.StatusCode = 200;
                 filterContext.ExceptionHandled = true;
-                filterContext.Result = GetErrorResult((filterContext.Exception as BizException).GetExceptionMessage(-1));
+                filterContext.Result = GetErrorResult(filterContext.Exception.GetExceptionMessage(-1));
             }
             else if (filterContext.Exception != null && filterContext.Exception is BaseAuthenticationException)
             {
                 filterContext.HttpContext.Response.StatusCode = 200;
                 filterContext.ExceptionHandled = true;
                 filterContext.Result = GetErrorResult(
-                    (filterContext.Exception as BaseAuthenticationException).GetExceptionMessage(-1), 
+                    filterContext.Exception.GetExceptionMessage(-1), 
                     null, 
                     true);
             }

@@ -81,16 +81,15 @@ namespace Dradatec.Information.WebBasics
             {
                 filterContext.HttpContext.Response.StatusCode = 200;
                 filterContext.ExceptionHandled = true;
-                filterContext.Result = GetErrorResult((filterContext.Exception as BizException).GetExceptionMessage(-1));
+                filterContext.Result = GetErrorResult(filterContext.Exception.GetExceptionMessage(-1));
             }
             else if (filterContext.Exception != null && (filterContext.Exception is BaseAuthenticationException
                  || filterContext.Exception is Dradatec.Common.AccessDeniedDataResourceException ))
             {
                 filterContext.HttpContext.Response.StatusCode = 200;
                 filterContext.ExceptionHandled = true;
-                filterContext.Result = GetErrorResult((filterContext.Exception).GetExceptionMessage(-1) + ",您访问的页面正在跳转...");
-                var rr = RedirectToAction("AccessDenied", "Account");//重定向至无权限页面,共享型Action
-                filterContext.Result = rr;
+                filterContext.Result = GetErrorResult(filterContext.Exception.GetExceptionMessage(-1) + ",您访问的页面正在跳转...");
+                filterContext.Result = RedirectToAction("AccessDenied", "Account");//重定向至无权限页面,共享型Action
             }
             else
             {
