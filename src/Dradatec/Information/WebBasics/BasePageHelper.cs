@@ -119,8 +119,8 @@ namespace Dradatec.Information.WebBasics
                 _MaxRequestLength =  2097152000;
             }
             _AreaDirectorys = new List<SiteDirectoryItem>();
-            var lt = SiteDirectory.GetConfigInfo().AreaDirectorys;
-            foreach (var directory in lt)
+            var directories = SiteDirectory.GetConfigInfo().AreaDirectorys;
+            foreach (var directory in directories)
             {
                 _AreaDirectorys.Add(directory);
                 if (directory.IsMaster)
