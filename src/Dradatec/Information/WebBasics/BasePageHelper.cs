@@ -138,13 +138,13 @@ namespace Dradatec.Information.WebBasics
         /// </summary>
         public static bool ExistsView(string controllerDirectory, string viewName)
         {
-            string controllerDirectory1 = controllerDirectory + "/";
+            string directoryPath = controllerDirectory + "/";
             try
             {
                 if (controllerDirectory.Length >= 1)
-                    controllerDirectory1 = controllerDirectory;
+                    directoryPath = controllerDirectory;
 
-                String rootPath = HttpContext.Current.Server.MapPath("/" + controllerDirectory1 + "/Manage_Basic/Area/Controller/" + viewName + ".cshtml");//绝对路径
+                String rootPath = HttpContext.Current.Server.MapPath("/" + directoryPath + "/Manage_Basic/Area/Controller/" + viewName + ".cshtml");//绝对路径
                 return File.Exists(rootPath);
             }
             catch (Exception)
