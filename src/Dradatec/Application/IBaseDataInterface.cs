@@ -19,7 +19,7 @@ namespace Dradatec.Application
     /// 获取当前用户信息。
     /// </summary>
     /// <returns></returns>
-    InfoResult<string> GetUserInfo(string uesrID, string password);
+    InfoResult<string> GetUserInfo(string userID, string password);
 
     /// <summary>
     /// 设置当前登录账户信息。
