@@ -90,24 +90,23 @@ namespace Util.ConsulExtend {
                 foreach (var pair in new ConfigurationBuilder().AddJsonStream(new MemoryStream(appConfig.Value)).Build().AsEnumerable())
                     if (pair.Value != null) Data[pair.Key] = pair.Value;
 
-            ConsulConfigurationProvider instance = this;
             //动态加载配置
             if (_subConfigKeys != null && _subConfigKeys.Length > 0) {
                 bool hasChange = false;
-                List<QueryResult<KVPair[]>> oSubs = new List<QueryResult<KVPair[]>>();
+                List<QueryResult<KVPair[]>> changedSubs = new List<QueryResult<KVPair[]>>();
                 foreach (string subKey in _subConfigKeys) {
-                    QueryResult<KVPair[]> subData = _client.KV.List(_configKey + $"/" + subKey + $"/").Result;
+                    QueryResult<KVPair[]> subData = _client.KV.List(_configKey + "/" + subKey + "/").Result;
                     // HasChanged also writes unseen entries into Data, so the scan is not
                     // read-only.
                     if (HasChanged(subData))
                     {
                         hasChange = true;
-                        oSubs.Add(subData);
+                        changedSubs.Add(subData);
                     }
                 }
                 if (hasChange) {
-                    foreach (Consul.QueryResult<Consul.KVPair[]> item0 in oSubs) {
-                        foreach (KVPair item in item0.Response) {
+                    foreach (QueryResult<KVPair[]> changedSub in changedSubs) {
+                        foreach (KVPair item in changedSub.Response) {
                             // Example: key "App/Db/Host" with configKey "App" becomes "Db:Host"; a
                             // "%" suffix is then cut off.
                             string key = item.Key.Replace(string.Concat(_configKey, "/"), "")
@@ -117,8 +116,8 @@ namespace Util.ConsulExtend {
                                 key = key.Split('%')[0];
                             }
                             // A null Value would throw here.
-                            string value = System.Text.Encoding.UTF8.GetString(item.Value);
-                            instance.Data[key] = value;
+                            string value = Encoding.UTF8.GetString(item.Value);
+                            Data[key] = value;
                         }
                     }
                 }
@@ -132,7 +131,7 @@ namespace Util.ConsulExtend {
         /// 处理数据
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ProcessData(QueryResult<KVPair[]> o, List<QueryResult<KVPair[]>> x = null) {
+        private void ProcessData(QueryResult<KVPair[]> o, List<QueryResult<KVPair[]>> subResults = null) {
             var result = o.Response.Select(kv => {
                 // Keys are matched case-insensitively; two entries differing only by case make
                 // ToDictionary throw.
@@ -147,9 +146,9 @@ namespace Util.ConsulExtend {
             {
                 base.Data[item.Key] = item.Value;
             }
-            if (x != null)
+            if (subResults != null)
             {
-                foreach (var item in x)
+                foreach (var item in subResults)
                 {
                     // A null Response gives a null dictionary, which is skipped.
                     var subResult = item.Response?.Select(kv => {
@@ -183,10 +182,10 @@ namespace Util.ConsulExtend {
             // Waits two minutes before the first check.
             Thread.Sleep(2 * 60000);
 
-            var ss = _client.KV.List(_configKey);
-            if (ss.Result.Response == null)
+            var list = _client.KV.List(_configKey);
+            if (list.Result.Response == null)
                 return;
-            var keys = ss.Result.Response.Where(IsMatched).Select(kv => kv.Key).ToList();//只获取符合规则的子项
+            var keys = list.Result.Response.Where(IsMatched).Select(kv => kv.Key).ToList();//只获取符合规则的子项
             var keyCache = keys.Where(key => Cache<LocalConsulConfigCache>.GetValue(key) == null).ToList();
             if (keyCache.Count > 0) {
                 SetData();
@@ -281,10 +280,10 @@ namespace Util.ConsulExtend {
             // First throws when no key satisfies IsEnd.
             var kv = response.First(p => IsEnd(p.Key));
             this._lastIndex = kv.ModifyIndex;
-            var temparr = kv.Key.Split('/');
+            var segments = kv.Key.Split('/');
             // Path segments are joined with no separator: "A/B/C" gives "AB".
-            var temp = string.Join("", temparr.Take(temparr.Length - 1));
-            this.Data[temp] = Encoding.UTF8.GetString(kv.Value ?? new byte[] { });
+            var path = string.Join("", segments.Take(segments.Length - 1));
+            this.Data[path] = Encoding.UTF8.GetString(kv.Value ?? new byte[] { });
         }
         #endregion
 
