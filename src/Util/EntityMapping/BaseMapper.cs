@@ -6,7 +6,7 @@ using Util.Mapping;
 namespace Util.EntityMapping
 {
     /// <summary>
-    /// 单表映射基类:Util.Mapping.BaseMapper 的别名,补上 010 模块所用的成员
+    /// 单表映射基类:Util.Mapping.BaseMapper 的别名,补上 Dradatec.Datasource 模块所用的成员
     /// </summary>
     public abstract class BaseMapper<T> : Util.Mapping.BaseMapper<T> where T : BaseMapper<T>, new()
     {
