@@ -23,7 +23,7 @@ namespace Dradatec.WebapiRefer
         /// Created on first use and reused for the controller's lifetime, so the last SetResponse
         /// call decides GetResponse.
         /// </summary>
-        private ApiResponse ApiApiResponse
+        private ApiResponse ApiResponse
         {
             get { return _apiResponse ?? (_apiResponse = new ApiResponse()); }
         }
@@ -99,8 +99,7 @@ namespace Dradatec.WebapiRefer
         {
             var queryStrings = Request.GetQueryStrings();
             // Gives "" when there is no query string; Get returns null when "Result" is absent.
-            var mResult = queryStrings == null ? "" : queryStrings.Get("Result");
-            return mResult;
+            return queryStrings == null ? "" : queryStrings.Get("Result");
         }
 
         protected HttpRequestBase GetRequestBase()
@@ -118,13 +117,13 @@ namespace Dradatec.WebapiRefer
         /// </summary>
         protected HttpResponseMessage GetResponse(string content)
         {
-            ApiApiResponse.MediaType = MediaType;
-            ApiApiResponse.RedirectUrl = RedirectUrl;
-            ApiApiResponse.ApiCookie = ApiCookie;
-            ApiApiResponse.IsCrossDomain = IsCrossDomain;
+            ApiResponse.MediaType = MediaType;
+            ApiResponse.RedirectUrl = RedirectUrl;
+            ApiResponse.ApiCookie = ApiCookie;
+            ApiResponse.IsCrossDomain = IsCrossDomain;
             // A null content becomes an empty body rather than a null Content.
-            ApiApiResponse.SetResponse(new HttpResponseMessage { Content = new StringContent(content ?? string.Empty) });
-            return ApiApiResponse.GetResponse();
+            ApiResponse.SetResponse(new HttpResponseMessage { Content = new StringContent(content ?? string.Empty) });
+            return ApiResponse.GetResponse();
         }
 
         /// <summary>
@@ -133,12 +132,12 @@ namespace Dradatec.WebapiRefer
         /// </summary>
         protected HttpResponseMessage GetResponseRedirect(string location)
         {
-            ApiApiResponse.MediaType = MediaType;
-            ApiApiResponse.RedirectUrl = location;
-            ApiApiResponse.ApiCookie = ApiCookie;
-            ApiApiResponse.IsCrossDomain = IsCrossDomain;
-            ApiApiResponse.SetResponse(new HttpResponseMessage(System.Net.HttpStatusCode.Redirect));
-            return ApiApiResponse.GetResponse();
+            ApiResponse.MediaType = MediaType;
+            ApiResponse.RedirectUrl = location;
+            ApiResponse.ApiCookie = ApiCookie;
+            ApiResponse.IsCrossDomain = IsCrossDomain;
+            ApiResponse.SetResponse(new HttpResponseMessage(System.Net.HttpStatusCode.Redirect));
+            return ApiResponse.GetResponse();
         }
 
         /// <summary>
