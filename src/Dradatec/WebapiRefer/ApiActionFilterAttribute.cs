@@ -46,11 +46,11 @@ namespace Dradatec.WebapiRefer
                     // kept.
                     actionExecutedContext.Response.Content.Headers.ContentType.CharSet = "GBK";
                 }
-                var Accept = actionExecutedContext.Request.Headers.Accept;
-                if (Accept != null)
+                var accept = actionExecutedContext.Request.Headers.Accept;
+                if (accept != null)
                 {
                     // The first Accept entry is read but not used further.
-                    var type = Accept.FirstOrDefault(x => true);
+                    var type = accept.FirstOrDefault(x => true);
                 }
             }
         }

@@ -53,12 +53,12 @@ namespace Dradatec.WebapiRefer
 
             #endregion
 
-            var c = request.GetClientIpAddress();
+            var clientIp = request.GetClientIpAddress();
 
             #region--IP白名单过滤
 
             // A null delegate or a null result throws here.
-            var ipValid = _verifyIpWhite(c);
+            var ipValid = _verifyIpWhite(clientIp);
             if (!ipValid.IsOk)
             {
                 //拒绝访问 4

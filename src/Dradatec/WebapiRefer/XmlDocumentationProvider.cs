@@ -57,12 +57,12 @@ namespace Dradatec.WebapiRefer
 			return null;
 		}
 
-		XPathNavigator GetActionNode(HttpActionDescriptor k)
+		XPathNavigator GetActionNode(HttpActionDescriptor actionDescriptor)
 		{
 			return null;
 		}
 
-		static string GetMethodName(MethodInfo k)
+		static string GetMethodName(MethodInfo method)
 		{
 			return null;
 		}
@@ -72,12 +72,12 @@ namespace Dradatec.WebapiRefer
 			return null;
 		}
 
-		static string GetTypeName(Type k)
+		static string GetTypeName(Type type)
 		{
 			return null;
 		}
 
-		XPathNavigator GetControllerNode(HttpControllerDescriptor k)
+		XPathNavigator GetControllerNode(HttpControllerDescriptor controllerDescriptor)
 		{
 			return null;
 		}
