@@ -69,7 +69,7 @@ namespace Dradatec.WebRefer {
                 }
                 // With groups, a document lists the actions of its group and those without one;
                 // otherwise the one document lists every action.
-                options.DocInclusionPredicate((m, n) => apiInfo.Groups.IsEmpty() || n.GroupName == null || n.GroupName == m);
+                options.DocInclusionPredicate((docName, apiDesc) => apiInfo.Groups.IsEmpty() || apiDesc.GroupName == null || apiDesc.GroupName == docName);
                 // Set the comments path for the Swagger JSON and UI and include xml comments.
                 string xmlPath;
                 // 取出所有程序集
@@ -290,7 +290,7 @@ namespace Dradatec.WebRefer {
                     .Where(m => m.IsEnum)
                     .ToArray();
 
-                var sb = new StringBuilder("<ul>");
+                var enumList = new StringBuilder("<ul>");
                 foreach (var enumType in enumTypes) {
                     // Both loads read the same file. One finds the node, the other gives its text.
                     var doc = XDocument.Load(_xmlPath);
@@ -303,26 +303,26 @@ namespace Dradatec.WebRefer {
                         // 获取枚举中文注释//summary
                         var defineComment = doc.XPathSelectElement($"//member[@name='T:{enumType.FullName}']").Value;
 
-                        sb.Append($"<li>{defineComment}</li>");
+                        enumList.Append($"<li>{defineComment}</li>");
                     }
                 }
                 // Closes a div that this method never opens, so the description must already
                 // contain the opening div tag.
-                swaggerDoc.Info.Description += sb + @"</ul></div>";
+                swaggerDoc.Info.Description += enumList + @"</ul></div>";
                 // 向Swagger文档添加类说明
                 var classTypes = Assembly.GetEntryAssembly()?
                     .GetTypes()
                     .Where(m => m.IsClass && !typeof(ControllerBase).IsAssignableFrom(m) && !typeof(Attribute).IsAssignableFrom(m) && !m.FullName.Contains("<>"))
                     .ToArray();
-                var sb1 = new StringBuilder("<ul class='models-ul'>");
-                foreach (var enumType in classTypes) {
+                var classList = new StringBuilder("<ul class='models-ul'>");
+                foreach (var classType in classTypes) {
                     var doc = XDocument.Load(_xmlPath);
-                    var defineComment = doc.XPathSelectElement($"//member[@name='T:{enumType.FullName}']")?.Value ?? "";
+                    var defineComment = doc.XPathSelectElement($"//member[@name='T:{classType.FullName}']")?.Value ?? "";
                     // Classes without an XML summary still add an empty list item.
-                    sb1.Append($"<li>{defineComment}</li>");
+                    classList.Append($"<li>{defineComment}</li>");
                 }
 
-                swaggerDoc.Info.Description += sb1 + @"</ul></div>";
+                swaggerDoc.Info.Description += classList + @"</ul></div>";
             }
         }
     }
