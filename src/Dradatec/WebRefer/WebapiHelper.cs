@@ -67,7 +67,7 @@ namespace Dradatec.WebRefer {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetFileContent(string fileName) {
+        public static string GetFilePath(string fileName) {
             return realFilePath.GetOrAdd(fileName, file => {
                 // Prefers a file under the working directory and falls back to the assembly
                 // directory. The caller gets a path, not file content.
