@@ -220,7 +220,7 @@ namespace Dradatec.Datasource.Common
         /// <summary>
         /// 记录的总条数。用于前端分页显示，根据点击页码不同向后台申请适当条数记录。
         /// </summary>
-        public System.Nullable<int> RecordCount { get; set; }
+        public int? RecordCount { get; set; }
 
         /// <summary>
         /// 目标表格

@@ -104,7 +104,7 @@ namespace Dradatec.Datasource.Modules
         /// </summary>
         public override string AllFields
         {
-            get { return "ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights" + ", RightsLevel, ScopeLevel, CatalogIDList"; }
+            get { return "ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights, RightsLevel, ScopeLevel, CatalogIDList"; }
         }
 
         /// <summary>
