@@ -417,7 +417,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                 }
                 if (values.Count > 0 && DataHelper.Insert(module, values)) count++;
             }
-            return new System.Web.Mvc.JsonResult
+            return new JsonResult
             {
                 Data = new { status = count > 0, message = count > 0 ? "成功导入" + count + "条数据" : "没有可导入的数据" }
             };

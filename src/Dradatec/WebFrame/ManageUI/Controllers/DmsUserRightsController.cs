@@ -76,7 +76,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         {
             var model = new DmsUserRightsModel();
            
-            var moduleList = new DmsModuleBll().Search(m => m.IsDynamicModule == true).Select(m=>Convert.ToInt32(m.ID)).ToList();
+            var moduleList = new DmsModuleBll().Search(m => m.IsDynamicModule == true).Select(m=>m.ID).ToList();
             moduleList.RemoveAll(m => !this.JurisdictionRoles.Select(p => p.ModuleID).Contains(m));
             var rightsList= new DmsUserRightsBLL().Search(m => m.UserID == this.CurrentUser.UserID).ToList();
             foreach (var right in rightsList)
