@@ -25,13 +25,13 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <returns></returns>
         public ActionResult Index(WxsObjectModel model)
         {
-            WxsObjectModel sreachModel = ClassModelBiz.BindModelForSearch<WxsObjectModel>(model);;
+            WxsObjectModel searchModel = ClassModelBiz.BindModelForSearch<WxsObjectModel>(model);
 
-            sreachModel.pagerInfor.PageValue.ListData = _wxs.GetModelListByComparable<WxsObject>(m => true, sreachModel.pagerInfor.CurrentPage, sreachModel.pagerInfor.PagerSize, false, sreachModel.pagerInfor.PageValue.SumCount);
+            searchModel.pagerInfor.PageValue.ListData = _wxs.GetModelListByComparable<WxsObject>(m => true, searchModel.pagerInfor.CurrentPage, searchModel.pagerInfor.PagerSize, false, searchModel.pagerInfor.PageValue.SumCount);
 
             WxsObject modelInfo = model.objInfo;
 
-            ClassModelBiz.BindModelForSearch(model, sreachModel,
+            ClassModelBiz.BindModelForSearch(model, searchModel,
                 includeNull: true, includeProperties: (t => t.Name == "pagerInfor" || t.Name == "objInfo"));
 
             model.objInfo = modelInfo;
@@ -110,7 +110,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// </summary>
         public ActionResult Update(int id)
         {
-            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id.CastTo(0));
+            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id);
 
             WxsObjectModel model = new WxsObjectModel() { objInfo = info };
             m_MenuServices.SetMenu(info.Gzh);
@@ -128,7 +128,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         {
             string flag = "false_edit";
 
-            WxsObject tmp = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == info.Id.CastTo(0));
+            WxsObject tmp = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == info.Id);
             if (tmp == null)
             {
                 flag = "false_notExist";//数据库中不存在该id表示的记录
@@ -225,15 +225,15 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 
                 foreach (var key in tmpList)
                 {
-                    WxsObject reBoolDel = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == key);
+                    WxsObject wxsObject = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == key);
 
-                    if (reBoolDel == null)
+                    if (wxsObject == null)
                     {
                         flag = "false_notExist";//数据库中不存在该id表示的记录
                         continue;
                     }
                     
-                    flag = _wxs.DeleteApiReturn<WxsObject>(m => m.Id == key.CastTo(0), obj => obj.TimeDeleted = DateTime.Now).ToString();
+                    flag = _wxs.DeleteApiReturn<WxsObject>(m => m.Id == key, obj => obj.TimeDeleted = DateTime.Now).ToString();
                 }
 
             }
@@ -247,7 +247,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// </summary>
         public ActionResult SetMenu(int id)
         {
-            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id.CastTo(0));
+            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id);
 
             m_MenuServices.SetMenu(info.Gzh);
             m_MenuServices.CreateMenu();
@@ -260,9 +260,8 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         [HttpPost]
         public JsonResult SetMenu(int id, string action, string json)
         {
-            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id.CastTo(0));
+            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id);
             m_MenuServices.SetMenu(info.Gzh);
-            string menuData = string.Empty;
             var menuObject = JsonConvert.DeserializeObject<Menu>(json);
             foreach (var menu in menuObject.button)
             {
@@ -275,7 +274,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
                     }
                 }
             }
-            menuData = JsonConvert.SerializeObject(menuObject, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
+            string menuData = JsonConvert.SerializeObject(menuObject, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
             WxJsonResult result = new WxJsonResult();
             switch (action)
             {
@@ -288,14 +287,14 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             }
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
+            Menu menu_entity = _menuSV.GetModelByComparables<Menu>(m => m.ObjectId == id).FirstOrDefault();
 
             string menu_entityStrData = JsonConvert.SerializeObject(menuObject.button, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
 
             if (menu_entity == null)
             {
 
-                menu_entity = new Dradatec.Weixin.Sdk.Modules.Menu();
+                menu_entity = new Menu();
                 menu_entity.ObjectId = id;
                 menu_entity.data = menu_entityStrData;
 
@@ -318,22 +317,20 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 
 
         public JsonResult LookMenu(int id) {
-            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id.CastTo(0));
+            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id);
             m_MenuServices.SetMenu(info.Gzh);
-            WxJsonResult result = new WxJsonResult();
-
-            result = m_MenuServices.GetMenu().Resultdata.toJsonObject<WxJsonResult>();
+            WxJsonResult result = m_MenuServices.GetMenu().Resultdata.toJsonObject<WxJsonResult>();
 
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
+            Menu menu_entity = _menuSV.GetModelByComparables<Menu>(m => m.ObjectId == id).FirstOrDefault();
 
             string menu_entityStrData = ((JsonObject)((JsonObject)result.Resultdata).data)["button"].ToString();
 
             if (menu_entity == null)
             {
 
-                menu_entity = new Dradatec.Weixin.Sdk.Modules.Menu();
+                menu_entity = new Menu();
                 menu_entity.ObjectId = id;
                 menu_entity.data = menu_entityStrData;
 
@@ -363,7 +360,7 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <returns></returns>
         public JsonResult UpdateToLocal(int id) {
             string flag = "false_edit";
-            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id.CastTo(0));
+            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id);
 
           
             m_MenuServices.SetMenu(info.Gzh);
@@ -372,12 +369,12 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
             string menu_entityStrData = JsonConvert.SerializeObject(data["button"]);
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
+            Menu menu_entity = _menuSV.GetModelByComparables<Menu>(m => m.ObjectId == id).FirstOrDefault();
 
             if (menu_entity == null)
             {
 
-                menu_entity = new Dradatec.Weixin.Sdk.Modules.Menu();
+                menu_entity = new Menu();
                 menu_entity.ObjectId = id;
                 menu_entity.data = menu_entityStrData;
 
@@ -406,14 +403,14 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
         /// <returns></returns>
         public JsonResult UpdateToInterface(int id) {
             string flag = "false_UpdateToInterface";
-            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id.CastTo(0));
+            WxsObject info = _wxs.GetModelOrderBy<WxsObject>(m => m.Id == id);
 
             m_MenuServices.SetMenu(info.Gzh);
 
             WxJsonResult result = new WxJsonResult();
 
             //更新菜单表
-            Dradatec.Weixin.Sdk.Modules.Menu menu_entity = _menuSV.GetModelByComparables<Dradatec.Weixin.Sdk.Modules.Menu>(m => m.ObjectId == id).FirstOrDefault();
+            Menu menu_entity = _menuSV.GetModelByComparables<Menu>(m => m.ObjectId == id).FirstOrDefault();
             if (menu_entity != null)
             {
                 var menuObject = JsonConvert.DeserializeObject<Menu>("{\"button\":" + menu_entity.data + "}");
