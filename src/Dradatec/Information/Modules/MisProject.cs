@@ -128,9 +128,9 @@ namespace Dradatec.Information.Modules
 
         static Lazy<int> lazyProjectID = new Lazy<int>( () =>
         {
-            string i = System.Configuration.ConfigurationManager.AppSettings["Project.ID"];
+            string value = System.Configuration.ConfigurationManager.AppSettings["Project.ID"];
             int projectID;
-            if ( int.TryParse( i, out projectID ) ) return projectID;
+            if ( int.TryParse( value, out projectID ) ) return projectID;
             else return 0;
         }, true );
 
