@@ -115,7 +115,7 @@ namespace Dradatec.Information.CoreBizs
             var result = new InfoResult<MisUserEntity>();
 
             MisUserBusiness userBusiness = new MisUserBusiness();
-            var baseresult = userBusiness.SignInResult(usr); ;
+            var baseresult = userBusiness.SignInResult(usr);
 
             result.Status = baseresult.Status;
             result.Message = baseresult.Message;
@@ -164,7 +164,6 @@ namespace Dradatec.Information.CoreBizs
                 // issued, so only one session can exist for them.
                 if (isExclusive)
                 {
-                    System.DateTime now = System.DateTime.Now;
                     Expression<System.Func<MisUserOnlineEntity, bool>> removeExpression = (MisUserOnlineEntity m) => m.UserID == usr.UserID;
 
                     MisUserOnlineDataAccess oDataAccess = new MisUserOnlineDataAccess();
