@@ -85,10 +85,9 @@ namespace Dradatec.Information.DataAccess
         {
             // A missing rights ID raises NoData. Otherwise every row with that rights ID is
             // deleted, across all roles and projects.
-            var menu = Find( p => p.RightsInfoId == id ).FirstOrDefault();
-            if ( menu == null ) throw new SoftException( Resources.Message.NoData );
-            var result = Delete( o => o.RightsInfoId == menu.RightsInfoId );
-            return result;
+            var rights = Find( p => p.RightsInfoId == id ).FirstOrDefault();
+            if ( rights == null ) throw new SoftException( Resources.Message.NoData );
+            return Delete( o => o.RightsInfoId == rights.RightsInfoId );
         }
         #endregion
 
