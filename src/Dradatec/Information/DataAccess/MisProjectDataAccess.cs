@@ -42,11 +42,11 @@ namespace Dradatec.Information.DataAccess
         public bool DeleteAll( int id )
         {
             // A missing project raises NoData instead of silently deleting nothing.
-            var menu = Find( p => p.Id == id ).FirstOrDefault();
-            if ( menu == null ) throw new SoftException( Resources.Message.NoData );
+            var project = Find( p => p.Id == id ).FirstOrDefault();
+            if ( project == null ) throw new SoftException( Resources.Message.NoData );
             // Only the project row is removed here. Its menus, roles and rights rows are left in
             // their own tables.
-            return Delete( o => o.Id == menu.Id );
+            return Delete( o => o.Id == project.Id );
         }
         #endregion
 
