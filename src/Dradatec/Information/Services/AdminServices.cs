@@ -1,5 +1,5 @@
 /*
- * 后台(Admin 区域)控制器用的服务,在 14 模块上经 CommandBuilder / ModuleService 读写。
+ * 后台(Admin 区域)控制器用的服务,在 Dradatec.Information.Modules 的模块上经 CommandBuilder / ModuleService 读写。
  */
 using System;
 using System.Collections.Generic;

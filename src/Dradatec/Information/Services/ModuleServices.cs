@@ -1,5 +1,5 @@
 /*
- * 页面控制器用的服务单例(XxxService.Instance),在 14 模块上经 Dradatec.Data.Command.CommandBuilder 读写。
+ * 页面控制器用的服务单例(XxxService.Instance),在 Dradatec.Information.Modules 的模块上经 Dradatec.Data.Command.CommandBuilder 读写。
  * ModuleService<T> 提供按主键的增、取、改、删与条件列表,各服务只加自己的方法。
  */
 using System;
