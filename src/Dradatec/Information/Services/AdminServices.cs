@@ -582,7 +582,7 @@ namespace Dradatec.Information.Services
         /// <summary>
         /// 租户所在的项目环境ID,租户不存在时为0
         /// </summary>
-        public long GetExampleIdByTanaId(int tenantId)
+        public long GetExampleIdByTenantId(int tenantId)
         {
             var tenant = command.LoadByKey<MisTenantEntity>(tenantId);
             return tenant == null ? 0 : tenant.ExampleID;

@@ -43,7 +43,7 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         public ViewResult Add(){
             var organize = new MisOrganizeEntity();
             var tenantId = UserContext.Identity().TenantId;
-            var exampleId = service .GetExampleIdByTanaId (tenantId );
+            var exampleId = service .GetExampleIdByTenantId (tenantId );
             if (exampleId == 0) exampleId = 1; 
             organize.Combination = UserContext.TenantId();
             organize.ExampleId=exampleId;
