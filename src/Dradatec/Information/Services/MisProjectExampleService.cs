@@ -123,8 +123,7 @@ namespace Dradatec.Information.Services
             using (var db = dbContext.CreateMisProjectExample())
             {
                 db.Modify(p => new MisProjectExampleEntity { IsPulled = p.IsPulled == 0 ? 1 : 0 }, p => p.ID == id);
-                string flag = Successfully;
-                result.Return(flag);
+                result.Return(Successfully);
             }
             return result;
         }

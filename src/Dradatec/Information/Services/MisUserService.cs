@@ -213,13 +213,12 @@ namespace Dradatec.Information.Services
                 user.Create();
                 user.Status = 1;
                 user.Password = user.Password.ToMd5();                
-                string flag = Successfully;
                 if (db.Create(user) == Util.Enums.DataStatus.Error)
                 {
                     result.Return(InfoResultType.Error);
                     return result;
                 }
-                result.Return(flag);
+                result.Return(Successfully);
             }
             return result;
         }
