@@ -49,7 +49,7 @@ namespace Dradatec.Distributed.CoreBizs
         #endregion
         #region 静态方法区
         private static object _myLock = new object();
-        private static Thread _T;
+        private static Thread _scanThread;
         private static int _group_cache_time_out_seconds = 60;
         private static ClientBaseDataService BaseDataService = null;
         #endregion
@@ -60,15 +60,15 @@ namespace Dradatec.Distributed.CoreBizs
         public static void Initialize()
         {
 
-            // Double start is prevented by checking _T under _myLock, so only one background
+            // Double start is prevented by checking _scanThread under _myLock, so only one background
             // thread is ever created even if Initialize is called concurrently.
             lock (_myLock)
             {
-                if (_T != null)
+                if (_scanThread != null)
                     return;
 
                 //启动扫描线程
-                _T = new Thread(delegate ()
+                _scanThread = new Thread(delegate ()
                 {
                     // The loop never exits; because IsBackground is true, it does not keep the
                     // process alive at shutdown.
@@ -97,7 +97,7 @@ namespace Dradatec.Distributed.CoreBizs
                 })
                 { IsBackground = true };
 
-                _T.Start();
+                _scanThread.Start();
             }
         }
         #endregion
