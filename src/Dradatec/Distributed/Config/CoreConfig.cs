@@ -94,7 +94,6 @@ namespace Dradatec.Distributed.Config
             // This follows the same rule as IsUsedSSL: only a case-insensitive "true" enables the
             // login captcha.
             _isUseLoginCaptcha = (tBoolLogin.ToLower() == "true" || tBoolLogin == "True");
-            _mainProjectUrl = ConfigurationManager.AppSettings["MainProjectUrl"] ?? String.Empty;
         }
         /// <summary>
         /// 用于配置变化后再次设置
