@@ -1,5 +1,5 @@
 /*
- * 控制器的数据命令:在 14 模块(Util.Mapping.BaseMapper<T>)上做查询、计数、增改、按键读取与执行 SQL。
+ * 控制器的数据命令:在 Dradatec.Information.Modules 的模块(Util.Mapping.BaseMapper<T>)上做查询、计数、增改、按键读取与执行 SQL。
  * Excute 的参数依次名为 @Value0、@Value1 …;CommandTransaction 在一个连接的事务中执行同类操作。
  */
 using System;

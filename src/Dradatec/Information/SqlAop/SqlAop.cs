@@ -1,6 +1,6 @@
 /*
- * 后台(Admin 区域)控制器经 SqlAop.DbContext 取各表的仓储:在 14 模块的 ModuleService(CommandBuilder)上
- * 按主键读、按条件读、改、删与插入;006 服务经 MisDataAccessStorage 取用。
+ * 后台(Admin 区域)控制器经 SqlAop.DbContext 取各表的仓储:在模块的 ModuleService(CommandBuilder)上
+ * 按主键读、按条件读、改、删与插入;Dradatec.Information.Services 的服务经 MisDataAccessStorage 取用。
  */
 using System;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace Dradatec.Information.SqlAop
 namespace Dradatec.Information.DataAccess
 {
     /// <summary>
-    /// 006 服务的数据访问:取 SqlAop.DbContext 上的仓储(同一实例,释放时无事可做)
+    /// 服务的数据访问:取 SqlAop.DbContext 上的仓储(同一实例,释放时无事可做)
     /// </summary>
     public class MisDataAccessStorage
     {

@@ -1,5 +1,5 @@
 /*
- * 后台(Admin 区域)控制器的基础:BaseManageController 在 001 BaseController(登录、在线、权限检查)之上
+ * 后台(Admin 区域)控制器的基础:BaseManageController 在 Dradatec.Information.Refer.BaseController(登录、在线、权限检查)之上
  * 提供系统账号、账号、锁定次数与 PC 日志;LogicValidator 按用户级别拒绝操作;UserContext 读取当前登录用户。
  */
 using System;
