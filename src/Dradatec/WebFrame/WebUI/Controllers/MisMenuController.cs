@@ -87,11 +87,11 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
 
-            MisMenu user = MenuService.Instance.Get(id);
+            MisMenu menu = MenuService.Instance.Get(id);
 
             ViewData["ImageUrl"] = CoreService.Instance.GetListByKey("ImageUrl");
 
-            return View(user);
+            return View(menu);
         }
 
         /// <summary>

@@ -87,11 +87,11 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
 
-            MisMenuShortcut user = MenuShortcutService.Instance.Get(id);
+            MisMenuShortcut shortcut = MenuShortcutService.Instance.Get(id);
 
             ViewData["ImageUrl"] = CoreService.Instance.GetListByKey("ImageUrl");
 
-            return View(user);
+            return View(shortcut);
         }
 
         /// <summary>

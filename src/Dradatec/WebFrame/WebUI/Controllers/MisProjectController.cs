@@ -73,9 +73,9 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
 
-            MisProject user = ProjectService.Instance.Get(id);
+            MisProject project = ProjectService.Instance.Get(id);
 
-            ViewData.Model = user;
+            ViewData.Model = project;
 
             return View();
         }
