@@ -74,11 +74,11 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
                 model.Password = info.Password;
                 await new UserManager().LoginAsync(Account, model);
                 //添加登录日志
-                var logSevice = new MisLogService();
-                var result2 =
-                    await logSevice.AddAsync(OperateType.Login, "登录成功", actionName: "登录", loginModel: model);
-                if (result2.Successed == false) {
-                    return Json(result2);
+                var systemLogService = new MisLogService();
+                var systemLogResult =
+                    await systemLogService.AddAsync(OperateType.Login, "登录成功", actionName: "登录", loginModel: model);
+                if (systemLogResult.Successed == false) {
+                    return Json(systemLogResult);
                 }
                 await CreateOpenPcLogAsync(model.UserName, "", "");
 
@@ -94,10 +94,10 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             result = await service.LoginAsync(model);
             //添加登录日志
             var logService = new MisLogService();
-            var result3 = await logService.AddAsync(OperateType.Login,
+            var logResult = await logService.AddAsync(OperateType.Login,
                 result.OK ? "登录成功" : "登录失败", actionName: "登录", loginModel: model);
-            if (result3.Successed == false) {
-                return Json(result3);
+            if (logResult.Successed == false) {
+                return Json(logResult);
             }
 
             await CreateOpenPcLogAsync(model.UserName, "", "");
@@ -105,8 +105,8 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             if (result.OK) {
                 return Json(result);
             }
-            var key2 = result.Data.ToString();
-            if (key2.IsNotEmpty()) {
+            var resourceKey = result.Data.ToString();
+            if (resourceKey.IsNotEmpty()) {
                 return Json(
                     result.Error(BrowserResource.ResourceManager.GetString(result.Data.ToString()) ?? ""));
             }
