@@ -80,8 +80,7 @@ namespace Dradatec.WebFrame.WebUI
 
                 //主进程ID
                 PrStart = Environment.ProcessorCount.ToString();
-                string iis = context.Request.ServerVariables["SERVER_SOFTWARE"].ToString().ToLower();
-                AspNetN = iis;
+                AspNetN = context.Request.ServerVariables["SERVER_SOFTWARE"].ToLower();
 
                 //会话总数
                 ServerSessions = context.Application["SessionCounter"].ToString();
@@ -100,7 +99,7 @@ namespace Dradatec.WebFrame.WebUI
                 //服务器Session超时
                 ServerTimeOut = context.Session.Timeout.ToString();
 
-                RunTime = ((Convert.ToInt32(Environment.TickCount) / 1000) / 3600).ToString();
+                RunTime = ((Environment.TickCount / 1000) / 3600).ToString();
             }
             catch (Exception)
             {

@@ -13,7 +13,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
         public string EytThrough()
         {
-            return (DateTime.Now.Year + "" ).ToString();
+            return DateTime.Now.Year.ToString();
         }
 
         public string DytThrough(string str, string key)
