@@ -72,12 +72,11 @@ namespace Dradatec.Information.WebUI.Admin.Controllers
 		{
 			// The edit view receives one object holding the role and the role type choices, under
 			// the names role and roleTypes.
-			var dBox = new
+			return View( new
 			{
 				role=Dradatec.Information.SqlAop.DbContext.MisRoleRepository.Find(id),
 				roleTypes=RoleTypeSelectComponent()
-			};
-			return View(dBox);
+			} );
 		}
 
 		/// <summary>

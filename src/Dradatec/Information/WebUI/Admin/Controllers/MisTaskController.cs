@@ -35,14 +35,13 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
             // Each filter applies only when its view model value is non-null. Name matches by
             // substring, and the others match by equality. Results sort by OrderID descending,
             // then ID ascending: OrderIDs 5, 9, 5 with IDs 3, 1, 2 list as IDs 1, 2, 3.
-            var dBox = new
+            return View( new
             {
                 list=list.Where(m => ((viewModel.Type == null) || m.Type == viewModel.Type) && ((viewModel.Value == null) || m.Value == viewModel.Value) && ((viewModel.Express == null) || m.Express == viewModel.Express) && ((viewModel.Name == null) || m.Name.Contains(viewModel.Name)) && ((viewModel.Remark == null) || m.Remark == viewModel.Remark)).OrderByDescending(m => m.OrderID).ThenBy(m => m.ID).ToList(),
                 viewModel=viewModel,
                 taskTypes=viewModel.TaskTypeNames,
                 types=viewModel.TaskTypes
-            };
-            return View( dBox );
+            } );
         }
 
         #endregion
@@ -76,12 +75,11 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         /// <param name="id">定时任务标识</param>
         public ActionResult Update( int id ) {
             // The edit view receives the task under model and the task type choices under types.
-            var dBox = new
+            return View( new
             {
                 model=Dradatec.Information.SqlAop.DbContext.MisTaskRepository.Find(id),
                 types=TaskTypeSelectComponent()
-            };
-            return View( dBox );
+            } );
         }
 
         /// <summary>

@@ -31,12 +31,11 @@ namespace Dradatec.Information.WebUI.Admin.Controllers {
         public ActionResult Index(MisTenantViewModel viewModel ) {
             // The full tenant list is loaded. The view model is handed back alongside it for the
             // view, but it does not narrow the query here.
-            var dBox = new
+            return View( new
             {
                 list=Dradatec.Information.SqlAop.DbContext.MisTenantRepository.FindList(),
                 viewModel=viewModel
-            };
-            return View( dBox );
+            } );
         }
 
         #endregion
