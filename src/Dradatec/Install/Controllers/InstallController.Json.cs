@@ -10,7 +10,7 @@ namespace Dradatec.Install.Controllers
         /// <summary>
         /// 安装检查的 JSON 回复,按当前动作回答:IsSetConfiged 数据库连接是否已配置,IsConnected 数据库能否连接
         /// </summary>
-        private JsonResult MyJson()
+        private JsonResult InstallCheckJson()
         {
             var setting = ConfigurationManager.ConnectionStrings["Information"];
             bool success = setting != null && !string.IsNullOrWhiteSpace(setting.ConnectionString);

@@ -1,5 +1,5 @@
 /*
- * Serves the install view and two POST actions whose JSON replies both come from MyJson with no
+ * Serves the install view and two POST actions whose JSON replies both come from InstallCheckJson with no
  * arguments.
  */
 using System.Web.Mvc;
@@ -25,13 +25,13 @@ namespace Dradatec.Install.Controllers
         [HttpPost]
         public JsonResult IsSetConfiged()
         {
-            return MyJson();
+            return InstallCheckJson();
         }
 
         [HttpPost]
         public JsonResult IsConnected()
         {
-            return MyJson();
+            return InstallCheckJson();
         }
         #endregion
 
