@@ -261,7 +261,7 @@ CREATE OR REPLACE VIEW v_rolerightspage AS
     SELECT p.ID, p.ProjectID, p.RightsID, p.AreaName, p.ControllerName, p.ActionName, p.HttpMethod, rr.RoleID
     FROM mis_rights_page p INNER JOIN v_rolerightsgrant rr ON rr.RightsID = p.RightsID;
 
--- ---------------------------------------------------------------- 存储过程(016 权限、角色、用户角色)
+-- ---------------------------------------------------------------- 存储过程(权限、角色、用户角色)
 DELIMITER //
 CREATE OR REPLACE PROCEDURE DeleteMisRights(IN pID BIGINT)
 BEGIN
@@ -383,7 +383,7 @@ INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
     (1, 'StyleSkinName',         '',         '样式皮肤文件名', 14);
 
 
--- ===== 内容管理(C jobs: 002 Cms* 模块,表名见 Contents.Modules.TabHelper,一律小写) =====
+-- ===== 内容管理(Cms* 模块,表名见 Contents.Modules.TabHelper,一律小写) =====
 CREATE TABLE IF NOT EXISTS cms_channel (
     ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(100) NOT NULL DEFAULT '', Title VARCHAR(200), Keywords VARCHAR(200),
     Description VARCHAR(500), Content TEXT, ParentID INT NOT NULL DEFAULT 0, ParentIDBranchPath VARCHAR(500), Sort INT NOT NULL DEFAULT 0,
@@ -413,7 +413,7 @@ INSERT IGNORE INTO cms_contentfield (ID, Name, Description, Type, Sort, ChannelI
 INSERT IGNORE INTO cms_filegroup (ID, ParentID, ParentIDBranchPath, Name, Sort) VALUES (1, 0, 'x', '图片', 1), (2, 1, 'x1x', '封面', 1);
 INSERT IGNORE INTO cms_file (ID, GroupID, Title, FileName, FileFlag, FilePath, FileType, Sort) VALUES (1, 1, '站点标志', 'logo.png', 'logo', '/upload/logo.png', 'png', 1);
 INSERT IGNORE INTO cms_label (ID, Name, Remark, Code) VALUES (1, 'footer', '页脚', '<p>版权所有</p>');
--- ===== 公众平台(021 WxsObjectController):公众号、供应商用户及其角色、本地菜单 =====
+-- ===== 公众平台(WxsObjectController):公众号、供应商用户及其角色、本地菜单 =====
 CREATE TABLE IF NOT EXISTS wxsobject (
     Id INT AUTO_INCREMENT PRIMARY KEY,
     Name VARCHAR(100) NULL,
@@ -444,7 +444,7 @@ CREATE TABLE IF NOT EXISTS menu (
 INSERT IGNORE INTO p_user (Id, Code, Name, Password, UserType) VALUES (1, 'admin', '系统管理员', '', '01');
 INSERT IGNORE INTO wxsobject (Id, Name, Ts, TsUserCode, AppId, AppSecret)
 VALUES (1, '平台公众号', '系统管理员', 'admin', 'wx5f1e2d3c4b5a6978', 'standin-secret-0001');
--- 数据管理(D1-D4: 010 Datasource / 011 Dms 控制器):dms_* 表与示例模块
+-- 数据管理(Datasource / Dms 控制器):dms_* 表与示例模块
 -- ============================================================
 CREATE TABLE IF NOT EXISTS dms_Module (
     ID              INT           NOT NULL AUTO_INCREMENT,
@@ -530,7 +530,7 @@ INSERT IGNORE INTO dms_contact (ID, Name, Phone) VALUES (1, '张三', '138000000
 INSERT IGNORE INTO dms_UserRights (ID, UserID, ModuleID, IsInsertRights, IsUpdateRights, IsDeleteRights, IsSelectRights, IsImportRights, IsExportRights, RightsLevel, ScopeLevel)
 VALUES (1, 1, 1, 1, 1, 1, 1, 1, 1, 2, 1);
 
--- ===== 内容管理其余部分(C1 栏目, C2 文章, C3 评论, C8 会员, C9 内容管理设置) =====
+-- ===== 内容管理其余部分(栏目、文章、评论、会员、内容管理设置) =====
 ALTER TABLE cms_channel ADD COLUMN IF NOT EXISTS ModuleId INT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS ChannelType INT NOT NULL DEFAULT 0,
     ADD COLUMN IF NOT EXISTS Color VARCHAR(20), ADD COLUMN IF NOT EXISTS UrlType INT NOT NULL DEFAULT 0,
     ADD COLUMN IF NOT EXISTS IsStatus TINYINT(1) NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS IsContribute TINYINT(1) NOT NULL DEFAULT 1;
@@ -563,7 +563,7 @@ INSERT IGNORE INTO cms_member (ID, UserName, NickName, Password, Email) VALUES (
 INSERT IGNORE INTO mis_config (ProjectID, Name, Value, Remarks, Sort) VALUES
     (1, 'CorpName', '示例公司', '公司名称', 100), (1, 'SiteUrl', 'cms', '站点地址', 101), (1, 'SiteTitle', '示例站点', '站点标题', 102);
 
--- ===== 内容管理设置(C9, 003 CmsConfigController 经 001 ConfigController):平台设置按 ID 按列保存于 mis_config =====
+-- ===== 内容管理设置(CmsConfigController 经 ConfigController):平台设置按 ID 按列保存于 mis_config =====
 ALTER TABLE mis_config ADD COLUMN IF NOT EXISTS ID INT NOT NULL AUTO_INCREMENT UNIQUE,
     ADD COLUMN IF NOT EXISTS BackupDir VARCHAR(200), ADD COLUMN IF NOT EXISTS UploadDir VARCHAR(200), ADD COLUMN IF NOT EXISTS TempDir VARCHAR(200),
     ADD COLUMN IF NOT EXISTS ImportDir VARCHAR(200), ADD COLUMN IF NOT EXISTS ExportDir VARCHAR(200), ADD COLUMN IF NOT EXISTS CustomSetting VARCHAR(2000),
@@ -574,7 +574,7 @@ ALTER TABLE mis_config ADD COLUMN IF NOT EXISTS ID INT NOT NULL AUTO_INCREMENT U
     ADD COLUMN IF NOT EXISTS IsOAuth TINYINT(1) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS LimitAccounts INT NOT NULL DEFAULT 0,
     ADD COLUMN IF NOT EXISTS LimitLoginMinutes INT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS LimitLoginTimes INT NOT NULL DEFAULT 0,
     ADD COLUMN IF NOT EXISTS DbSettingJson VARCHAR(2000), ADD COLUMN IF NOT EXISTS OAuthSettingJson VARCHAR(2000), ADD COLUMN IF NOT EXISTS SmtpSettingJson VARCHAR(2000);
--- ================================================================ Admin 区域其余部分(F2、F7、F9–F16)
+-- ================================================================ Admin 区域其余部分
 -- 角色的数据权限(MisRole/Rights 按租户×项目×环境写入)
 CREATE TABLE IF NOT EXISTS mis_datarights (
     ID        BIGINT NOT NULL AUTO_INCREMENT,
@@ -586,7 +586,7 @@ CREATE TABLE IF NOT EXISTS mis_datarights (
     KEY IX_mis_datarights_RoleID (RoleID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- ===== Admin 区域最后的部分(admin3:F7 组织机构、F15 用户的组织机构、F12 定时任务、F13 租户、F9 项目环境与数据推送) =====
+-- ===== Admin 区域:组织机构、用户的组织机构、定时任务、租户、项目环境与数据推送 =====
 CREATE TABLE IF NOT EXISTS mis_organize (
     ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ParentId INT NOT NULL DEFAULT 0, Name VARCHAR(50) NOT NULL,
     Combination INT NOT NULL DEFAULT 0, ExampleId BIGINT NOT NULL DEFAULT 0, Sort INT NOT NULL DEFAULT 0
