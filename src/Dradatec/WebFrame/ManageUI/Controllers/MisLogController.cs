@@ -9,11 +9,11 @@ namespace Dradatec.WebFrame.ManageUI.Controllers
 {
     public class MisLogController : BaseController
     {
-        private MisLogService logto = new MisLogService();
+        private MisLogService service = new MisLogService();
         [HttpGet]
         public ViewResult Index(FindPageListInput input)
         {
-            FindPageListOutput output = logto.FindPageList(input);
+            FindPageListOutput output = service.FindPageList(input);
             return View("~/Views/ManageUI/MisLog/Index.cshtml", new MisLogViewModel { DatBegin = input.DatBegin, DatEnd = input.DatEnd, Oper = input.Oper, PageSize = input.PageSize, CurrPage = input.CurrPage, RecordCount = output.RecordCount, LogList = output.LogList });
         }     
     }
