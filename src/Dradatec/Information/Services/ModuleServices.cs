@@ -171,7 +171,7 @@ namespace Dradatec.Information.Services
         /// <summary>
         /// 角色(逗号分隔的角色ID)是否可执行动作 actionId:含 SysAdmin 角色,或某角色被授予该权限
         /// </summary>
-        public bool Round( int actionId, string roleCode )
+        public bool CanExecute( int actionId, string roleCode )
         {
             var roles = ( roleCode ?? "" ).Split( ',' ).Select( s => s.Trim() ).ToList();
             var command = new CommandBuilder();

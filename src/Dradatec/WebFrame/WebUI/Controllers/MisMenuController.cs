@@ -32,10 +32,10 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public ActionResult Add(int id=0)
         {
             //验证权限
-            int actioId = Util.Config.GetInt("ActionIdAdd");
+            int actionId = Util.Config.GetInt("ActionIdAdd");
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
 
-            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(actionId, userCert.roleCode))
             {
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
@@ -57,7 +57,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Add(MisMenu menu)
         {
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
             {
                 return Json(new { success = false, message = "没有权限" });
             }
@@ -79,10 +79,10 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public ActionResult Update(int id)
         {
             //验证权限
-            int actioId = Util.Config.GetInt("ActionIdUpdate");
+            int actionId = Util.Config.GetInt("ActionIdUpdate");
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
 
-            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(actionId, userCert.roleCode))
             {
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
@@ -105,7 +105,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Update(MisMenu menu)
         {
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
             {
                 return Json(new { success = false, message = "没有权限" });
             }
@@ -123,7 +123,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Delete(int id)
         {
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
             {
                 return Json(new { success = false, message = "没有权限" });
             }

@@ -33,10 +33,10 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public ActionResult Add()
         {
             //验证权限
-            int actioId = Util.Config.GetInt("ActionIdAdd");
+            int actionId = Util.Config.GetInt("ActionIdAdd");
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
 
-            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(actionId, userCert.roleCode))
             {
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
@@ -54,7 +54,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Add(MisUser user)
         {
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdAdd"), userCert.roleCode))
             {
                 return Json(new { success = false, message = "没有权限" });
             }
@@ -75,10 +75,10 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public ActionResult Update(int id)
         {
             //验证权限
-            int actioId = Util.Config.GetInt("ActionIdUpdate");
+            int actionId = Util.Config.GetInt("ActionIdUpdate");
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
 
-            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(actionId, userCert.roleCode))
             {
                 return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "没有权限" });
             }
@@ -103,7 +103,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         {
             //无修改权限时只能改自己,用户类型不变
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
             {
                 if (userCert.UserID != user.ID)
                 {
@@ -143,9 +143,9 @@ namespace Dradatec.WebFrame.WebUI.Controllers
                 default:
                     return RedirectToRoute(new { controller = "Home", action = "Prompt", actionType = (int)EnumPromptType.Error, message = "无该类别" });
             }
-            int actioId = Util.Config.GetInt("ActionId" + type);            
+            int actionId = Util.Config.GetInt("ActionId" + type);            
 
-            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(actionId, userCert.roleCode))
             {
                 if (userCert.UserID != id)
                 {
@@ -189,7 +189,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Delete(string idList)
         {
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
             {
                 return Json(new { success = false, message = "没有权限" });
             }
@@ -230,9 +230,9 @@ namespace Dradatec.WebFrame.WebUI.Controllers
 
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
 
-            int actioId = Util.Config.GetInt("ActionIdPassword");
+            int actionId = Util.Config.GetInt("ActionIdPassword");
 
-            if (!MisActionRoleService.Instance.Round(actioId, userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(actionId, userCert.roleCode))
             {
                 return Json(new { success = false, message = "非法操作，没有权限" });
             }

@@ -22,7 +22,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         public JsonResult Update( int id, string idList )
         {
             UserCertificate userCert = (UserCertificate)Session[Constant.UserCertificate];
-            if (!MisActionRoleService.Instance.Round(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
+            if (!MisActionRoleService.Instance.CanExecute(Util.Config.GetInt("ActionIdUpdate"), userCert.roleCode))
             {
                 throw new ApiRuntimeException("没有权限");
             }
