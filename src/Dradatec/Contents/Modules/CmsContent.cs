@@ -62,7 +62,7 @@ namespace Dradatec.Contents.Modules
         private string _extend;
         private string _updateFlag;
         /// <summary>
-        /// Parsed form of _extend, meaningful only once flag is true. It reflects whatever Extend
+        /// Parsed form of _extend, meaningful only once _extendParsed is true. It reflects whatever Extend
         /// held at the first GetExtendValue call, so later assignments to Extend are not seen by
         /// lookups on this instance.
         /// </summary>
@@ -72,7 +72,7 @@ namespace Dradatec.Contents.Modules
         /// Marks that _extendJson has been built. It starts false on every new instance, including
         /// those created by ConvertEntity, so each loaded article is parsed at most once.
         /// </summary>
-        private bool flag = false;
+        private bool _extendParsed = false;
         #endregion
 
         #region Overridable Function
@@ -461,7 +461,7 @@ namespace Dradatec.Contents.Modules
         /// <param name="reader">读取器</param>
         protected override CmsContent ConvertEntity(IDataReader reader)
         {
-            // Each row becomes a new instance with flag false, so its Extend is parsed later by
+            // Each row becomes a new instance with _extendParsed false, so its Extend is parsed later by
             // GetExtendValue rather than here.
             CmsContent model = new CmsContent();
             model.ID = ConvertHelper.GetInteger(reader["ID"]);
@@ -583,9 +583,9 @@ UPDATE tb_Content
         {
             // Lazy parse: the first call builds _extendJson and later calls reuse it, so repeated
             // lookups on one article cost a single parse.
-            if (!flag)
+            if (!_extendParsed)
             {
-                flag = true;
+                _extendParsed = true;
                 // A null, empty or whitespace Extend yields an empty object, so lookups then
                 // return an empty string instead of failing. Non-empty text must be a JSON object,
                 // or JObject.Parse throws.
