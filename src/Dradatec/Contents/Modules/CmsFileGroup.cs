@@ -366,10 +366,10 @@ namespace Dradatec.Contents.Modules
             // This statement removes every row whose ID is in the result of
             // fnCmsFileGroupGetTableAll for the same ID. Both statements go to Execute in one
             // call, each with its own parameter set.
-            string sqlOue = "DELETE FROM [CmsFileGroups] where ID in(SELECT ID FROM fnCmsFileGroupGetTableAll(?ID))";
-            DbParamCollection pmsOue = new DbParamCollection();
-            pmsOue.Add("ID", DbType.Int32, id);
-            Execute(sql, pms, sqlOue, pmsOue);
+            string sqlSubtree = "DELETE FROM [CmsFileGroups] where ID in(SELECT ID FROM fnCmsFileGroupGetTableAll(?ID))";
+            DbParamCollection pmsSubtree = new DbParamCollection();
+            pmsSubtree.Add("ID", DbType.Int32, id);
+            Execute(sql, pms, sqlSubtree, pmsSubtree);
 
             // Returns true whatever number of rows the statements affect.
             return true;
