@@ -22,8 +22,6 @@ namespace Dradatec.Contents.Config
 
         static QqOAuthConfiger()
         {
-            AppID = null;
-            AppKey = null;
             AppID = ConfigurationManager.AppSettings["FZ_Qq_OAuthAppID"];
             // A missing, empty or whitespace-only setting becomes string.Empty, so AppID and
             // AppKey are never null after the static constructor runs.
