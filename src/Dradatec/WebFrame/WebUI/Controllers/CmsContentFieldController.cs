@@ -109,8 +109,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(String idList)
         {
-            var result = new CmsContentField().Delete(idList);
-            return result.ToJsonResult();
+            return new CmsContentField().Delete(idList).ToJsonResult();
         }
         #endregion
     }

@@ -72,8 +72,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(String idList)
         {
-            var result = new CmsFile().Delete(idList);
-            return result.ToJsonResult();
+            return new CmsFile().Delete(idList).ToJsonResult();
         }
         #endregion
     }

@@ -82,8 +82,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(Int32 id)
         {
-            var result = new CmsFileGroup { ID = id }.Delete();
-            return result.ToJsonResult();
+            return new CmsFileGroup { ID = id }.Delete().ToJsonResult();
         }
         #endregion
     }

@@ -79,8 +79,7 @@ namespace Dradatec.WebFrame.WebUI.Controllers
         [HttpPost]
         public JsonResult Delete(String idList)
         {
-            var result = new CmsLabel().Delete(idList);
-            return result.ToJsonResult();
+            return new CmsLabel().Delete(idList).ToJsonResult();
         }
         #endregion
     }
